@@ -31,7 +31,7 @@ public class CameraScroll : MonoBehaviour
 			return;
 		}
 
-		if (CommonData.Instance.missionMode == CommonData.MissionMode.STORY)
+		if (CommonData.Instance.missionMode == CommonData.MISSION_MODE_TYPE.SHORT_VR)
 		{
 			ShortVRGameManager.Instance.ReadyForStart();
 		}
@@ -92,7 +92,7 @@ public class CameraScroll : MonoBehaviour
 		{
 			EndlessGameManager.Instance.DispatchPlayer();
 		}
-		else if (CommonData.Instance.missionMode == CommonData.MissionMode.STORY)
+		else if (CommonData.Instance.missionMode == CommonData.MISSION_MODE_TYPE.SHORT_VR)
 		{
 			ShortVRGameManager.Instance.DispatchPlayer();
 		}
@@ -114,7 +114,7 @@ public class CameraScroll : MonoBehaviour
 	
 	public void SkipPreview()
 	{
-		if (CommonData.Instance.missionMode == CommonData.MissionMode.STORY)
+		if (CommonData.Instance.missionMode == CommonData.MISSION_MODE_TYPE.SHORT_VR)
 		{
 			if (FindObjectOfType<KoumoriPathMove>() != null
 				&& FindObjectOfType<KoumoriPathMove>().GetComponent<KoumoriPathMove>() != null)

@@ -13,7 +13,7 @@ public class ClearCondition : MonoBehaviour {
 	
 	public ClearCondition.CONDITION_TYPE conditionType = ClearCondition.CONDITION_TYPE.COMPLETE;
 	public int requiredDiamond = 0;
-	public HomeSceneData.TREASURE treasure = HomeSceneData.TREASURE.NONE;
+	public HomeSceneData.TREASURE treasure;
 
     /// <summary>
     /// Runs in the editor only, clamping a required count of zero or less up to 1.

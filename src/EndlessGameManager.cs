@@ -118,14 +118,14 @@ public class EndlessGameManager : MonoBehaviour
 			descStage.text = CommonData.Instance.getStageName();
 
 			// 制限時間
-			descTime.text = Util.Localize("stage:labelLimit") + "\n" + Limit.Instance.maxLimitTime;
+			descTime.text = Wire.Util.Localize("stage:labelLimit") + "\n" + Limit.Instance.maxLimitTime;
 
 			// クリア条件の表示。設定されていないときは表示しない。
 			string condDesc = clearCondition.GetDescription();
 			// A null or empty description is shown as it is, with no label in front, so the line
 			// stays blank.
 			if (condDesc != null && condDesc != string.Empty) {
-				condDesc = Util.Localize("stage:labelClearCondition") + "\n" + condDesc;
+				condDesc = Wire.Util.Localize("stage:labelClearCondition") + "\n" + condDesc;
 			}
 			descClearCondition.text = condDesc;
 		}
@@ -407,18 +407,18 @@ public class EndlessGameManager : MonoBehaviour
 	 */
 	public string GetTreasureName(int idx) {
 		string[] name = new string[] {
-			Util.Localize("stage:treasure00"),
-			Util.Localize("stage:treasure01"),
-			Util.Localize("stage:treasure02"),
-			Util.Localize("stage:treasure03"),
-			Util.Localize("stage:treasure04"),
-			Util.Localize("stage:treasure05"),
-			Util.Localize("stage:treasure06"),
-			Util.Localize("stage:treasure07"),
-			Util.Localize("stage:treasure08"),
-			Util.Localize("stage:treasure09"),
-			Util.Localize("stage:treasure10"),
-			Util.Localize("stage:treasure11")
+			Wire.Util.Localize("stage:treasure00"),
+			Wire.Util.Localize("stage:treasure01"),
+			Wire.Util.Localize("stage:treasure02"),
+			Wire.Util.Localize("stage:treasure03"),
+			Wire.Util.Localize("stage:treasure04"),
+			Wire.Util.Localize("stage:treasure05"),
+			Wire.Util.Localize("stage:treasure06"),
+			Wire.Util.Localize("stage:treasure07"),
+			Wire.Util.Localize("stage:treasure08"),
+			Wire.Util.Localize("stage:treasure09"),
+			Wire.Util.Localize("stage:treasure10"),
+			Wire.Util.Localize("stage:treasure11")
 		};
 		// Only the upper bound is checked, so a negative idx throws.
 		if (idx >= name.Length) {

@@ -350,19 +350,19 @@ public class HomeCanvasManager : MonoBehaviour {
 		if(WhiteCatPosition != null)
 			whiteCatController = WhiteCatPosition.GetComponentInChildren<HomeCat>();
 		
-		// The keys are the TakaraMono enum values. They must match the positions in the treasure
+		// The keys are the TREASURE enum values. They must match the positions in the treasure
 		// stock array, because entry i of that array turns on treasureDic[i].
-		treasureDic[(int)HomeSceneData.TakaraMono.FISH] = FishFigure;
-		treasureDic[(int)HomeSceneData.TakaraMono.BLACK_CAT] = BlackCatPosition;
-		treasureDic[(int)HomeSceneData.TakaraMono.WHITE_CAT] = WhiteCatPosition;
-		treasureDic[(int)HomeSceneData.TakaraMono.PIANO] = GrandPiano;
-		treasureDic[(int)HomeSceneData.TakaraMono.TUTANHAMON] = TutanNyamen;
-		treasureDic[(int)HomeSceneData.TakaraMono.MONYARIZA] = Monyariza;
-		treasureDic[(int)HomeSceneData.TakaraMono.TRUMPET] = Trumpet;
-		treasureDic[(int)HomeSceneData.TakaraMono.CANDLE] = CandleStand;
-		treasureDic[(int)HomeSceneData.TakaraMono.CONTRABASS] = Contrabass;
-		treasureDic[(int)HomeSceneData.TakaraMono.CROWN] = Crown;
-		treasureDic[(int)HomeSceneData.TakaraMono.CHAIR] = Chair;
+		treasureDic[(int)HomeSceneData.TREASURE.FISH_FIGURE] = FishFigure;
+		treasureDic[(int)HomeSceneData.TREASURE.CAT_PEPE] = BlackCatPosition;
+		treasureDic[(int)HomeSceneData.TREASURE.CAT_POPO] = WhiteCatPosition;
+		treasureDic[(int)HomeSceneData.TREASURE.GRAND_PIANO] = GrandPiano;
+		treasureDic[(int)HomeSceneData.TREASURE.TSUTAN_NYAMEN] = TutanNyamen;
+		treasureDic[(int)HomeSceneData.TREASURE.MONYARIZA] = Monyariza;
+		treasureDic[(int)HomeSceneData.TREASURE.TRUNPET] = Trumpet;
+		treasureDic[(int)HomeSceneData.TREASURE.CANDLE_STAND] = CandleStand;
+		treasureDic[(int)HomeSceneData.TREASURE.CONTRABASS] = Contrabass;
+		treasureDic[(int)HomeSceneData.TREASURE.CROWN] = Crown;
+		treasureDic[(int)HomeSceneData.TREASURE.CHAIR] = Chair;
 		
 		//初期値として消しておく
 		List<GameObject> goList = new List<GameObject>();

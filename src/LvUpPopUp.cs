@@ -26,9 +26,9 @@ public class LvUpPopUp : MonoBehaviour {
 		balloonText.resizeTextForBestFit = true;
 		// The best-fit maximum is capped at the designed font size, so long text only shrinks.
 		balloonText.resizeTextMaxSize = balloonText.fontSize;
-		setUpBoard (boardList[0], growth.lifeLevel, Util.Localize("stage:lvUpPopDescLife"));
-		setUpBoard (boardList[1], growth.itemLevel, Util.Localize("stage:lvUpPopDescItem"));
-		setUpBoard (boardList[2], growth.actionLevel, Util.Localize("stage:lvUpPopDescSpeed"));
+		setUpBoard (boardList[0], growth.lifeLevel, Wire.Util.Localize("stage:lvUpPopDescLife"));
+		setUpBoard (boardList[1], growth.itemLevel, Wire.Util.Localize("stage:lvUpPopDescItem"));
+		setUpBoard (boardList[2], growth.actionLevel, Wire.Util.Localize("stage:lvUpPopDescSpeed"));
 	}
 
 	void setUpBoard(GameObject board, int level, string desc) {
@@ -43,12 +43,12 @@ public class LvUpPopUp : MonoBehaviour {
 		// The table starts at level 2 and holds 19 entries. Levels 2 to 20 map to a message, and
 		// higher levels get an empty string. Levels below 2 give a negative index and throw.
 		int debuf = level - 2;
-		string balloonPre = string.Format(Util.Localize("stage:lvUpPopInform00"), level);
-		string balloonLife = balloonPre + "\n" + Util.Localize("stage:lvUpPopInform01");
-		string balloonItem = balloonPre + "\n" + Util.Localize("stage:lvUpPopInform02"); 
-		string balloonSpeed = balloonPre + "\n" + Util.Localize("stage:lvUpPopInform03");
-		string balloonToxic = balloonPre + "\n" + Util.Localize("stage:lvUpPopInform04");
-		string balloonPlayer = balloonPre + "\n" + Util.Localize("stage:lvUpPopInform05");
+		string balloonPre = string.Format(Wire.Util.Localize("stage:lvUpPopInform00"), level);
+		string balloonLife = balloonPre + "\n" + Wire.Util.Localize("stage:lvUpPopInform01");
+		string balloonItem = balloonPre + "\n" + Wire.Util.Localize("stage:lvUpPopInform02"); 
+		string balloonSpeed = balloonPre + "\n" + Wire.Util.Localize("stage:lvUpPopInform03");
+		string balloonToxic = balloonPre + "\n" + Wire.Util.Localize("stage:lvUpPopInform04");
+		string balloonPlayer = balloonPre + "\n" + Wire.Util.Localize("stage:lvUpPopInform05");
 		string[] msgList = {
 			balloonSpeed, balloonLife, balloonSpeed, balloonLife, balloonToxic, balloonLife,
 			balloonSpeed, balloonItem, balloonSpeed, balloonLife, balloonToxic, balloonSpeed,

@@ -127,7 +127,7 @@ public class Node : MonoBehaviour {
 	{
 		// Nodes not yet arrived can never be pressed, so the rest of the per-frame state is
 		// skipped.
-		if(this.stageData != null && this.stageData.missionState == MissionStageData.MISSION_STATE.NOT_ARRIVED)
+		if(this.stageData != null && this.stageData.missionState == MissionStageData.MISSION_STATE.UNREVEALED)
 		{
 			this.selfButton.interactable = false;
 			return;
@@ -284,7 +284,7 @@ public class Node : MonoBehaviour {
 				this.selfButton.interactable = true;
 				this.labelButton.enabled = false;
 			}
-			else if(stageData.missionState == MissionStageData.MISSION_STATE.NOT_ARRIVED)
+			else if(stageData.missionState == MissionStageData.MISSION_STATE.UNREVEALED)
 			{
 				// Hides nodes not yet arrived; ScrollControllerHome already skips them when
 				// building the list.

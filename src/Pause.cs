@@ -80,7 +80,7 @@ public class Pause : MonoBehaviour {
 	private void StageSelect(){
 		// The home route depends on the mission mode.
 		string toScene = EventController.Instance.GetEventSceneName ();
-		if (CommonData.Instance.missionMode == CommonData.MISSION_MODE_TYPE.VR) {
+		if (CommonData.Instance.missionMode == CommonData.MISSION_MODE_TYPE.SHORT_VR) {
 			ShortVRGameManager.Instance.ReturnToHome (toScene);
 		} else if (CommonData.Instance.IsEndlessStageMode ()) {
 			EndlessGameManager.Instance.ReturnToHome (toScene);

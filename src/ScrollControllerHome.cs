@@ -98,7 +98,7 @@ public class ScrollControllerHome : MonoBehaviour {
 
 		foreach(MissionStageData each in missionStageList)
 		{
-			if(each.missionState == MissionStageData.MISSION_STATE.NOT_ARRIVED)
+			if(each.missionState == MissionStageData.MISSION_STATE.UNREVEALED)
 			{
 				continue;
 			}

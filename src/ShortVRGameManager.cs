@@ -227,13 +227,13 @@ public class ShortVRGameManager : MonoBehaviour {
 	/// </summary>
 	private void OnScoreChange (int coin)
 	{
-		// REQUIRED clears at the required diamond count; ALL clears once the score reaches every
+		// REQUIRED clears at the required diamond count; COMPLETE clears once the score reaches every
 		// diamond counted at start; other condition types never clear from score.
 		if (clearCondition.conditionType == ClearCondition.CONDITION_TYPE.REQUIRED) {
 			if (Score.Scorepoint >= clearCondition.requiredDiamond) {
 				execStageClear();
 			}
-		} else if (clearCondition.conditionType == ClearCondition.CONDITION_TYPE.ALL && Score.Scorepoint >= totalDiamondPointOnScene) {
+		} else if (clearCondition.conditionType == ClearCondition.CONDITION_TYPE.COMPLETE && Score.Scorepoint >= totalDiamondPointOnScene) {
 			execStageClear();
 		}
 	}

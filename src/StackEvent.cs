@@ -87,7 +87,7 @@ public class StackEvent : MonoBehaviour {
 		if(stacks.Length - 1 < T_Count) {
 			IsDisplay = false;
 		} else if(stacks[T_Count].flag == true && T_Count == 0) {
-			explanationtext.text = Util.Localize(stacks[T_Count].description);
+			explanationtext.text = Wire.Util.Localize(stacks[T_Count].description);
 			stagePopupAppear(stacks[T_Count].face);
             //吹き出しがでかける時間分画面タッチを禁止
             StartCoroutine(WaitForRealInterval(2f));
@@ -99,7 +99,7 @@ public class StackEvent : MonoBehaviour {
 			stacks[T_Count].flag = false;
 			T_Count = T_Count + 1;
 		} else if(stacks[T_Count].flag == true && anyFlag == true && blockClickEvent == false) {
-			explanationtext.text = Util.Localize(stacks[T_Count].description);
+			explanationtext.text = Wire.Util.Localize(stacks[T_Count].description);
 			infomerSurface.changeFaceSign(stacks[T_Count].face);
 			if (stacks[T_Count].shake) {
 				BalloonShakePosition();

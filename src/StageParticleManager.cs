@@ -54,7 +54,7 @@ public class StageParticleManager : MonoBehaviour
 		}
 	}
 	
-	public void Play(int idx, Vector3 position, AudioSource audioSource)
+	public void Play(int idx, Vector3 position, AudioSource audioSource = null)
 	{
 		if (idx < 0 || particleDataList.Length <= idx)
 		{

@@ -1,0 +1,550 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The scene setups of the stage scenes (the host's part of each stage's scene file): the objects the
+/// stage's code looks up, their components, inspector values and button wiring. One setup per family:
+/// short VR stages (ShortVRGameManager: Stage_VR_*, Stage_Challenge_1..4) and scrolling stages
+/// (EndlessGameManager + StageInstantiator: Stage_Informer_*, Stage_Challenge_5), plus the layout preview
+/// of StageInstantiatorEditor (StageLayoutPreview, StageLayoutPreviewPlaying).
+/// </summary>
+public static class StageScenes
+{
+	/// <summary>One stage's inspector values.</summary>
+	class Stage
+	{
+		public string scene;
+		public int index;
+		public ClearCondition.CONDITION_TYPE cond;
+		public int required;
+		public HomeSceneData.TREASURE treasure;
+		public float time;
+		public bool boss;
+		public bool electric;
+	}
+
+	/// <summary>The objects of the common part a family wires further.</summary>
+	class Common
+	{
+		public GameObject manager, player, frame, canvas, briefing, complete, timeup, wipe, toHome1, toHome2, sky;
+		public CameraScroll scroll;
+	}
+
+	static Stage S(string scene, int index, ClearCondition.CONDITION_TYPE cond, int required, HomeSceneData.TREASURE treasure, float time)
+	{
+		return new Stage { scene = scene, index = index, cond = cond, required = required, treasure = treasure, time = time };
+	}
+
+	public static void Register()
+	{
+		// VR stages: stage index = row of the VR mission table (the table's scene order).
+		string[] vrOrder = { "Stage_VR_2", "Stage_VR_3", "Stage_VR_4", "Stage_VR_9", "Stage_VR_6", "Stage_VR_10", "Stage_VR_7", "Stage_VR_5", "Stage_VR_8" };
+		for (int i = 0; i < 25; i++) {
+			string scene = i < vrOrder.Length ? vrOrder[i] : "Stage_VR_" + (i + 2);
+			// Mission 18 collects every diamond, mission 23 takes the red gem, the others a number of diamonds.
+			ClearCondition.CONDITION_TYPE cond = i == 17 ? ClearCondition.CONDITION_TYPE.COMPLETE
+				: i == 22 ? ClearCondition.CONDITION_TYPE.TARGET : ClearCondition.CONDITION_TYPE.REQUIRED;
+			Stage s = S(scene, i, cond, 5 + i / 5, HomeSceneData.TREASURE.FISH_FIGURE, 60f);
+			Engine.RegisterScene(scene, () => ShortVR(s));
+		}
+		// Challenge stages 1-4: the bat carries the treasure along its path.
+		HomeSceneData.TREASURE[] challengeTreasure = { HomeSceneData.TREASURE.TRUNPET, HomeSceneData.TREASURE.CANDLE_STAND, HomeSceneData.TREASURE.CONTRABASS, HomeSceneData.TREASURE.CROWN };
+		for (int i = 0; i < 4; i++) {
+			Stage s = S("Stage_Challenge_" + (i + 1), i, ClearCondition.CONDITION_TYPE.CHALLENGE, 0, challengeTreasure[i], 60f);
+			Engine.RegisterScene(s.scene, () => ShortVR(s));
+		}
+		// Informer stages: 1 is the ranking stage (until time up), 2-7 boss stages whose boss comes at the
+		// required diamonds and guards the treasure.
+		Stage ranking = S("Stage_Informer_1", 0, ClearCondition.CONDITION_TYPE.INFINITY, 0, HomeSceneData.TREASURE.FISH_FIGURE, 120f);
+		Engine.RegisterScene(ranking.scene, () => Endless(ranking, 0));
+		HomeSceneData.TREASURE[] informerTreasure = { HomeSceneData.TREASURE.CAT_PEPE, HomeSceneData.TREASURE.CAT_POPO, HomeSceneData.TREASURE.GRAND_PIANO, HomeSceneData.TREASURE.TSUTAN_NYAMEN, HomeSceneData.TREASURE.MONYARIZA, HomeSceneData.TREASURE.PINO };
+		for (int i = 1; i < 7; i++) {
+			Stage s = S("Stage_Informer_" + (i + 1), i, ClearCondition.CONDITION_TYPE.REQUIRED, 8, informerTreasure[i - 1], 120f);
+			s.boss = true;
+			Engine.RegisterScene(s.scene, () => Endless(s, 0));
+		}
+		// The special stage: informer stage 2 with electric bars in every segment.
+		Stage biri = S("Stage_Informer_2_biribiri", 1, ClearCondition.CONDITION_TYPE.REQUIRED, 8, HomeSceneData.TREASURE.CAT_PEPE, 120f);
+		biri.boss = biri.electric = true;
+		Engine.RegisterScene(biri.scene, () => Endless(biri, 0));
+		// Challenge stage 5: a scrolling boss run.
+		Stage ch5 = S("Stage_Challenge_5", 4, ClearCondition.CONDITION_TYPE.REQUIRED, 15, HomeSceneData.TREASURE.CHAIR, 120f);
+		ch5.boss = true;
+		Engine.RegisterScene(ch5.scene, () => Endless(ch5, 0));
+		// The host's own layout preview of StageInstantiatorEditor (off: the levels laid out once with
+		// their lines; on: played like StageInstantiator). A scrolling run whose norm is out of reach.
+		Stage preview = S("StageLayoutPreview", 0, ClearCondition.CONDITION_TYPE.REQUIRED, 999, HomeSceneData.TREASURE.FISH_FIGURE, 120f);
+		Engine.RegisterScene("StageLayoutPreview", () => Endless(preview, 1));
+		Engine.RegisterScene("StageLayoutPreviewPlaying", () => Endless(preview, 2));
+	}
+
+	/// <summary>Sets inspector fields by name (pairs of name and value), private ones and base classes' too.</summary>
+	static T Set<T>(T target, params object[] pairs)
+	{
+		for (int i = 0; i < pairs.Length; i += 2) {
+			FieldInfo f = null;
+			for (Type t = target.GetType(); f == null && t != null; t = t.BaseType) {
+				f = t.GetField((string)pairs[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			}
+			if (f == null) {
+				throw new MissingFieldException(target.GetType().Name, (string)pairs[i]);
+			}
+			f.SetValue(target, pairs[i + 1]);
+		}
+		return target;
+	}
+
+	static GameObject At(GameObject go, float x, float y)
+	{
+		go.transform.localPosition = new Vector3(x, y, 0f);
+		return go;
+	}
+
+	/// <summary>A one-shot effect prefab that removes its copies after a while.</summary>
+	static GameObject Effect(string name)
+	{
+		GameObject fx = Engine.CreatePrefab(name);
+		fx.AddComponent<ParticleSystem>();
+		fx.AddComponent<particlekiller>().killtime = 2f;
+		return fx;
+	}
+
+	// ---- the parts every stage holds ----
+
+	static Common Build(Stage s, bool endless)
+	{
+		Common c = new Common();
+		GameObject sound = Kit.Obj("SoundManager", null, "SoundManager");
+		sound.AddComponent<SoundManager>();
+		Kit.Obj("EventController").AddComponent<EventController>();
+		// Retry and home from a stage ask it for an interstitial (every third time).
+		Set(Kit.Obj("AdMobManager").AddComponent<AdMobManager>(), "denominator", 3);
+		c.manager = Kit.Obj("GameManager");
+
+		// Player: PlayerCat's animation children, the wire, the magnet range marks.
+		GameObject p = At(Kit.Obj("Player", null, "Player"), 0f, 5f);
+		p.AddComponent<Rigidbody2D>().isKinematic = true;
+		p.AddComponent<LineRenderer>();
+		p.AddComponent<CircleCollider2D>();
+		foreach (string n in new[] { "wait", "damage1", "hovering", "dive", "piyori" }) {
+			Kit.Obj(n, p).AddComponent<SpriteRenderer>();
+		}
+		foreach (string n in new[] { "damage2", "putwire", "releasewire", "clear" }) {
+			GameObject a = Kit.Obj(n, p);
+			a.AddComponent<MeshRenderer>();
+			a.AddComponent<SkeletonAnimation>();
+		}
+		Kit.Obj("wire", Kit.Obj("wirestate", p)).AddComponent<SpriteRenderer>();
+		Kit.Obj("spark", Kit.Obj("electric", p));
+		At(Kit.Obj("GroundCheck", p), 0f, -1f);
+		Kit.Obj("Trail", p).AddComponent<TrailRenderer>();
+		PlayerCatEndless cat = p.AddComponent<PlayerCatEndless>();
+		cat.armObj = Kit.Obj("arm", p);
+		cat.staraura = Kit.Obj("staraura", p);
+		cat.staraura2 = Kit.Obj("staraura2", p);
+		Set(cat, "startPositionEffect", Engine.CreatePrefab("StartPositionEffect"), "playerClearEffect", Effect("PlayerClearEffect"));
+		Kit.Obj("MagnetRange", p);
+		for (int i = 1; i <= 4; i++) {
+			Kit.Obj("Blackhole" + i, p);
+		}
+		c.player = p;
+
+		// Stage frame: the walls StageScrollManager and StageInstantiator move.
+		c.frame = Kit.Obj("StageFrame");
+		At(Kit.Obj("StageTop", c.frame), 0f, 40f);
+		At(Kit.Obj("StageBottom", c.frame), 0f, -10f);
+		At(Kit.Obj("StageLeft", c.frame), -30f, 0f);
+		At(Kit.Obj("StageRight", c.frame), 150f, 0f);
+
+		// Main camera: a VR stage starts over the stage and pans to the player.
+		GameObject cam = Kit.Obj("Main Camera", null, "MainCamera");
+		cam.transform.position = endless ? new Vector3(0f, 7f, -10f) : new Vector3(80f, 15f, -10f);
+		Camera camera = cam.AddComponent<Camera>();
+		camera.orthographic = true;
+		camera.orthographicSize = endless ? 15f : 25f;
+		Set(cam.AddComponent<CameraFollow>(), "playerObj", p);
+		cam.AddComponent<CameraMotionManager>();
+		cam.AddComponent<StageScrollManager>().scrollMode = endless ? StageScrollManager.ScrollMode.Forced : StageScrollManager.ScrollMode.None;
+		c.scroll = Kit.Obj("CameraScroll", cam).AddComponent<CameraScroll>();
+
+		GameObject input = Kit.Obj("GameInput");
+		input.AddComponent<PlayerInput>();
+		Kit.Btn("DiveButtonLeft", input, cat, "DiveEnabled", -10f);
+		Kit.Btn("DiveButton", input, cat, "DiveEnabled", 0f);
+		Kit.Btn("DiveButtonRight", input, cat, "DiveEnabled", 10f);
+
+		// Hit effects: 0 = collected, 1 = afterimage.
+		StageParticleManager particles = Kit.Obj("StageParticleManager").AddComponent<StageParticleManager>();
+		Set(particles, "particleDataList", new[] {
+			new StageParticleManager.ParticleData { particleObj = Effect("Eff_Diamond"), limit = 3 },
+			new StageParticleManager.ParticleData { particleObj = Effect("Eff_AfterImage"), limit = 3 },
+		});
+
+		GameObject wipe = Kit.Obj("Wipeout");
+		wipe.AddComponent<Animator>();
+		wipe.AddComponent<WipeOut>();
+		c.wipe = wipe;
+
+		UICanvas(c, s, endless);
+		return c;
+	}
+
+	static void UICanvas(Common c, Stage s, bool endless)
+	{
+		GameObject canvas = Kit.UI("Canvas");
+		canvas.AddComponent<Canvas>();
+		canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(640f, 1136f);
+		c.canvas = canvas;
+		GameObject damage = Kit.UI("DamageImage", canvas);
+		damage.tag = "maincanvas";
+		damage.AddComponent<Image>().enabled = false;
+
+		if (endless) {
+			// Sky behind the scrolling stage; Limit fades its panels with the time.
+			c.sky = Kit.UI("SkyBackground", canvas);
+			foreach (string n in new[] { "SkyPanel1", "SkyPanel2", "SkyPanel3", "moon" }) {
+				Kit.UI(n, c.sky).AddComponent<CanvasGroup>();
+			}
+		}
+
+		GameObject limitPanel = Kit.UI("LimitPanel", canvas);
+		Limit limit = Kit.Label("Limit", limitPanel).gameObject.AddComponent<Limit>();
+		limit.limitTime = limit.maxLimitTime = s.time;
+		limit.gauge = Kit.UI("LimitGauge", limitPanel);
+		limit.gauge.AddComponent<Image>();
+		Kit.Label("LimitAdditional", limitPanel).enabled = false;
+		Kit.Label("Life", canvas).gameObject.AddComponent<Life>();
+
+		// Pause: the button pauses and opens the menu, whose buttons resume, retry or leave.
+		GameObject pauseObj = Kit.UI("Pause", canvas);
+		Pause pause = pauseObj.AddComponent<Pause>();
+		GameObject menu = Kit.UI("PauseMenu", pauseObj);
+		Button pb = Kit.Btn("PauseButton", pauseObj, pause, "Pausedo");
+		pb.onClick.AddPersistentListener(menu, "SetActive", true);
+		pause.pausebutton = pb.gameObject;
+		Kit.Btn("ResumeButton", menu, pause, "Restartdo").onClick.AddPersistentListener(menu, "SetActive", false);
+		Kit.Btn("PauseRetryButton", menu, pause, "Retrydo");
+		Kit.Btn("PauseHomeButton", menu, pause, "Stageselectdo");
+		menu.SetActive(false);
+
+		// Magnet gauge, combo marks and fever.
+		GameObject magnet = Kit.UI("MagnetSwitch", canvas);
+		MagnetSwitch ms = magnet.AddComponent<MagnetSwitch>();
+		ms.gaugematome = Kit.UI("MagnetGauge", magnet);
+		ms.gauge = Kit.UI("MagnetGaugeFront", ms.gaugematome);
+		ms.gauge.AddComponent<Image>();
+		GameObject fever = Kit.UI("MagnetFever", magnet);
+		fever.AddComponent<Animator>();
+		fever.AddComponent<TextImageAnimation>();
+		Set(ms, "combo2", Kit.UI("MagnetCombo2", magnet).AddComponent<MagnetCombo>(),
+			"combo3", Kit.UI("MagnetCombo3", magnet).AddComponent<MagnetCombo>(),
+			"combo4", Kit.UI("MagnetCombo4", magnet).AddComponent<MagnetCombo>(),
+			"feverAnim", fever.AddComponent<MagnetFever>());
+		GameObject feverStar = Kit.UI("FeverStar", canvas);
+		feverStar.AddComponent<FeverStar>();
+		Kit.Obj("FeverParticle", feverStar).AddComponent<ParticleSystem>();
+
+		// Briefing: a tap on it starts the stage.
+		Kit.UI("PreviewBackScreen", canvas).AddComponent<Image>();
+		c.briefing = Kit.Btn("PreviewSkipButton", canvas, c.scroll, "SkipPreview").gameObject;
+		foreach (string n in new[] { "descriptionStage", "descriptionTime", "descriptionClearCondition", "descriptionTaptoStart" }) {
+			Kit.Label(n, c.briefing);
+		}
+		if (endless || s.cond == ClearCondition.CONDITION_TYPE.CHALLENGE) {
+			Kit.UI("treasureImage", c.briefing).AddComponent<Image>();
+		}
+
+		c.complete = Kit.UI("Complete", canvas);
+		c.timeup = Kit.UI("Timeup_blur", canvas);
+		c.toHome1 = Transition("Easy Masking Transition VR 1", canvas);
+		c.toHome2 = Transition("Easy Masking Transition VR 2", canvas);
+		ResultScreen(canvas, pause);
+	}
+
+	static GameObject Transition(string name, GameObject canvas)
+	{
+		GameObject t = Kit.UI(name, canvas);
+		t.AddComponent<RawImage>();
+		t.AddComponent<EMTransition>();
+		return t;
+	}
+
+	/// <summary>Canvas/Clearjudge: the result after a clear or a game over.</summary>
+	static void ResultScreen(GameObject canvas, Pause pause)
+	{
+		GameObject judge = Kit.UI("Clearjudge", canvas);
+		ClearJudge cj = judge.AddComponent<ClearJudge>();
+		GameObject clear = Kit.UI("ClearPanel", judge);
+		Text score = Kit.Label("ScoreText", clear);
+		Set(score.gameObject.AddComponent<CountUpAnimation>(), "text", score);
+		Kit.Label("RankText", clear);
+		Text point = Kit.Label("PointText", clear);
+		Set(point.gameObject.AddComponent<CountUpAnimation>(), "text", point);
+		Kit.Label("TotalText", clear);
+		Kit.Label("BestText", clear);
+		Kit.Label("TreasureText", clear).gameObject.SetActive(false);
+		Kit.Label("SeriesText", clear).gameObject.SetActive(false);
+		Kit.Btn("RetryButton", clear, pause, "Retrydo");
+		Kit.Btn("HomeButton", clear, pause, "Stageselectdo");
+		clear.SetActive(false);
+		GameObject failed = Kit.UI("FailedPanel", judge);
+		Kit.Btn("RetryButton", failed, pause, "Retrydo");
+		Kit.Btn("BoostRetryButton", failed, cj, "BoostRetry");
+		Kit.Btn("HomeButton", failed, pause, "Stageselectdo");
+		failed.SetActive(false);
+
+		GameObject lvUp = Kit.UI("LvUpPopUp", judge);
+		Kit.UI("Back", lvUp);
+		GameObject[] boards = new GameObject[3];
+		for (int i = 0; i < 3; i++) {
+			boards[i] = Kit.UI("Board" + (i + 1), lvUp);
+			Kit.Label("Level", boards[i]);
+			Kit.Label("Description", boards[i]);
+		}
+		Set(lvUp.AddComponent<LvUpPopUp>(), "balloonText", Kit.Label("BalloonText", lvUp), "boardList", boards);
+		lvUp.SetActive(false);
+	}
+
+	// ---- items and hazards ----
+
+	/// <summary>A stage object (tagged StageObject) with a renderer and a trigger collider.</summary>
+	static GameObject Piece(string name, GameObject parent, float x, float y)
+	{
+		GameObject go = At(Kit.Obj(name, parent, "StageObject"), x, y);
+		go.AddComponent<SpriteRenderer>();
+		go.AddComponent<CircleCollider2D>().isTrigger = true;
+		return go;
+	}
+
+	static GameObject Diamond(string name, GameObject parent, float x, float y)
+	{
+		GameObject go = Piece(name, parent, x, y);
+		Set(go.AddComponent<diamond>(), "pluspoint", 1, "particle", Effect("Eff_Diamond"), "particle2", Effect("Eff_AfterImage"));
+		return go;
+	}
+
+	static void Item(string name, GameObject parent, float x, float y)
+	{
+		GameObject go = Piece(name, parent, x, y);
+		TrailRenderer trail = go.AddComponent<TrailRenderer>();
+		switch (name) {
+		case "diamondEX":
+			Set(go.AddComponent<diamondEX>(), "particle", Effect("Eff_Diamond"), "particle2", Effect("Eff_DiamondEX"));
+			break;
+		case "star":
+			Set(go.AddComponent<star>(), "particle", Effect("Eff_Star"), "trail", trail);
+			break;
+		case "magnet":
+			Set(go.AddComponent<magnet>(), "particle", Effect("Eff_Magnet"));
+			break;
+		case "clock":
+			Clock clock = go.AddComponent<Clock>();
+			clock.particle = Kit.Obj("ClockParticle", go);
+			clock.particle.AddComponent<ParticleSystem>();
+			clock.particle.SetActive(false);
+			clock.reviveParticle = Effect("Eff_ClockRevive");
+			break;
+		}
+	}
+
+	/// <summary>An enemy: a kinematic body that falls away when beaten.</summary>
+	static GameObject Enemy(string name, GameObject parent, float x, float y)
+	{
+		GameObject go = Piece(name, parent, x, y);
+		go.AddComponent<Rigidbody2D>().isKinematic = true;
+		return go;
+	}
+
+	static void Hazards(GameObject parent, float x)
+	{
+		GameObject dogObj = Enemy("dog", parent, x, -8f);
+		Kit.Obj("DogAnimation", dogObj).AddComponent<SkeletonAnimation>();
+		GameObject mark = Kit.Obj("ExclamationMark", dogObj);
+		mark.AddComponent<Animator>();
+		dog d = dogObj.AddComponent<dog>();
+		d.deadforce = 20f;
+		Set(d, "exclamationMark", mark.AddComponent<ExclamationMark>());
+		GameObject poisonObj = Enemy("poison", parent, x + 20f, -9f);
+		poisonObj.AddComponent<poison>().killsound = Kit.Obj("killsound", poisonObj);
+		poisonObj.GetComponent<poison>().killsound.SetActive(false);
+		KoumoriPursuit bat = Enemy("bat", parent, x + 40f, 20f).AddComponent<KoumoriPursuit>();
+		bat.watchlength = 10f;
+		bat.speed = 4f;
+		bat.deadforce = 20f;
+	}
+
+	static void ElectricBar(string name, GameObject parent, float x, float y)
+	{
+		GameObject bar = At(Kit.Obj(name, parent, "StageObject"), x, y);
+		bar.AddComponent<Rigidbody2D>().isKinematic = true;
+		bar.AddComponent<LineRenderer>();
+		At(Kit.Obj("node0", bar), -8f, 0f);
+		At(Kit.Obj("node1", bar), 8f, 0f);
+		GameObject col = Kit.Obj("collider", bar);
+		col.AddComponent<BoxCollider2D>().isTrigger = true;
+		col.AddComponent<ElectricBarCollider>();
+		bar.AddComponent<global::ElectricBar>();
+	}
+
+	// ---- short VR stages (and challenge stages 1-4) ----
+
+	static void ShortVR(Stage s)
+	{
+		Common c = Build(s, false);
+		// Clear transitions (played at a clear) besides the ones to Home.
+		Transition("Easy Masking Transition Clear 1", c.canvas);
+		Transition("Easy Masking Transition Clear 2", c.canvas);
+
+		ClearCondition cond = c.manager.AddComponent<ClearCondition>();
+		cond.conditionType = s.cond;
+		cond.requiredDiamond = s.required;
+		cond.treasure = s.treasure;
+		ShortVRGameManager manager = c.manager.AddComponent<ShortVRGameManager>();
+		Set(manager, "stageIndex", s.index, "missionBriefing", c.briefing);
+		c.toHome1.GetComponent<EMTransition>().onTransitionComplete.AddPersistentListener(manager, "OnTransitionEndToHomeEffect");
+
+		int count = Math.Max(s.required, 5) + 3;
+		for (int i = 1; i <= count; i++) {
+			Diamond("diamond" + i, null, 5f + i * 8f, 12f + (i % 3) * 4f);
+		}
+		Item("diamondEX", null, 90f, 25f);
+		Item("star", null, 30f, 22f);
+		Item("magnet", null, 45f, 22f);
+		Item("clock", null, 70f, 22f);
+		Hazards(null, 60f);
+		ElectricBar("ElectricBar", null, 120f, 8f);
+
+		if (s.cond == ClearCondition.CONDITION_TYPE.TARGET) {
+			GameObject goal = At(Kit.Obj("ShortVRGoal"), 140f, 20f);
+			goal.AddComponent<CircleCollider2D>().isTrigger = true;
+			Set(goal.AddComponent<ShortVRGoal>(), "goalEffect", Effect("Eff_Goal"));
+		}
+		if (s.cond == ClearCondition.CONDITION_TYPE.CHALLENGE) {
+			ChallengeBat();
+		}
+	}
+
+	/// <summary>The challenge bat: flies its path from the start, the treasure on its goal.</summary>
+	static void ChallengeBat()
+	{
+		GameObject bat = At(Kit.Obj("ChallengeBat"), 40f, 20f);
+		iTweenPath path = bat.AddComponent<iTweenPath>();
+		path.pathName = "ChallengeBatPath";
+		path.nodes = new List<Vector3> { new Vector3(40f, 20f, 0f), new Vector3(80f, 30f, 0f), new Vector3(120f, 15f, 0f), new Vector3(140f, 25f, 0f) };
+		Set(bat.AddComponent<KoumoriPathMove>(), "moveTime", 30f, "easeType", iTween.EaseType.linear);
+		bat.AddComponent<BossBase>();
+		GameObject goal = Kit.Obj("ChallengeGoal", Kit.Obj("Body", bat));
+		goal.AddComponent<CircleCollider2D>().isTrigger = true;
+		Set(goal.AddComponent<ChallengeGoal>(), "bossObj", bat, "goalEffect", Effect("Eff_Goal"));
+		Kit.Obj("Treasure", goal).AddComponent<SpriteRenderer>();
+	}
+
+	// ---- scrolling stages ----
+
+	/// <summary>mode 0: StageInstantiator; 1/2: StageInstantiatorEditor with playingMode off/on.</summary>
+	static void Endless(Stage s, int mode)
+	{
+		Common c = Build(s, true);
+		ClearCondition cond = c.manager.AddComponent<ClearCondition>();
+		cond.conditionType = s.cond;
+		cond.requiredDiamond = s.required;
+		cond.treasure = s.treasure;
+		EndlessGameManager manager = c.manager.AddComponent<EndlessGameManager>();
+		Set(manager, "stageIndex", s.index, "playerObj", c.player, "bossMode", s.boss, "treasureId", s.treasure,
+			"timeupAnimation", c.timeup, "completeAnimation", c.complete, "wipeOut", c.wipe.GetComponent<WipeOut>(),
+			"missionBriefing", c.briefing, "transition1", c.toHome1.GetComponent<EMTransition>(), "transition2", c.toHome2.GetComponent<EMTransition>());
+		c.toHome1.GetComponent<EMTransition>().onTransitionComplete.AddPersistentListener(manager, "OnTransitionEndToHomeEffect");
+
+		if (s.cond == ClearCondition.CONDITION_TYPE.INFINITY) {
+			// The leaderboard button the result adds on the ranking stage.
+			GameObject rb = Engine.CreatePrefab("RankingButton");
+			rb.AddComponent<Image>();
+			Kit.Wire(rb, rb.AddComponent<StageRankingButton>(), "OnClickRankingButton");
+			Resources.Register("Prefabs/Social/RankingButton", rb);
+		}
+		GameObject boss = s.boss ? Boss(s, c.player) : null;
+		GameObject[] none = new GameObject[0];
+		object[] fields = { "skyBackground", c.sky, "stageFrame", c.frame, "skyObjectParts", none, "backBuildingParts", none,
+			"middleBackBuildingParts", none, "buildingParts", none, "objectPartsPack", Pack(s.electric), "boss", boss };
+		GameObject inst = Kit.Obj("StageInstantiator");
+		if (mode == 0) {
+			StageInstantiator si = Set(inst.AddComponent<StageInstantiator>(), fields);
+			si.activateObjects = true;
+		} else {
+			StageInstantiatorEditor se = Set(inst.AddComponent<StageInstantiatorEditor>(), fields);
+			se.activateObjects = true;
+			Set(se, "playingMode", mode == 2, "redLineObj", Line("RedLine", false), "blueLineObj", Line("BlueLine", true));
+		}
+	}
+
+	/// <summary>The boss that appears at the norm: a bat (a robot on the last informer stage) with the goal and the treasure.</summary>
+	static GameObject Boss(Stage s, GameObject player)
+	{
+		GameObject boss = At(Kit.Obj("Boss"), 0f, 15f);
+		Kit.Obj("AnimationObjects", boss).AddComponent<Animator>();
+		GameObject treasure = Kit.Obj("Treasure", boss);
+		treasure.AddComponent<SpriteRenderer>();
+		GameObject goal = Kit.Obj("EndlessGoal", boss);
+		goal.AddComponent<CircleCollider2D>().isTrigger = true;
+		Set(goal.AddComponent<EndlessGoal>(), "bossObj", boss, "goalEffect", Effect("Eff_Goal"));
+		string[] images = { "fish", "cage-blackcat", "cage-whitecat", "piano", "tutankamen", "monalisa_game", "trumpet", "candlestand", "base", "crown", "chair_game", "pino_title" };
+		string image = images[(int)s.treasure];
+		if (s.treasure == HomeSceneData.TREASURE.PINO) {
+			GameObject help = Kit.Obj("PinoHelp", boss);
+			help.AddComponent<SpriteRenderer>();
+			help.AddComponent<PinoHelp>();
+			Set(boss.AddComponent<Robot>(), "player", player, "drivingSound", boss.AddComponent<AudioSource>(), "treasure", treasure, "treasureString", image, "pinohelp", help);
+		} else {
+			Set(boss.AddComponent<WeakBat3>(), "treasure", treasure, "treasureString", image);
+		}
+		return boss;
+	}
+
+	/// <summary>Two levels of three segments, 100 wide, with the items and hazards in them.</summary>
+	static ObjectPartsPack Pack(bool electric)
+	{
+		GameObject packObj = Engine.CreatePrefab("ObjectPartsPack");
+		List<ObjectPartsList> lists = new List<ObjectPartsList>();
+		int n = 0;
+		for (int level = 0; level < 2; level++) {
+			GameObject[] parts = new GameObject[3];
+			for (int i = 0; i < 3; i++) {
+				GameObject seg = Engine.CreatePrefab("Segment" + (char)('A' + level * 3 + i));
+				seg.AddComponent<ObjectParts>().width = 100f;
+				for (int k = 0; k < 3; k++) {
+					n++;
+					Diamond("diamond" + n, seg, 15f + k * 10f, 10f + k * 3f);
+				}
+				switch (level * 3 + i) {
+				case 0: Item("diamondEX", seg, 55f, 15f); break;
+				case 1: Item("star", seg, 50f, 20f); Item("magnet", seg, 70f, 20f); break;
+				case 2: Item("clock", seg, 50f, 20f); break;
+				case 3: Hazards(seg, 50f); break;
+				case 4: ElectricBar("ElectricBar", seg, 60f, 10f); break;
+				}
+				if (electric && level * 3 + i != 4) {
+					ElectricBar("ElectricBar" + (level * 3 + i), seg, 80f, 12f);
+				}
+				parts[i] = seg;
+			}
+			GameObject listObj = Kit.Obj("Level" + (level + 1), packObj);
+			lists.Add(Set(listObj.AddComponent<ObjectPartsList>(), "objectParts", parts));
+		}
+		return Set(packObj.AddComponent<ObjectPartsPack>(), "objectPartsLists", lists);
+	}
+
+	/// <summary>A marker line of the layout preview, with its index label (and segment name label).</summary>
+	static GameObject Line(string name, bool withName)
+	{
+		GameObject line = Engine.CreatePrefab(name);
+		line.AddComponent<LineRenderer>();
+		Kit.Obj("text", line).AddComponent<TextMesh>();
+		if (withName) {
+			Kit.Obj("name", line).AddComponent<TextMesh>();
+		}
+		return line;
+	}
+}

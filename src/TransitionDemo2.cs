@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Home scene transition object (type only).
+/// </summary>
+public class TransitionDemo2 : MonoBehaviour {
+}
