@@ -91,11 +91,10 @@ public static class HomeScenes
 		Kit.Label("CurrencyText", Kit.UI("Currency", canvas));
 
 		GameObject bp = Kit.UI("BalloonPosition", canvas);
-		Image balloon = Img("Balloon", bp);
-		Set(balloon.gameObject.AddComponent<Balloon>(), "balloonType", Sprites("balloon", 2));
+		Set(Img("Balloon", bp).gameObject.AddComponent<Balloon>(), "balloonType", Sprites("balloon", 2));
 		Kit.Label("InfomerDescription", bp);
 		foreach (string n in new[] { "Infomer", "InfomerTutorial" }) {
-			Set(Img(n, canvas).gameObject.AddComponent<Infomer>(), "infomerSign", Sprites("infomer", 5));
+			Set(Img(n, canvas).gameObject.AddComponent<Infomer>(), "infomerSign", Sprites("infomer", 6));
 		}
 		GameObject tutorial = Kit.UI("BalloonPositionTutorial", canvas);
 		tutorial.AddComponent<BalloonTutorial>();
@@ -161,11 +160,10 @@ public static class HomeScenes
 		ad.kakurituBunbo = 2;
 		ad.rewardDiamondBaseValue = 10;
 		Set(ad, "playButton", Kit.Btn("TVPlayButton", tv, ad, "PlayAd"));
-		GameObject tweet = Kit.UI("TweetButton", tv);
-		WebTwitter wt = tweet.AddComponent<WebTwitter>();
-		wt.playButton = tweet;
-		Kit.Wire(tweet, wt, "OnClickButton");
-		Set(ad, "webTwitterButton", tweet);
+		// WebTwitter stays active to get the focus back after the tweet: it sits on the TV, not on its button
+		WebTwitter wt = tv.AddComponent<WebTwitter>();
+		wt.playButton = Kit.Btn("TweetButton", tv, wt, "OnClickButton").gameObject;
+		Set(ad, "webTwitterButton", wt.playButton);
 		GameObject reward = Kit.UI("TVReward", tv);
 		Set(ad, "rewardAnimator", reward.AddComponent<Animator>());
 		Set(ad, "rewardAmountText", Kit.Label("RewardAmountText", reward));

@@ -60,6 +60,11 @@ public static class Program
 			}
 			Engine.Step(Frame);
 			break;
+		case "type":
+			InputField field = Named(w[1]).Select(g => g.GetComponent<InputField>()).FirstOrDefault(f => f != null);
+			if (field == null) Console.WriteLine("no active input field named " + w[1]);
+			else field.text = string.Join(" ", w.Skip(2));
+			break;
 		case "touch":
 			Touch(w[1]);
 			Engine.Step(Frame);
@@ -88,7 +93,7 @@ public static class Program
 		case "quit":
 			return false;
 		default:
-			Console.WriteLine("commands: wait S | tap [NAME [N] | X Y] | touch NAME | back | answer yes|no | show [NAME] | prefs | load SCENE | quit");
+			Console.WriteLine("commands: wait S | tap [NAME [N] | X Y] | type NAME TEXT | touch NAME | back | answer yes|no | show [NAME] | prefs | load SCENE | quit");
 			break;
 		}
 		return !Engine.QuitRequested;

@@ -24,6 +24,7 @@ public static class StageScenes
 		public float time;
 		public bool boss;
 		public bool electric;
+		public bool rival;
 	}
 
 	/// <summary>The objects of the common part a family wires further.</summary>
@@ -64,6 +65,8 @@ public static class StageScenes
 		for (int i = 1; i < 7; i++) {
 			Stage s = S("Stage_Informer_" + (i + 1), i, ClearCondition.CONDITION_TYPE.REQUIRED, 8, informerTreasure[i - 1], 120f);
 			s.boss = true;
+			// On missions 5 and 7 a rival shows up at the goal (EndlessGoal and StackEvent).
+			s.rival = i == 4 || i == 6;
 			Engine.RegisterScene(s.scene, () => Endless(s, 0));
 		}
 		// The special stage: informer stage 2 with electric bars in every segment.
@@ -103,12 +106,18 @@ public static class StageScenes
 		return go;
 	}
 
+	/// <summary>The effect prefabs of the scene being built, one of each name.</summary>
+	static Dictionary<string, GameObject> effects;
+
 	/// <summary>A one-shot effect prefab that removes its copies after a while.</summary>
 	static GameObject Effect(string name)
 	{
-		GameObject fx = Engine.CreatePrefab(name);
-		fx.AddComponent<ParticleSystem>();
-		fx.AddComponent<particlekiller>().killtime = 2f;
+		GameObject fx;
+		if (!effects.TryGetValue(name, out fx)) {
+			fx = effects[name] = Engine.CreatePrefab(name);
+			fx.AddComponent<ParticleSystem>();
+			fx.AddComponent<particlekiller>().killtime = 2f;
+		}
 		return fx;
 	}
 
@@ -117,12 +126,17 @@ public static class StageScenes
 	static Common Build(Stage s, bool endless)
 	{
 		Common c = new Common();
+		effects = new Dictionary<string, GameObject>();
 		GameObject sound = Kit.Obj("SoundManager", null, "SoundManager");
 		sound.AddComponent<SoundManager>();
 		Kit.Obj("EventController").AddComponent<EventController>();
 		// Retry and home from a stage ask it for an interstitial (every third time).
 		Set(Kit.Obj("AdMobManager").AddComponent<AdMobManager>(), "denominator", 3);
 		c.manager = Kit.Obj("GameManager");
+		ClearCondition cond = c.manager.AddComponent<ClearCondition>();
+		cond.conditionType = s.cond;
+		cond.requiredDiamond = s.required;
+		cond.treasure = s.treasure;
 
 		// Player: PlayerCat's animation children, the wire, the magnet range marks.
 		GameObject p = At(Kit.Obj("Player", null, "Player"), 0f, 5f);
@@ -297,14 +311,15 @@ public static class StageScenes
 		failed.SetActive(false);
 
 		GameObject lvUp = Kit.UI("LvUpPopUp", judge);
-		Kit.UI("Back", lvUp);
+		GameObject back = Kit.UI("Back", lvUp);
 		GameObject[] boards = new GameObject[3];
 		for (int i = 0; i < 3; i++) {
 			boards[i] = Kit.UI("Board" + (i + 1), lvUp);
 			Kit.Label("Level", boards[i]);
 			Kit.Label("Description", boards[i]);
 		}
-		Set(lvUp.AddComponent<LvUpPopUp>(), "balloonText", Kit.Label("BalloonText", lvUp), "boardList", boards);
+		LvUpPopUp popUp = Set(lvUp.AddComponent<LvUpPopUp>(), "balloonText", Kit.Label("BalloonText", lvUp), "boardList", boards);
+		Kit.Btn("LvUpCloseButton", back, popUp, "Close");
 		lvUp.SetActive(false);
 	}
 
@@ -368,15 +383,16 @@ public static class StageScenes
 		d.deadforce = 20f;
 		Set(d, "exclamationMark", mark.AddComponent<ExclamationMark>());
 		GameObject poisonObj = Enemy("poison", parent, x + 20f, -9f);
-		poisonObj.AddComponent<poison>().killsound = Kit.Obj("killsound", poisonObj);
-		poisonObj.GetComponent<poison>().killsound.SetActive(false);
+		GameObject killsound = Kit.Obj("killsound", poisonObj);
+		killsound.SetActive(false);
+		poisonObj.AddComponent<poison>().killsound = killsound;
 		KoumoriPursuit bat = Enemy("bat", parent, x + 40f, 20f).AddComponent<KoumoriPursuit>();
 		bat.watchlength = 10f;
 		bat.speed = 4f;
 		bat.deadforce = 20f;
 	}
 
-	static void ElectricBar(string name, GameObject parent, float x, float y)
+	static void Bar(string name, GameObject parent, float x, float y)
 	{
 		GameObject bar = At(Kit.Obj(name, parent, "StageObject"), x, y);
 		bar.AddComponent<Rigidbody2D>().isKinematic = true;
@@ -386,7 +402,7 @@ public static class StageScenes
 		GameObject col = Kit.Obj("collider", bar);
 		col.AddComponent<BoxCollider2D>().isTrigger = true;
 		col.AddComponent<ElectricBarCollider>();
-		bar.AddComponent<global::ElectricBar>();
+		bar.AddComponent<ElectricBar>();
 	}
 
 	// ---- short VR stages (and challenge stages 1-4) ----
@@ -398,10 +414,6 @@ public static class StageScenes
 		Transition("Easy Masking Transition Clear 1", c.canvas);
 		Transition("Easy Masking Transition Clear 2", c.canvas);
 
-		ClearCondition cond = c.manager.AddComponent<ClearCondition>();
-		cond.conditionType = s.cond;
-		cond.requiredDiamond = s.required;
-		cond.treasure = s.treasure;
 		ShortVRGameManager manager = c.manager.AddComponent<ShortVRGameManager>();
 		Set(manager, "stageIndex", s.index, "missionBriefing", c.briefing);
 		c.toHome1.GetComponent<EMTransition>().onTransitionComplete.AddPersistentListener(manager, "OnTransitionEndToHomeEffect");
@@ -415,7 +427,7 @@ public static class StageScenes
 		Item("magnet", null, 45f, 22f);
 		Item("clock", null, 70f, 22f);
 		Hazards(null, 60f);
-		ElectricBar("ElectricBar", null, 120f, 8f);
+		Bar("ElectricBar", null, 120f, 8f);
 
 		if (s.cond == ClearCondition.CONDITION_TYPE.TARGET) {
 			GameObject goal = At(Kit.Obj("ShortVRGoal"), 140f, 20f);
@@ -448,10 +460,6 @@ public static class StageScenes
 	static void Endless(Stage s, int mode)
 	{
 		Common c = Build(s, true);
-		ClearCondition cond = c.manager.AddComponent<ClearCondition>();
-		cond.conditionType = s.cond;
-		cond.requiredDiamond = s.required;
-		cond.treasure = s.treasure;
 		EndlessGameManager manager = c.manager.AddComponent<EndlessGameManager>();
 		Set(manager, "stageIndex", s.index, "playerObj", c.player, "bossMode", s.boss, "treasureId", s.treasure,
 			"timeupAnimation", c.timeup, "completeAnimation", c.complete, "wipeOut", c.wipe.GetComponent<WipeOut>(),
@@ -465,7 +473,7 @@ public static class StageScenes
 			Kit.Wire(rb, rb.AddComponent<StageRankingButton>(), "OnClickRankingButton");
 			Resources.Register("Prefabs/Social/RankingButton", rb);
 		}
-		GameObject boss = s.boss ? Boss(s, c.player) : null;
+		GameObject boss = s.boss ? Boss(s, c.player, manager) : null;
 		GameObject[] none = new GameObject[0];
 		object[] fields = { "skyBackground", c.sky, "stageFrame", c.frame, "skyObjectParts", none, "backBuildingParts", none,
 			"middleBackBuildingParts", none, "buildingParts", none, "objectPartsPack", Pack(s.electric), "boss", boss };
@@ -473,6 +481,9 @@ public static class StageScenes
 		if (mode == 0) {
 			StageInstantiator si = Set(inst.AddComponent<StageInstantiator>(), fields);
 			si.activateObjects = true;
+			if (s.rival) {
+				si.stackEvent = Rival(c.canvas);
+			}
 		} else {
 			StageInstantiatorEditor se = Set(inst.AddComponent<StageInstantiatorEditor>(), fields);
 			se.activateObjects = true;
@@ -480,8 +491,26 @@ public static class StageScenes
 		}
 	}
 
+	/// <summary>The rival's talk that holds the game at the goal: taps step it, its last step lets the clear go on.</summary>
+	static GameObject Rival(GameObject canvas)
+	{
+		GameObject ev = Kit.UI("StackEvent", canvas);
+		GameObject balloon = Kit.UI("StackBalloon", ev);
+		Text text = Kit.Label("StackExplanation", balloon);
+		GameObject informer = Kit.UI("StackInfomer", ev);
+		informer.AddComponent<Image>();
+		Set(informer.AddComponent<Infomer>(), "infomerSign", new Sprite[3]);
+		StackEvent.Stack[] stacks = {
+			new StackEvent.Stack { description = "stage:rival00", face = 2 },
+			new StackEvent.Stack { description = "stage:rival01", face = 1, shake = true },
+			new StackEvent.Stack(),
+		};
+		Set(ev.AddComponent<StackEvent>(), "explanation", text.gameObject, "balloonObj", balloon, "informerObj", informer, "stacks", stacks);
+		return ev;
+	}
+
 	/// <summary>The boss that appears at the norm: a bat (a robot on the last informer stage) with the goal and the treasure.</summary>
-	static GameObject Boss(Stage s, GameObject player)
+	static GameObject Boss(Stage s, GameObject player, EndlessGameManager manager)
 	{
 		GameObject boss = At(Kit.Obj("Boss"), 0f, 15f);
 		Kit.Obj("AnimationObjects", boss).AddComponent<Animator>();
@@ -490,8 +519,8 @@ public static class StageScenes
 		GameObject goal = Kit.Obj("EndlessGoal", boss);
 		goal.AddComponent<CircleCollider2D>().isTrigger = true;
 		Set(goal.AddComponent<EndlessGoal>(), "bossObj", boss, "goalEffect", Effect("Eff_Goal"));
-		string[] images = { "fish", "cage-blackcat", "cage-whitecat", "piano", "tutankamen", "monalisa_game", "trumpet", "candlestand", "base", "crown", "chair_game", "pino_title" };
-		string image = images[(int)s.treasure];
+		// The image name under Textures/Home/treasure/, as the manager names it.
+		string image = manager.GetTreasureImagePath((int)s.treasure).Substring("Textures/Home/treasure/".Length);
 		if (s.treasure == HomeSceneData.TREASURE.PINO) {
 			GameObject help = Kit.Obj("PinoHelp", boss);
 			help.AddComponent<SpriteRenderer>();
@@ -512,23 +541,22 @@ public static class StageScenes
 		for (int level = 0; level < 2; level++) {
 			GameObject[] parts = new GameObject[3];
 			for (int i = 0; i < 3; i++) {
-				GameObject seg = Engine.CreatePrefab("Segment" + (char)('A' + level * 3 + i));
+				int k = level * 3 + i;
+				GameObject seg = parts[i] = Engine.CreatePrefab("Segment" + (char)('A' + k));
 				seg.AddComponent<ObjectParts>().width = 100f;
-				for (int k = 0; k < 3; k++) {
-					n++;
-					Diamond("diamond" + n, seg, 15f + k * 10f, 10f + k * 3f);
+				for (int d = 0; d < 3; d++) {
+					Diamond("diamond" + ++n, seg, 15f + d * 10f, 10f + d * 3f);
 				}
-				switch (level * 3 + i) {
+				switch (k) {
 				case 0: Item("diamondEX", seg, 55f, 15f); break;
 				case 1: Item("star", seg, 50f, 20f); Item("magnet", seg, 70f, 20f); break;
 				case 2: Item("clock", seg, 50f, 20f); break;
 				case 3: Hazards(seg, 50f); break;
-				case 4: ElectricBar("ElectricBar", seg, 60f, 10f); break;
+				case 4: Bar("ElectricBar", seg, 60f, 10f); break;
 				}
-				if (electric && level * 3 + i != 4) {
-					ElectricBar("ElectricBar" + (level * 3 + i), seg, 80f, 12f);
+				if (electric && k != 4) {
+					Bar("ElectricBar" + k, seg, 80f, 12f);
 				}
-				parts[i] = seg;
 			}
 			GameObject listObj = Kit.Obj("Level" + (level + 1), packObj);
 			lists.Add(Set(listObj.AddComponent<ObjectPartsList>(), "objectParts", parts));

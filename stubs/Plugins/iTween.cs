@@ -16,7 +16,7 @@ public class iTween : MonoBehaviour {
 	Hashtable args;
 	EaseType? ease; // null: iTween's default ease (out expo)
 	LoopType loopType;
-	float time, delay, clock, lastReal;
+	float time, delay, clock;
 	bool local, realTime, begun, done, back;
 	Vector3 from, to, shake;
 	Vector3[] path;
@@ -63,7 +63,6 @@ public class iTween : MonoBehaviour {
 		object ease = a["easetype"];
 		if (ease is EaseType et) t.ease = et;
 		else if (ease is string s && Enum.TryParse(s, true, out EaseType parsed)) t.ease = parsed;
-		t.lastReal = Time.realtimeSinceStartup;
 	}
 
 	static bool Same(Hashtable x, Hashtable y) {
@@ -84,10 +83,8 @@ public class iTween : MonoBehaviour {
 
 	void Update() {
 		if (done || args == null) return;
-		float now = Time.realtimeSinceStartup;
 		// Tweens that ignore the time scale run on real time; the others stand still at timeScale 0.
-		clock += realTime ? now - lastReal : Time.deltaTime;
-		lastReal = now;
+		clock += realTime ? Time.unscaledDeltaTime : Time.deltaTime;
 		if (clock < delay) return;
 		if (!begun) {
 			begun = true;
@@ -136,10 +133,14 @@ public class iTween : MonoBehaviour {
 				float a0 = g.color.a;
 				fade += f => gg.color = WithAlpha(gg.color, a0 + (alpha - a0) * f);
 			}
-			foreach (SpriteRenderer r in GetComponentsInChildren<SpriteRenderer>()) {
-				SpriteRenderer rr = r;
-				float a0 = r.color.a;
-				fade += f => rr.color = WithAlpha(rr.color, a0 + (alpha - a0) * f);
+			foreach (Renderer r in GetComponentsInChildren<Renderer>()) {
+				SpriteRenderer sr = r as SpriteRenderer;
+				Material m = r.material;
+				float a0 = sr ? sr.color.a : m.color.a;
+				fade += f => {
+					if (sr) sr.color = WithAlpha(sr.color, a0 + (alpha - a0) * f);
+					else m.color = WithAlpha(m.color, a0 + (alpha - a0) * f);
+				};
 			}
 		} else if (kind == Kind.Value) {
 			valueFrom = Floats(args["from"]);

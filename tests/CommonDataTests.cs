@@ -1,0 +1,148 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using S = MissionStageData.MISSION_STATE;
+
+public class CommonDataTests {
+	// Drops the singleton, so the next Instance reads the saved PlayerPrefs again.
+	static CommonData Reload()
+	{
+		typeof(CommonData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		return CommonData.Instance;
+	}
+
+	static CommonData New()
+	{
+		Fresh.Start();
+		return CommonData.Instance;
+	}
+
+	[Fact]
+	public void FreshSaveHasTheTablesInitialStates()
+	{
+		CommonData cd = New();
+		Assert.Equal(25, cd.GetVRMissionList().Count);
+		Assert.Equal(S.UNLOCKED, cd.GetVRMissionStageData(5).missionState);
+		Assert.Equal(S.UNREVEALED, cd.GetVRMissionStageData(6).missionState);
+		Assert.Equal("Stage_VR_9", cd.GetVRMissionStageData(3).sceneName);
+		Assert.Equal(S.LOCKED, cd.GetInformerMissionStageDataBySceneName("Stage_Informer_1").missionState);
+		Assert.Equal(S.UNREVEALED, cd.GetInformerMissionStageData(1).missionState);
+		Assert.Equal(5, cd.GetChallengeMissionList().Count);
+		Assert.False(cd.IsRevealedChallengeMission());
+		Assert.Equal(0, cd.currency);
+		Assert.Equal(1, cd.GetPlayerLevel());
+	}
+
+	[Fact]
+	public void RevealAndBuyInformerSurvivesReload()
+	{
+		CommonData cd = New();
+		cd.AddCurrency(30000);
+		cd.RevealInformerMission(1);
+		Assert.Equal(S.LOCKED, cd.GetInformerMissionStageData(1).missionState);
+		cd.UnlockInformerMission(1);
+		cd.UnlockInformerMission(1);	// already open: not charged again
+		Assert.Equal(30000 - cd.GetInformerMissionStageData(1).unlockCost, cd.currency);
+
+		cd = Reload();
+		Assert.Equal(S.UNLOCKED, cd.GetInformerMissionStageData(1).missionState);
+		Assert.Equal(10000, cd.GetCurrency());
+
+		// Challenge stages open for free and charge per play; currency stays within 0..MAX.
+		cd.UnlockAllChallengeMission();
+		Assert.True(cd.IsRevealedChallengeMission());
+		cd.SetCurrentChallengeMissionStage(1);
+		cd.ChallengeModeCostDiamond();
+		Assert.Equal(8000, cd.currency);
+		cd.AddCurrency(-20000);
+		Assert.Equal(0, cd.currency);
+		cd.AddCurrency(Wire.Define.MAX_CURRENCY + 5);
+		Assert.Equal(Wire.Define.MAX_CURRENCY, Reload().currency);
+	}
+
+	[Fact]
+	public void StageStatusIsSavedAsStateScoreRank()
+	{
+		CommonData cd = New();
+		cd.SetCurrentInformerMissionStage(0);
+		cd.saveStageStatus(S.CLEARED, 120, MissionStageData.CLEAR_RANK.S);
+		Assert.Equal("4,120,4", PlayerPrefs.GetString("Stage_Informer_1"));
+
+		cd = Reload();
+		Assert.True(cd.IsSpecifiedMissionCleared("Stage_Informer_1"));
+		Assert.Equal(1, cd.GetClearStageCount());
+		Assert.Equal(MissionStageData.CLEAR_RANK.S, cd.GetInformerMissionStageData(0).clearRank);
+
+		// A line without the 18 columns is refused.
+		TextAsset bad = new TextAsset();
+		typeof(TextAsset).GetProperty("text").SetValue(bad, "0,mission:vrName,1,Stage_VR_2");
+		Resources.Register("Test/Bad", bad);
+		Assert.Contains("invalid column num", Assert.Throws<System.Exception>(() => MissionStageData.LoadCsv("Test/Bad")).Message);
+	}
+
+	[Fact]
+	public void GrowthLevelsUpWithCarryOverAndIsSaved()
+	{
+		CommonData cd = New();
+		Assert.False(cd.AddGrowthPoint(50));
+		Assert.True(cd.AddGrowthPoint(400));	// 450: level 2 costs 100, level 3 costs 200
+		Assert.Equal(3, cd.GetPlayerLevel());
+		Assert.Equal(150, cd.GetCurrentGrowthPoint());
+		Assert.Equal(2, cd.GetGrowthData().lifeLevel);	// table row 2
+		Assert.Equal(2, cd.GetGrowthData().actionLevel);
+
+		cd = Reload();
+		Assert.Equal(3, cd.GetPlayerLevel());
+		Assert.Equal(150, cd.GetCurrentGrowthPoint());
+		Assert.Equal(cd.getMagnetTime() * 2, cd.getFeverTime());
+	}
+
+	[Fact]
+	public void MissionSeriesUnlockTheirVRStages()
+	{
+		CommonData cd = New();
+		Assert.Equal(5, Wire.Define.missionSeriesList.Count);
+		Wire.Define.missionSeriesList[1].UnlockMissions();
+		Assert.Equal(S.UNLOCKED, cd.GetVRMissionStageData(6).missionState);
+		Assert.Equal(S.UNLOCKED, cd.GetVRMissionStageData(10).missionState);
+		Assert.Equal(S.UNREVEALED, cd.GetVRMissionStageData(11).missionState);
+		Assert.Equal(0, cd.currency);
+	}
+
+	[Fact]
+	public void EventControllerPicksTheNextEvent()
+	{
+		CommonData cd = New();
+		EventController ec = new GameObject("EventController").AddComponent<EventController>();
+		Assert.Equal("Event_00", ec.GetEventSceneName());
+
+		ec.SetEventCompletedByEventId(0);
+		cd.missionMode = CommonData.MISSION_MODE_TYPE.SHORT_VR;
+		Assert.Equal("Event_01", ec.GetEventSceneName());
+
+		// Several hold: the lowest id wins, and id 10 plays Event_20.
+		cd.missionMode = CommonData.MISSION_MODE_TYPE.ENDRESS;
+		cd.AddCurrency(cd.GetInformerMissionStageData(0).unlockCost);
+		Assert.Equal("Event_04", ec.GetEventSceneName());
+		cd.SetCurrentInformerMissionStage(0);
+		cd.saveStageStatus(S.CLEARED, 0, MissionStageData.CLEAR_RANK.C);
+		ec.SetEventCompletedByEventId(4);
+		Assert.Equal("Event_20", ec.GetEventSceneName());
+		ec.SetEventCompleted();
+		Assert.True(ec.IsEventCompleted(10));
+	}
+
+	[Fact]
+	public void TreasureStockIsSavedPerTreasure()
+	{
+		Fresh.Start();
+		HomeSceneData home = Engine.CreatePrefab("HomeSceneData").AddComponent<HomeSceneData>();
+		Assert.Equal(12, home.treasureStockGet().Length);
+		home.treasureStockSet(HomeSceneData.TREASURE.CROWN);
+		Assert.Equal("1,0,0,0,0,0,0,0,0,1,0,0", PlayerPrefs.GetString(HomeSceneData.TREASURE_KEY));
+		Assert.False(home.IsCompleteAllTreasure());
+		home.AllTreasureStocked();
+		Assert.True(home.IsCompleteAllTreasure());
+		Assert.Equal("0", home.treasureStockGet()[(int)HomeSceneData.TREASURE.PINO]);
+	}
+}

@@ -1,0 +1,150 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The home jobs, played through the host's Home, talk and debug scene setups.</summary>
+public class HomeTests
+{
+	/// <summary>Presses the n-th active button of that name and lets its slides finish.</summary>
+	static void Press(string name, int nth = 1)
+	{
+		Object.FindObjectsOfType<Button>().Where(b => b.name == name).ElementAt(nth - 1).onClick.Invoke();
+		Engine.Run(1.5f);
+	}
+
+	static void Tap()
+	{
+		Input.SetMouseButton(0, true);
+		Engine.Step();
+		Input.SetMouseButton(0, false);
+		Engine.Step();
+	}
+
+	static string Text(string name)
+	{
+		return GameObject.Find(name).GetComponent<Text>().text;
+	}
+
+	/// <summary>Home with these diamonds and a stage's saved state, the info list open (event 2) and both tutorials seen.</summary>
+	static void Home(int diamonds, string scene = "-", int state = 0)
+	{
+		Fresh.Start();
+		foreach (string k in new[] { "Event0", "Event1", "Event2", "HomeVRFirstVisit", "HomeInfoFirstVisit" }) PlayerPrefs.SetInt(k, 1);
+		PlayerPrefs.SetString(scene, state + ",0,0");
+		PlayerPrefs.SetInt("Currency", diamonds);
+		Fresh.Load("Home");
+		Engine.Run(1f);
+	}
+
+	[Fact]
+	public void HomeShowsTheCurrencyPlaysTheHomeMusicAndTheCatWalks()
+	{
+		Home(300);
+		Assert.Equal("300", Text("CurrencyText"));
+		Assert.Contains("[sound] wc2_bgm_home0 (loop)", Fresh.Log);
+		Assert.Equal("walk", GameObject.Find("PlayerCatHome").GetComponent<SkeletonAnimation>().AnimationName);
+	}
+
+	[Fact]
+	public void ListsShowOneAtATimeAndRestoreTheSavedPosition()
+	{
+		Home(0);
+		HomeCanvasManager h = HomeCanvasManager.Instance;
+		PlayerPrefs.SetFloat("INFO_MISSION_SELECTED_POSITION", 120f);
+		Press("VRMissionButton");
+		Assert.True(h.contentVR.activeSelf && !h.contentInfo.activeSelf && !h.contentChallenge.activeSelf);
+		Press("ReturnButton");
+		Press("InfoMissionButton");
+		Assert.True(h.contentInfo.activeSelf && !h.contentVR.activeSelf);
+		Assert.Equal(120f, h.infoTransform.anchoredPosition.y);
+	}
+
+	[Fact]
+	public void BuyingAnInformerStageSpendsItsCostAndSavesItUnlocked()
+	{
+		Home(12000, "Stage_Informer_2", 1);
+		Press("InfoMissionButton");
+		Press("Label", 2);
+		Assert.Equal(Wire.Util.Localize("purchase:fail"), Text("InfomerDescription"));
+		Engine.Run(1f);
+		Press("Label");
+		Press("BuyButton");
+		Assert.Equal(2000, CommonData.Instance.currency);
+		Assert.StartsWith("2,", PlayerPrefs.GetString("Stage_Informer_1"));
+		Assert.Equal(MissionStageData.MISSION_STATE.UNLOCKED, Object.FindObjectsOfType<Node>().First().stageData.missionState);
+	}
+
+	[Fact]
+	public void TheCheatSetsDiamondsAndALevelUpOpensThePopUp()
+	{
+		Fresh.Start();
+		Fresh.Load("PlayerPrefsCheat");
+		GameObject.Find("DiamondInputField").GetComponent<InputField>().text = "5000";
+		Press("DiamondButton");
+		Assert.Equal(5000, CommonData.Instance.currency);
+		GameObject.Find("GrowthPointInputField").GetComponent<InputField>().text = "1000";
+		Press("GrowthPointButton");
+		Assert.True(CommonData.Instance.GetPlayerLevel() > 1);
+		Assert.True(Object.FindObjectOfType<LvUpPopUp>().IsOpen());
+	}
+
+	[Fact]
+	public void AnUnlockedNodeShowsTheLoadingScreenAndATapStartsItsStage()
+	{
+		Home(0, "Stage_Informer_1", 2);
+		Press("InfoMissionButton");
+		Press("Node(Clone)");
+		Engine.Run(4f);
+		Assert.True(GameObject.Find("TapToStartImage").activeSelf);
+		Tap();
+		Engine.Step();
+		Assert.Equal("Stage_Informer_1", Application.loadedLevelName);
+		Assert.StartsWith("3,", PlayerPrefs.GetString("Stage_Informer_1"));
+	}
+
+	[Fact]
+	public void ATalkSceneCompletesItsEventStoresItsTreasureAndGoesHome()
+	{
+		Fresh.Start();
+		Fresh.Load("Event_01");
+		for (int i = 0; i < 10 && Application.loadedLevelName != "Home"; i++) {
+			Engine.Run(1f);
+			Tap();
+		}
+		Engine.Run(3f);
+		Assert.Equal("Home", Application.loadedLevelName);
+		Assert.True(EventController.Instance.IsEventCompleted(1));
+		Assert.Equal("1", HomeSceneData.Instance.treasureStockGet()[0]);
+	}
+
+	[Fact]
+	public void TheEndingCompletesEvent17AndEvent18IsNext()
+	{
+		Fresh.Start();
+		for (int i = 0; i <= 20; i++) if (i < 17 || i == 20) PlayerPrefs.SetInt("Event" + i, 1);
+		Fresh.Load("Ending");
+		Tap();
+		Engine.Step();
+		Assert.Equal("Home", Application.loadedLevelName);
+		Assert.Equal("Event_18", EventController.Instance.GetEventSceneName());
+	}
+
+	[Fact]
+	public void TheTVAdAndTheTweetAddDiamondsAndEscapeOpensTheQuitDialog()
+	{
+		Home(0);
+		AdvertisingTV.Instance.PlayAd();
+		Engine.Step();
+		Assert.Equal(10, CommonData.Instance.currency);
+		Object.FindObjectOfType<WebTwitter>().OnClickButton();
+		Engine.Step();
+		Assert.Equal(20, CommonData.Instance.currency);
+		Input.SetKey(KeyCode.Escape, true);
+		Engine.Step();
+		Input.SetKey(KeyCode.Escape, false);
+		Assert.True(DialogManager.Instance.HasOpenDialog);
+		DialogManager.Instance.Answer(false);
+		Assert.False(Engine.QuitRequested);
+	}
+}
