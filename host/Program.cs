@@ -60,6 +60,13 @@ public static class Program
 			}
 			Engine.Step(Frame);
 			break;
+		case "hold":
+			Input.SetMousePosition(new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0));
+			Input.SetMouseButton(0, true);
+			Engine.Run(w.Length > 3 ? float.Parse(w[3], System.Globalization.CultureInfo.InvariantCulture) : 1, Frame);
+			Input.SetMouseButton(0, false);
+			Engine.Step(Frame);
+			break;
 		case "type":
 			InputField field = Named(w[1]).Select(g => g.GetComponent<InputField>()).FirstOrDefault(f => f != null);
 			if (field == null) Console.WriteLine("no active input field named " + w[1]);
@@ -93,7 +100,7 @@ public static class Program
 		case "quit":
 			return false;
 		default:
-			Console.WriteLine("commands: wait S | tap [NAME [N] | X Y] | type NAME TEXT | touch NAME | back | answer yes|no | show [NAME] | prefs | load SCENE | quit");
+			Console.WriteLine("commands: wait S | tap [NAME [N] | X Y] | hold X Y S | type NAME TEXT | touch NAME | back | answer yes|no | show [NAME] | prefs | load SCENE | quit");
 			break;
 		}
 		return !Engine.QuitRequested;

@@ -39,7 +39,6 @@ namespace UnityEngine
 		static readonly List<Action> nextFrame = new List<Action>();
 		internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
 		static int deferDepth;
-		static bool inFrame;
 		static string pendingScene;
 		static float fixedAccumulator;
 
@@ -93,7 +92,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray()) if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
 			objects.Clear(); behaviours.Clear(); pendingAwake.Clear(); coroutines.Clear(); pendingDestroy.Clear();
 			invokes.Clear(); nextFrame.Clear(); loads.Clear(); Exceptions.Clear();
-			deferDepth = 0; inFrame = false; pendingScene = null; fixedAccumulator = 0; QuitRequested = false;
+			deferDepth = 0; pendingScene = null; fixedAccumulator = 0; QuitRequested = false;
 			Time.Reset(); Input.Reset(); PlayerPrefs.SetFile(null); Resources.Reset(); Messages.Reset();
 			Social.Reset(); Advertisements.Advertisement.Reset(); Application.Reset(); Screen.width = 640; Screen.height = 1136;
 		}
@@ -111,14 +110,23 @@ namespace UnityEngine
 		/// <summary>Delivers OnTriggerEnter2D to the touched object's scripts (with other's collider) and to other's (with touched's).</summary>
 		public static void Trigger(GameObject touched, GameObject other)
 		{
+			if (!Touchable(touched)) return;
 			Messages.Send(touched, "OnTriggerEnter2D", other.GetComponent<Collider2D>());
 			Messages.Send(other, "OnTriggerEnter2D", touched.GetComponent<Collider2D>());
 		}
 		/// <summary>Delivers OnCollisionEnter2D to both objects' scripts.</summary>
 		public static void Collide(GameObject touched, GameObject other)
 		{
+			if (!Touchable(touched)) return;
 			Messages.Send(touched, "OnCollisionEnter2D", new Collision2D(other));
 			Messages.Send(other, "OnCollisionEnter2D", new Collision2D(touched));
+		}
+
+		/// <summary>A contact needs an enabled collider (an object without one is taken as touchable).</summary>
+		static bool Touchable(GameObject go)
+		{
+			Collider2D[] cs = go.GetComponents<Collider2D>();
+			return cs.Length == 0 || cs.Any(c => c.enabled);
 		}
 
 		/// <summary>Runs frames of dt seconds for the given time.</summary>
@@ -131,7 +139,6 @@ namespace UnityEngine
 		public static void Step(float dt = 1f / 30)
 		{
 			if (pendingScene != null) { string s = pendingScene; pendingScene = null; LoadScene(s); }
-			inFrame = true;
 			Time.BeginFrame(dt);
 			Input.BeginFrame();
 			foreach (Action a in nextFrame.ToArray()) { nextFrame.Remove(a); Safe(a); }
@@ -159,7 +166,6 @@ namespace UnityEngine
 				if (d.Value) DestroyNow(d.Value);
 			}
 			Time.frameCount++;
-			inFrame = false;
 			if (pendingScene != null) { string s = pendingScene; pendingScene = null; LoadScene(s); }
 		}
 
@@ -195,7 +201,7 @@ namespace UnityEngine
 		internal static void ComponentAdded(Component c)
 		{
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb == null) return;
+			if (mb == null || c.gameObject.IsTemplate) return;
 			behaviours.Add(mb);
 			if (c.gameObject.activeInHierarchy) Awake(mb);
 		}
