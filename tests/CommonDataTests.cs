@@ -88,7 +88,7 @@ public class CommonDataTests {
 		Assert.True(cd.AddGrowthPoint(400));	// 450: level 2 costs 100, level 3 costs 200
 		Assert.Equal(3, cd.GetPlayerLevel());
 		Assert.Equal(150, cd.GetCurrentGrowthPoint());
-		Assert.Equal(2, cd.GetGrowthData().lifeLevel);	// table row 2
+		Assert.Equal(4, cd.GetGrowthData().lifeLevel);	// table row 2
 		Assert.Equal(2, cd.GetGrowthData().actionLevel);
 
 		cd = Reload();

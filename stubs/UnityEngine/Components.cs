@@ -134,9 +134,14 @@ namespace UnityEngine
 		public float startWidth = 1, endWidth = 1, time = 5;
 	}
 
-	public class AudioClip : Object { }
+	/// <summary>A sound with no samples; a placeholder lasts one second.</summary>
+	public class AudioClip : Object
+	{
+		public float length = 1;
+	}
 
-	/// <summary>No sound here: Play writes the clip's name to the log and the source reports itself playing.</summary>
+	/// <summary>No sound here: Play writes the clip's name to the log and the source reports itself
+	/// playing until the clip's length has passed (in real time, as audio ignores the time scale) or for ever when it loops.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
@@ -145,10 +150,13 @@ namespace UnityEngine
 		public bool loop;
 		public bool mute;
 		public bool playOnAwake = true;
-		public bool isPlaying { get; private set; }
+		bool playing;
+		float startedAt;
+		public bool isPlaying { get { return playing && (loop || clip == null || Time.realtimeSinceStartup - startedAt < clip.length); } private set { playing = value; } }
 		public void Play()
 		{
 			isPlaying = true;
+			startedAt = Time.realtimeSinceStartup;
 			Engine.Log("[sound] " + (clip == null ? "(no clip)" : clip.name) + (loop ? " (loop)" : "") + (mute ? " (muted)" : ""));
 		}
 		public void PlayOneShot(AudioClip c) { Engine.Log("[sound] " + (c == null ? "(no clip)" : c.name)); }
