@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -36,12 +35,6 @@ public static class HomeScenes
 		Engine.RegisterScene("Ending", Ending);
 		Engine.RegisterScene("PlayerPrefsCheat", Cheat);
 		Engine.RegisterScene("SocialMock", SocialMock);
-	}
-
-	/// <summary>Sets an inspector field, private [SerializeField] ones too.</summary>
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 	}
 
 	/// <summary>Sprite assets named prefix0..prefix(n-1).</summary>
@@ -91,10 +84,10 @@ public static class HomeScenes
 		Kit.Label("CurrencyText", Kit.UI("Currency", canvas));
 
 		GameObject bp = Kit.UI("BalloonPosition", canvas);
-		Set(Img("Balloon", bp).gameObject.AddComponent<Balloon>(), "balloonType", Sprites("balloon", 2));
+		Kit.Set(Img("Balloon", bp).gameObject.AddComponent<Balloon>(), "balloonType", Sprites("balloon", 2));
 		Kit.Label("InfomerDescription", bp);
 		foreach (string n in new[] { "Infomer", "InfomerTutorial" }) {
-			Set(Img(n, canvas).gameObject.AddComponent<Infomer>(), "infomerSign", Sprites("infomer", 6));
+			Kit.Set(Img(n, canvas).gameObject.AddComponent<Infomer>(), "infomerSign", Sprites("infomer", 6));
 		}
 		GameObject tutorial = Kit.UI("BalloonPositionTutorial", canvas);
 		tutorial.AddComponent<BalloonTutorial>();
@@ -117,9 +110,9 @@ public static class HomeScenes
 	{
 		Kit.Obj("ApplicationManager").AddComponent<ApplicationManager>();
 		Room(true);
-		Set(hcm, "infoBackDoor", Resources.Load<Sprite>("infoBackDoor"));
-		Set(hcm, "challengeBackDoor", Resources.Load<Sprite>("challengeBackDoor"));
-		Set(hcm, "loadingBackGroundImagesName", loadingImages);
+		Kit.Set(hcm, "infoBackDoor", Resources.Load<Sprite>("infoBackDoor"));
+		Kit.Set(hcm, "challengeBackDoor", Resources.Load<Sprite>("challengeBackDoor"));
+		Kit.Set(hcm, "loadingBackGroundImagesName", loadingImages);
 		Img("FadeCurtain", canvas).gameObject.AddComponent<Curtain>();
 
 		// The mission lists: ScrollView holds the three contents, HomeCanvasManager sits on it
@@ -133,9 +126,9 @@ public static class HomeScenes
 			sc.selectedMode = c;
 			GameObject dummy = Engine.CreatePrefab("Space");
 			dummy.AddComponent<LayoutElement>().minHeight = 300;
-			Set(sc, "dummyPrefab", dummy.AddComponent<RectTransform>());
-			Set(sc, "prefab", NodePrefab(c, false));
-			if (c == HomeSceneData.STAGE_MISSION_CATEGORY.INFO_MISSION) Set(sc, "prefabPuzzque", NodePrefab(c, true));
+			Kit.Set(sc, "dummyPrefab", dummy.AddComponent<RectTransform>());
+			Kit.Set(sc, "prefab", NodePrefab(c, false));
+			if (c == HomeSceneData.STAGE_MISSION_CATEGORY.INFO_MISSION) Kit.Set(sc, "prefabPuzzque", NodePrefab(c, true));
 			// A category button also slides the menu to the stage select, as its second listener
 			Kit.Wire(GameObject.Find(menu[i, 0]), hcm, "selectedMissionButtonTrans", c);
 		}
@@ -159,14 +152,14 @@ public static class HomeScenes
 		ad.kakurituBunsi = 1;
 		ad.kakurituBunbo = 2;
 		ad.rewardDiamondBaseValue = 10;
-		Set(ad, "playButton", Kit.Btn("TVPlayButton", tv, ad, "PlayAd"));
+		Kit.Set(ad, "playButton", Kit.Btn("TVPlayButton", tv, ad, "PlayAd"));
 		// WebTwitter stays active to get the focus back after the tweet: it sits on the TV, not on its button
 		WebTwitter wt = tv.AddComponent<WebTwitter>();
 		wt.playButton = Kit.Btn("TweetButton", tv, wt, "OnClickButton").gameObject;
-		Set(ad, "webTwitterButton", wt.playButton);
+		Kit.Set(ad, "webTwitterButton", wt.playButton);
 		GameObject reward = Kit.UI("TVReward", tv);
-		Set(ad, "rewardAnimator", reward.AddComponent<Animator>());
-		Set(ad, "rewardAmountText", Kit.Label("RewardAmountText", reward));
+		Kit.Set(ad, "rewardAnimator", reward.AddComponent<Animator>());
+		Kit.Set(ad, "rewardAmountText", Kit.Label("RewardAmountText", reward));
 		reward.SetActive(false);
 		Kit.Obj("UnityAdsManager").AddComponent<UnityAdsManager>();
 		Kit.Obj("AdMobManager").AddComponent<AdMobManager>();
@@ -263,14 +256,14 @@ public static class HomeScenes
 		GameObject pop = Kit.UI("LvUpPopUp", canvas);
 		LvUpPopUp lv = pop.AddComponent<LvUpPopUp>();
 		GameObject back = Kit.UI("Back", pop);
-		Set(lv, "balloonText", Kit.Label("BalloonText", back));
+		Kit.Set(lv, "balloonText", Kit.Label("BalloonText", back));
 		GameObject[] boards = new GameObject[3];
 		for (int i = 0; i < 3; i++) {
 			boards[i] = Kit.UI(new[] { "LifeBoard", "ItemBoard", "SpeedBoard" }[i], back);
 			Kit.Label("Level", boards[i]);
 			Kit.Label("Description", boards[i]);
 		}
-		Set(lv, "boardList", boards);
+		Kit.Set(lv, "boardList", boards);
 		Kit.Btn("LvUpCloseButton", back, lv, "Close");
 
 		// Each setting window holds its input field and OK button; its opener shows it again
@@ -289,7 +282,7 @@ public static class HomeScenes
 		GrowthPointButton gb = Kit.UI("GrowthPointButton", gs).AddComponent<GrowthPointButton>();
 		gb.growthpointSettingObj = gs;
 		gb.growthpointInputFieldObj = cc.growthpointInputField;
-		Set(gb, "lvUpPopUp", lv);
+		Kit.Set(gb, "lvUpPopUp", lv);
 		Kit.Wire(gb.gameObject, gb, "InputGrowthPoint");
 		Kit.Btn("GrowthPointSettingButton", canvas, gs, "SetActive", true);
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -84,22 +83,6 @@ public static class StageScenes
 		Engine.RegisterScene("StageLayoutPreviewPlaying", () => Endless(preview, 2));
 	}
 
-	/// <summary>Sets inspector fields by name (pairs of name and value), private ones and base classes' too.</summary>
-	static T Set<T>(T target, params object[] pairs)
-	{
-		for (int i = 0; i < pairs.Length; i += 2) {
-			FieldInfo f = null;
-			for (Type t = target.GetType(); f == null && t != null; t = t.BaseType) {
-				f = t.GetField((string)pairs[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			}
-			if (f == null) {
-				throw new MissingFieldException(target.GetType().Name, (string)pairs[i]);
-			}
-			f.SetValue(target, pairs[i + 1]);
-		}
-		return target;
-	}
-
 	static GameObject At(GameObject go, float x, float y)
 	{
 		go.transform.localPosition = new Vector3(x, y, 0f);
@@ -131,7 +114,7 @@ public static class StageScenes
 		sound.AddComponent<SoundManager>();
 		Kit.Obj("EventController").AddComponent<EventController>();
 		// Retry and home from a stage ask it for an interstitial (every third time).
-		Set(Kit.Obj("AdMobManager").AddComponent<AdMobManager>(), "denominator", 3);
+		Kit.Set(Kit.Obj("AdMobManager").AddComponent<AdMobManager>(), "denominator", 3);
 		c.manager = Kit.Obj("GameManager");
 		ClearCondition cond = c.manager.AddComponent<ClearCondition>();
 		cond.conditionType = s.cond;
@@ -159,7 +142,7 @@ public static class StageScenes
 		cat.armObj = Kit.Obj("arm", p);
 		cat.staraura = Kit.Obj("staraura", p);
 		cat.staraura2 = Kit.Obj("staraura2", p);
-		Set(cat, "startPositionEffect", Engine.CreatePrefab("StartPositionEffect"), "playerClearEffect", Effect("PlayerClearEffect"));
+		Kit.Set(cat, "startPositionEffect", Engine.CreatePrefab("StartPositionEffect"), "playerClearEffect", Effect("PlayerClearEffect"));
 		Kit.Obj("MagnetRange", p);
 		for (int i = 1; i <= 4; i++) {
 			Kit.Obj("Blackhole" + i, p);
@@ -179,7 +162,7 @@ public static class StageScenes
 		Camera camera = cam.AddComponent<Camera>();
 		camera.orthographic = true;
 		camera.orthographicSize = endless ? 15f : 25f;
-		Set(cam.AddComponent<CameraFollow>(), "playerObj", p);
+		Kit.Set(cam.AddComponent<CameraFollow>(), "playerObj", p);
 		cam.AddComponent<CameraMotionManager>();
 		cam.AddComponent<StageScrollManager>().scrollMode = endless ? StageScrollManager.ScrollMode.Forced : StageScrollManager.ScrollMode.None;
 		c.scroll = Kit.Obj("CameraScroll", cam).AddComponent<CameraScroll>();
@@ -192,7 +175,7 @@ public static class StageScenes
 
 		// Hit effects: 0 = collected, 1 = afterimage.
 		StageParticleManager particles = Kit.Obj("StageParticleManager").AddComponent<StageParticleManager>();
-		Set(particles, "particleDataList", new[] {
+		Kit.Set(particles, "particleDataList", new[] {
 			new StageParticleManager.ParticleData { particleObj = Effect("Eff_Diamond"), limit = 3 },
 			new StageParticleManager.ParticleData { particleObj = Effect("Eff_AfterImage"), limit = 3 },
 		});
@@ -253,7 +236,7 @@ public static class StageScenes
 		GameObject fever = Kit.UI("MagnetFever", magnet);
 		fever.AddComponent<Animator>();
 		fever.AddComponent<TextImageAnimation>();
-		Set(ms, "combo2", Kit.UI("MagnetCombo2", magnet).AddComponent<MagnetCombo>(),
+		Kit.Set(ms, "combo2", Kit.UI("MagnetCombo2", magnet).AddComponent<MagnetCombo>(),
 			"combo3", Kit.UI("MagnetCombo3", magnet).AddComponent<MagnetCombo>(),
 			"combo4", Kit.UI("MagnetCombo4", magnet).AddComponent<MagnetCombo>(),
 			"feverAnim", fever.AddComponent<MagnetFever>());
@@ -293,10 +276,10 @@ public static class StageScenes
 		ClearJudge cj = judge.AddComponent<ClearJudge>();
 		GameObject clear = Kit.UI("ClearPanel", judge);
 		Text score = Kit.Label("ScoreText", clear);
-		Set(score.gameObject.AddComponent<CountUpAnimation>(), "text", score);
+		Kit.Set(score.gameObject.AddComponent<CountUpAnimation>(), "text", score);
 		Kit.Label("RankText", clear);
 		Text point = Kit.Label("PointText", clear);
-		Set(point.gameObject.AddComponent<CountUpAnimation>(), "text", point);
+		Kit.Set(point.gameObject.AddComponent<CountUpAnimation>(), "text", point);
 		Kit.Label("TotalText", clear);
 		Kit.Label("BestText", clear);
 		Kit.Label("TreasureText", clear).gameObject.SetActive(false);
@@ -318,7 +301,7 @@ public static class StageScenes
 			Kit.Label("Level", boards[i]);
 			Kit.Label("Description", boards[i]);
 		}
-		LvUpPopUp popUp = Set(lvUp.AddComponent<LvUpPopUp>(), "balloonText", Kit.Label("BalloonText", lvUp), "boardList", boards);
+		LvUpPopUp popUp = Kit.Set(lvUp.AddComponent<LvUpPopUp>(), "balloonText", Kit.Label("BalloonText", lvUp), "boardList", boards);
 		Kit.Btn("LvUpCloseButton", back, popUp, "Close");
 		lvUp.SetActive(false);
 	}
@@ -337,7 +320,7 @@ public static class StageScenes
 	static GameObject Diamond(string name, GameObject parent, float x, float y)
 	{
 		GameObject go = Piece(name, parent, x, y);
-		Set(go.AddComponent<diamond>(), "pluspoint", 1, "particle", Effect("Eff_Diamond"), "particle2", Effect("Eff_AfterImage"));
+		Kit.Set(go.AddComponent<diamond>(), "pluspoint", 1, "particle", Effect("Eff_Diamond"), "particle2", Effect("Eff_AfterImage"));
 		return go;
 	}
 
@@ -347,13 +330,13 @@ public static class StageScenes
 		TrailRenderer trail = go.AddComponent<TrailRenderer>();
 		switch (name) {
 		case "diamondEX":
-			Set(go.AddComponent<diamondEX>(), "particle", Effect("Eff_Diamond"), "particle2", Effect("Eff_DiamondEX"));
+			Kit.Set(go.AddComponent<diamondEX>(), "particle", Effect("Eff_Diamond"), "particle2", Effect("Eff_DiamondEX"));
 			break;
 		case "star":
-			Set(go.AddComponent<star>(), "particle", Effect("Eff_Star"), "trail", trail);
+			Kit.Set(go.AddComponent<star>(), "particle", Effect("Eff_Star"), "trail", trail);
 			break;
 		case "magnet":
-			Set(go.AddComponent<magnet>(), "particle", Effect("Eff_Magnet"));
+			Kit.Set(go.AddComponent<magnet>(), "particle", Effect("Eff_Magnet"));
 			break;
 		case "clock":
 			Clock clock = go.AddComponent<Clock>();
@@ -381,7 +364,7 @@ public static class StageScenes
 		mark.AddComponent<Animator>();
 		dog d = dogObj.AddComponent<dog>();
 		d.deadforce = 20f;
-		Set(d, "exclamationMark", mark.AddComponent<ExclamationMark>());
+		Kit.Set(d, "exclamationMark", mark.AddComponent<ExclamationMark>());
 		GameObject poisonObj = Enemy("poison", parent, x + 20f, -9f);
 		GameObject killsound = Kit.Obj("killsound", poisonObj);
 		killsound.SetActive(false);
@@ -415,7 +398,7 @@ public static class StageScenes
 		Transition("Easy Masking Transition Clear 2", c.canvas);
 
 		ShortVRGameManager manager = c.manager.AddComponent<ShortVRGameManager>();
-		Set(manager, "stageIndex", s.index, "missionBriefing", c.briefing);
+		Kit.Set(manager, "stageIndex", s.index, "missionBriefing", c.briefing);
 		c.toHome1.GetComponent<EMTransition>().onTransitionComplete.AddPersistentListener(manager, "OnTransitionEndToHomeEffect");
 
 		int count = Math.Max(s.required, 5) + 3;
@@ -432,7 +415,7 @@ public static class StageScenes
 		if (s.cond == ClearCondition.CONDITION_TYPE.TARGET) {
 			GameObject goal = At(Kit.Obj("ShortVRGoal"), 140f, 20f);
 			goal.AddComponent<CircleCollider2D>().isTrigger = true;
-			Set(goal.AddComponent<ShortVRGoal>(), "goalEffect", Effect("Eff_Goal"));
+			Kit.Set(goal.AddComponent<ShortVRGoal>(), "goalEffect", Effect("Eff_Goal"));
 		}
 		if (s.cond == ClearCondition.CONDITION_TYPE.CHALLENGE) {
 			ChallengeBat();
@@ -446,11 +429,11 @@ public static class StageScenes
 		iTweenPath path = bat.AddComponent<iTweenPath>();
 		path.pathName = "ChallengeBatPath";
 		path.nodes = new List<Vector3> { new Vector3(40f, 20f, 0f), new Vector3(80f, 30f, 0f), new Vector3(120f, 15f, 0f), new Vector3(140f, 25f, 0f) };
-		Set(bat.AddComponent<KoumoriPathMove>(), "moveTime", 30f, "easeType", iTween.EaseType.linear);
+		Kit.Set(bat.AddComponent<KoumoriPathMove>(), "moveTime", 30f, "easeType", iTween.EaseType.linear);
 		bat.AddComponent<BossBase>();
 		GameObject goal = Kit.Obj("ChallengeGoal", Kit.Obj("Body", bat));
 		goal.AddComponent<CircleCollider2D>().isTrigger = true;
-		Set(goal.AddComponent<ChallengeGoal>(), "bossObj", bat, "goalEffect", Effect("Eff_Goal"));
+		Kit.Set(goal.AddComponent<ChallengeGoal>(), "bossObj", bat, "goalEffect", Effect("Eff_Goal"));
 		Kit.Obj("Treasure", goal).AddComponent<SpriteRenderer>();
 	}
 
@@ -461,7 +444,7 @@ public static class StageScenes
 	{
 		Common c = Build(s, true);
 		EndlessGameManager manager = c.manager.AddComponent<EndlessGameManager>();
-		Set(manager, "stageIndex", s.index, "playerObj", c.player, "bossMode", s.boss, "treasureId", s.treasure,
+		Kit.Set(manager, "stageIndex", s.index, "playerObj", c.player, "bossMode", s.boss, "treasureId", s.treasure,
 			"timeupAnimation", c.timeup, "completeAnimation", c.complete, "wipeOut", c.wipe.GetComponent<WipeOut>(),
 			"missionBriefing", c.briefing, "transition1", c.toHome1.GetComponent<EMTransition>(), "transition2", c.toHome2.GetComponent<EMTransition>());
 		c.toHome1.GetComponent<EMTransition>().onTransitionComplete.AddPersistentListener(manager, "OnTransitionEndToHomeEffect");
@@ -479,15 +462,15 @@ public static class StageScenes
 			"middleBackBuildingParts", none, "buildingParts", none, "objectPartsPack", Pack(s.electric), "boss", boss };
 		GameObject inst = Kit.Obj("StageInstantiator");
 		if (mode == 0) {
-			StageInstantiator si = Set(inst.AddComponent<StageInstantiator>(), fields);
+			StageInstantiator si = Kit.Set(inst.AddComponent<StageInstantiator>(), fields);
 			si.activateObjects = true;
 			if (s.rival) {
 				si.stackEvent = Rival(c.canvas);
 			}
 		} else {
-			StageInstantiatorEditor se = Set(inst.AddComponent<StageInstantiatorEditor>(), fields);
+			StageInstantiatorEditor se = Kit.Set(inst.AddComponent<StageInstantiatorEditor>(), fields);
 			se.activateObjects = true;
-			Set(se, "playingMode", mode == 2, "redLineObj", Line("RedLine", false), "blueLineObj", Line("BlueLine", true));
+			Kit.Set(se, "playingMode", mode == 2, "redLineObj", Line("RedLine", false), "blueLineObj", Line("BlueLine", true));
 		}
 	}
 
@@ -499,13 +482,13 @@ public static class StageScenes
 		Text text = Kit.Label("StackExplanation", balloon);
 		GameObject informer = Kit.UI("StackInfomer", ev);
 		informer.AddComponent<Image>();
-		Set(informer.AddComponent<Infomer>(), "infomerSign", new Sprite[3]);
+		Kit.Set(informer.AddComponent<Infomer>(), "infomerSign", new Sprite[3]);
 		StackEvent.Stack[] stacks = {
 			new StackEvent.Stack { description = "stage:rival00", face = 2 },
 			new StackEvent.Stack { description = "stage:rival01", face = 1, shake = true },
 			new StackEvent.Stack(),
 		};
-		Set(ev.AddComponent<StackEvent>(), "explanation", text.gameObject, "balloonObj", balloon, "informerObj", informer, "stacks", stacks);
+		Kit.Set(ev.AddComponent<StackEvent>(), "explanation", text.gameObject, "balloonObj", balloon, "informerObj", informer, "stacks", stacks);
 		return ev;
 	}
 
@@ -518,16 +501,16 @@ public static class StageScenes
 		treasure.AddComponent<SpriteRenderer>();
 		GameObject goal = Kit.Obj("EndlessGoal", boss);
 		goal.AddComponent<CircleCollider2D>().isTrigger = true;
-		Set(goal.AddComponent<EndlessGoal>(), "bossObj", boss, "goalEffect", Effect("Eff_Goal"));
+		Kit.Set(goal.AddComponent<EndlessGoal>(), "bossObj", boss, "goalEffect", Effect("Eff_Goal"));
 		// The image name under Textures/Home/treasure/, as the manager names it.
 		string image = manager.GetTreasureImagePath((int)s.treasure).Substring("Textures/Home/treasure/".Length);
 		if (s.treasure == HomeSceneData.TREASURE.PINO) {
 			GameObject help = Kit.Obj("PinoHelp", boss);
 			help.AddComponent<SpriteRenderer>();
 			help.AddComponent<PinoHelp>();
-			Set(boss.AddComponent<Robot>(), "player", player, "drivingSound", boss.AddComponent<AudioSource>(), "treasure", treasure, "treasureString", image, "pinohelp", help);
+			Kit.Set(boss.AddComponent<Robot>(), "player", player, "drivingSound", boss.AddComponent<AudioSource>(), "treasure", treasure, "treasureString", image, "pinohelp", help);
 		} else {
-			Set(boss.AddComponent<WeakBat3>(), "treasure", treasure, "treasureString", image);
+			Kit.Set(boss.AddComponent<WeakBat3>(), "treasure", treasure, "treasureString", image);
 		}
 		return boss;
 	}
@@ -559,9 +542,9 @@ public static class StageScenes
 				}
 			}
 			GameObject listObj = Kit.Obj("Level" + (level + 1), packObj);
-			lists.Add(Set(listObj.AddComponent<ObjectPartsList>(), "objectParts", parts));
+			lists.Add(Kit.Set(listObj.AddComponent<ObjectPartsList>(), "objectParts", parts));
 		}
-		return Set(packObj.AddComponent<ObjectPartsPack>(), "objectPartsLists", lists);
+		return Kit.Set(packObj.AddComponent<ObjectPartsPack>(), "objectPartsLists", lists);
 	}
 
 	/// <summary>A marker line of the layout preview, with its index label (and segment name label).</summary>

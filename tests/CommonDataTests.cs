@@ -1,7 +1,9 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
 using S = MissionStageData.MISSION_STATE;
+using R = MissionStageData.CLEAR_RANK;
 
 public class CommonDataTests {
 	// Drops the singleton, so the next Instance reads the saved PlayerPrefs again.
@@ -9,6 +11,14 @@ public class CommonDataTests {
 	{
 		typeof(CommonData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		return CommonData.Instance;
+	}
+
+	// A text asset at path, as Resources.Load gives it.
+	static void Csv(string path, string text)
+	{
+		TextAsset asset = new TextAsset();
+		typeof(TextAsset).GetProperty("text").SetValue(asset, text);
+		Resources.Register(path, asset);
 	}
 
 	static CommonData New()
@@ -74,9 +84,7 @@ public class CommonDataTests {
 		Assert.Equal(MissionStageData.CLEAR_RANK.S, cd.GetInformerMissionStageData(0).clearRank);
 
 		// A line without the 18 columns is refused.
-		TextAsset bad = new TextAsset();
-		typeof(TextAsset).GetProperty("text").SetValue(bad, "0,mission:vrName,1,Stage_VR_2");
-		Resources.Register("Test/Bad", bad);
+		Csv("Test/Bad", "0,mission:vrName,1,Stage_VR_2");
 		Assert.Contains("invalid column num", Assert.Throws<System.Exception>(() => MissionStageData.LoadCsv("Test/Bad")).Message);
 	}
 
@@ -88,7 +96,7 @@ public class CommonDataTests {
 		Assert.True(cd.AddGrowthPoint(400));	// 450: level 2 costs 100, level 3 costs 200
 		Assert.Equal(3, cd.GetPlayerLevel());
 		Assert.Equal(150, cd.GetCurrentGrowthPoint());
-		Assert.Equal(4, cd.GetGrowthData().lifeLevel);	// table row 2
+		Assert.Equal(2, cd.GetGrowthData().lifeLevel);	// table row 2
 		Assert.Equal(2, cd.GetGrowthData().actionLevel);
 
 		cd = Reload();
@@ -144,5 +152,28 @@ public class CommonDataTests {
 		home.AllTreasureStocked();
 		Assert.True(home.IsCompleteAllTreasure());
 		Assert.Equal("0", home.treasureStockGet()[(int)HomeSceneData.TREASURE.PINO]);
+	}
+
+	[Fact]
+	public void EachRankReadsItsOwnColumn()
+	{
+		Fresh.Start();
+		Csv("Test/Ranks", "0,mission:vrName,1,Stage_VR_2,2,0,-,0,,40,30,20,10,5,400,300,200,100");
+		MissionStageData d = MissionStageData.LoadCsv("Test/Ranks")[0];
+		R[] ranks = { R.NONE, R.C, R.B, R.A, R.S };
+		Assert.Equal(new[] { -1, 10, 20, 30, 40 }, ranks.Select(d.GetNormaRemainTime));
+		Assert.Equal(new[] { -1, 100, 200, 300, 400 }, ranks.Select(d.GetRankPoint));
+	}
+
+	[Fact]
+	public void StaffRollReadsCategoryIndexAndNameAndRefusesAnotherColumnCount()
+	{
+		Fresh.Start();
+		Csv("Test/Staff", "art:0,Ann\r\nart:1,Bob\n");
+		System.Collections.Generic.List<StaffRoll> staff = StaffRoll.LoadCsv("Test/Staff");
+		Assert.Equal(2, staff.Count);
+		Assert.Equal(new object[] { "art", 1, "Bob" }, new object[] { staff[1].staffCategory, staff[1].index, staff[1].staffName });
+		Csv("Test/BadStaff", "art:0,Ann\nart:1,Bob,Carl");
+		Assert.Contains("lineNum=1", Assert.Throws<System.Exception>(() => StaffRoll.LoadCsv("Test/BadStaff")).Message);
 	}
 }

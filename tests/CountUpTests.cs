@@ -11,7 +11,7 @@ public class CountUpTests
 		GameObject go = new GameObject("Score");
 		Text text = go.AddComponent<Text>();
 		CountUpAnimation anim = go.AddComponent<CountUpAnimation>();
-		Fresh.Set(anim, "text", text);
+		Kit.Set(anim, "text", text);
 		int completed = 0;
 		anim.ExecAnimationByDuration(0, 100, 2f, () => completed++);
 		Engine.Run(1f);

@@ -19,16 +19,25 @@ public static class Fresh
 		Program.RegisterScenes();
 	}
 
+	/// <summary>The game builds its mission series once per run, on the one save it has: points them at this test's save.</summary>
+	public static void PointSeriesAtThisSave()
+	{
+		foreach (MissionSeries series in Wire.Define.missionSeriesList) {
+			List<MissionStageData> stages = (List<MissionStageData>)Field(series, "list").GetValue(series);
+			for (int i = 0; i < stages.Count; i++) stages[i] = CommonData.Instance.GetVRMissionStageData(stages[i].stageIndex);
+			Field(series, "completed").SetValue(series, false);
+		}
+	}
+
+	static FieldInfo Field(object target, string name)
+	{
+		return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+	}
+
 	/// <summary>Loads a scene and runs its first frame.</summary>
 	public static void Load(string scene)
 	{
 		Assert.True(Engine.LoadScene(scene));
 		Engine.Step();
-	}
-
-	/// <summary>Sets a field as the inspector does (private [SerializeField] ones too).</summary>
-	public static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 	}
 }

@@ -21,6 +21,15 @@ public class HomeTests
 		Engine.Step();
 	}
 
+	/// <summary>The Android back key for one frame: the quit dialog opens.</summary>
+	static void Back()
+	{
+		Input.SetKey(KeyCode.Escape, true);
+		Engine.Step();
+		Input.SetKey(KeyCode.Escape, false);
+		Assert.True(DialogManager.Instance.HasOpenDialog);
+	}
+
 	static string Text(string name)
 	{
 		return GameObject.Find(name).GetComponent<Text>().text;
@@ -146,5 +155,65 @@ public class HomeTests
 		Assert.True(DialogManager.Instance.HasOpenDialog);
 		DialogManager.Instance.Answer(false);
 		Assert.False(Engine.QuitRequested);
+	}
+
+	[Fact]
+	public void YesInTheQuitDialogQuitsAndAnUnansweredOneCloses()
+	{
+		Home(0);
+		Back();
+		Engine.Run(3.5f);
+		Assert.False(DialogManager.Instance.HasOpenDialog);
+		Back();
+		DialogManager.Instance.Answer(true);
+		Assert.True(Engine.QuitRequested);
+	}
+
+	[Fact]
+	public void TheSocialPanelSignsInShowsAchievementsAndTheLeaderboardAndSignsOut()
+	{
+		Home(0);
+		HomeCanvasManager h = HomeCanvasManager.Instance;
+		PlayerPrefs.SetString(HomeSceneData.TREASURE_KEY, "1,0,0,0,0,0,0,0,0,1,0,0");
+		Press("SocialButton");
+		Assert.True(h.SocialLoginPanel.activeSelf);
+		Press("LoginButton");
+		Assert.True(Social.localUser.authenticated && h.SocialButton.activeSelf && !h.SocialLoginPanel.activeSelf);
+		Assert.Contains("[social] achievement ACHIEVEMENT_ID_09 100", Fresh.Log);	// the stocked crown is resent
+		Press("SocialButton");
+		Press("AchievementButton");
+		Press("SocialButton");
+		Press("RankingButton");
+		Assert.Contains("[social] achievements shown", Fresh.Log);
+		Assert.Contains("[social] leaderboard shown", Fresh.Log);
+		Press("SocialButton");
+		Press("LogOut");
+		Assert.False(Social.localUser.authenticated);
+		Press("SocialButton");
+		Assert.True(h.SocialLoginPanel.activeSelf && !h.SocialButtonPanel.activeSelf);
+	}
+
+	[Fact]
+	public void HomeShowsTheStockedTreasuresAndItsInstrumentsPickTheMusic()
+	{
+		Fresh.Start();
+		PlayerPrefs.SetString(HomeSceneData.TREASURE_KEY, "1,0,1,1,0,0,0,0,1,0,0,0");	// fish, white cat, piano, contrabass
+		Fresh.Load("Home");
+		foreach (string t in new[] { "FishFigure", "WhiteCatPosition", "GrandPiano", "Contrabass" }) Assert.NotNull(GameObject.Find(t));
+		foreach (string t in new[] { "BlackCatPosition", "TutanNyamen", "Trumpet", "Crown", "Chair" }) Assert.Null(GameObject.Find(t));
+		Assert.Contains("[sound] wc2_bgm_home2 (loop)", Fresh.Log);
+		Assert.DoesNotContain(Fresh.Log, l => l.StartsWith("[sound] wc2_bgm_home") && !l.Contains("home2"));
+	}
+
+	[Fact]
+	public void ThePuzzleButtonsOpenTheStore()
+	{
+		Home(0, "Stage_Informer_7", 1);
+		Press("PuzzqueButton");
+		Assert.Contains("[url] https://play.google.com/store/apps/details?id=net.obtebex.pazukue", Fresh.Log);
+		Press("InfoMissionButton");
+		Press("PuzzqueIcon");
+		Assert.Contains("[url] https://play.google.com/store/apps/details?id=com.example.puzzlegame", Fresh.Log);
+		Assert.Contains("Flurry event: Home_Information_PUZZQUE_Tap", Fresh.Log);
 	}
 }

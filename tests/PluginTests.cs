@@ -41,8 +41,8 @@ public class PluginTests
 			new GameObject("Description", typeof(RectTransform), typeof(Text)).transform.SetParent(boards[i].transform);
 		}
 		LvUpPopUp lvUp = popup.AddComponent<LvUpPopUp>();
-		Fresh.Set(lvUp, "balloonText", new GameObject("BalloonText", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
-		Fresh.Set(lvUp, "boardList", boards);
+		Kit.Set(lvUp, "balloonText", new GameObject("BalloonText", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+		Kit.Set(lvUp, "boardList", boards);
 		popup.SetActive(false);
 
 		lvUp.Open();
@@ -62,7 +62,7 @@ public class PluginTests
 		GameObject balloon = new GameObject("Balloon");
 		StackEvent stack = new GameObject("StackEvent").AddComponent<StackEvent>();
 		stack.enabled = false;
-		Fresh.Set(stack, "balloonObj", balloon);
+		Kit.Set(stack, "balloonObj", balloon);
 		Time.timeScale = 0.5f;
 
 		stack.BalloonGetout(); // oncomplete setTimeScale, oncompleteparams 1, oncompletetarget its object
@@ -85,12 +85,12 @@ public class PluginTests
 		Fresh.Start();
 		GameObject balloon = new GameObject("Balloon");
 		GameObject informer = new GameObject("Informer", typeof(Image));
-		Fresh.Set(informer.AddComponent<Infomer>(), "infomerSign", new Sprite[] { new Sprite() });
+		Kit.Set(informer.AddComponent<Infomer>(), "infomerSign", new Sprite[] { new Sprite() });
 		StackEvent stack = new GameObject("StackEvent").AddComponent<StackEvent>();
-		Fresh.Set(stack, "explanation", new GameObject("Explanation", typeof(Text)));
-		Fresh.Set(stack, "balloonObj", balloon);
-		Fresh.Set(stack, "informerObj", informer);
-		Fresh.Set(stack, "stacks", new StackEvent.Stack[] { new StackEvent.Stack { description = "stage:labelLimit" } });
+		Kit.Set(stack, "explanation", new GameObject("Explanation", typeof(Text)));
+		Kit.Set(stack, "balloonObj", balloon);
+		Kit.Set(stack, "informerObj", informer);
+		Kit.Set(stack, "stacks", new StackEvent.Stack[] { new StackEvent.Stack { description = "stage:labelLimit" } });
 		Time.timeScale = 0f;
 
 		Engine.Run(0.6f);

@@ -27,9 +27,21 @@ public class StageTests
 	static void Play(string scene)
 	{
 		Fresh.Load(scene);
+		Begin();
+	}
+
+	/// <summary>Taps the briefing of the loaded stage and waits until the player is dispatched.</summary>
+	static void Begin()
+	{
 		Tap("PreviewSkipButton");
 		Engine.Run(3f);
 		Assert.True(CameraMotionManager.Instance.IsScrollDone());
+	}
+
+	/// <summary>Whether the stage objects of a laid segment copy are switched on.</summary>
+	static bool Laid(ObjectParts part)
+	{
+		return part.GetComponentsInChildren<diamond>().Length > 0;
 	}
 
 	[Fact]
@@ -129,5 +141,187 @@ public class StageTests
 		Touch("ChallengeGoal");
 		Engine.Run(8f);
 		Assert.Equal("Trumpet", Obj("TreasureText").GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void PauseStopsTheTimeResumeRestartsItAndHomeLeavesThroughTheManager()
+	{
+		Fresh.Start();
+		Play("Stage_VR_2");
+		Tap("PauseButton");
+		GameObject menu = Obj("PauseMenu");
+		float left = Limit.Instance.limitTime;
+		Engine.Run(2f);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(left, Limit.Instance.limitTime);
+		Tap("ResumeButton");
+		Engine.Run(1f);
+		Assert.False(menu.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(Limit.Instance.limitTime < left - 0.5f);
+		Tap("PauseButton");
+		Tap("PauseHomeButton");
+		// The manager's transition to Home plays first, then the scene EventController picks loads.
+		Assert.Equal("Stage_VR_2", Application.loadedLevelName);
+		Engine.Run(2f);
+		Assert.Equal("Event_00", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void RetryReloadsTheFailedStageAndBoostRetryStartsItWithTheStar()
+	{
+		Fresh.Start();
+		Play("Stage_VR_2");
+		Touch("poison");
+		Engine.Run(5f);
+		Tap("RetryButton");
+		Assert.Equal(2, Fresh.Log.Count(l => l == "[scene] Stage_VR_2"));
+		Assert.False(ClearJudge.IsStageEnded());
+		Begin();
+		Assert.False(StarSwitch.Instance.IsStarState());
+		Touch("poison");
+		Engine.Run(5f);
+		Tap("BoostRetryButton");
+		Assert.Equal(3, Fresh.Log.Count(l => l == "[scene] Stage_VR_2"));
+		Begin();
+		Assert.True(StarSwitch.Instance.IsStarState());
+		Assert.False(CommonData.Instance.pushedBoostRetryButton);
+	}
+
+	[Fact]
+	public void ClearingTheLastStageOfASeriesPaysItsRewardAndUnlocksTheNextSeries()
+	{
+		Fresh.Start();
+		foreach (string scene in new[] { "Stage_VR_2", "Stage_VR_3", "Stage_VR_4", "Stage_VR_9", "Stage_VR_6" }) {
+			PlayerPrefs.SetString(scene, "4,5,4");
+		}
+		Fresh.PointSeriesAtThisSave();
+		Play("Stage_VR_10");
+		for (int i = 1; i <= 6; i++) {
+			Touch("diamond" + i);
+		}
+		Engine.Run(10f);
+		Assert.Equal(1, PlayerPrefs.GetInt("MissionSeriesComp0"));
+		Assert.Equal(6 + 15000, CommonData.Instance.GetCurrency());
+		Assert.EndsWith("+15000", Obj("SeriesText").GetComponent<Text>().text);
+		Assert.Equal(MissionStageData.MISSION_STATE.UNLOCKED, CommonData.Instance.GetVRMissionStageData(6).missionState);
+		Assert.Equal(MissionStageData.MISSION_STATE.UNLOCKED, CommonData.Instance.GetVRMissionStageData(10).missionState);
+		Assert.Equal(MissionStageData.MISSION_STATE.UNREVEALED, CommonData.Instance.GetVRMissionStageData(11).missionState);
+	}
+
+	[Fact]
+	public void TheRankingStageEndsAtTimeUpSavesItsBestAndReportsItWhenSignedIn()
+	{
+		Fresh.Start();
+		Social.localUser.Authenticate(ok => { });
+		PlayerPrefs.SetString("Stage_Informer_1", "4,0,0");	// cleared before: a new best is sent
+		Play("Stage_Informer_1");
+		Touch("diamond1");
+		Touch("diamond2");
+		Engine.Run(100f);
+		Assert.False(ClearJudge.IsStageEnded());
+		Engine.Run(25f);
+		Assert.Equal(ClearJudge.FLAG.STAGE_CLEAR, ClearJudge.Clearflag);
+		Assert.True(Obj("ClearPanel").activeSelf);
+		Assert.Equal(2f, PlayerPrefs.GetFloat("RANKING_DATA_Stage_Informer_1"));
+		Assert.Equal(2L, ((UnityEngine.SocialPlatforms.Local)Social.Active).scores["LEADERBOARD_ID"]);
+	}
+
+	[Fact]
+	public void AnInformerStageLaysSegmentsAheadOfTheCameraAndRecyclesThem()
+	{
+		Fresh.Start();
+		Play("Stage_Informer_2");
+		ObjectParts[] parts = Object.FindObjectsOfType<ObjectParts>();
+		ObjectParts a = parts.First(p => p.name == "SegmentA(Clone)"), d = parts.First(p => p.name == "SegmentD(Clone)");
+		Assert.Equal(30f, a.transform.position.x);
+		Assert.True(Laid(a));
+		Assert.False(Laid(d));
+		float camera = Camera.main.transform.position.x;
+		Engine.Run(40f);
+		Assert.True(Camera.main.transform.position.x > camera + 250f);
+		// A is behind the camera and switched off; past 200 the second level's D follows C.
+		Assert.False(Laid(a));
+		Assert.Equal(new[] { 130f, 230f, 330f }, new[] { "SegmentB(Clone)", "SegmentC(Clone)", "SegmentD(Clone)" }.Select(n => parts.First(p => p.name == n).transform.position.x));
+		Assert.True(Laid(d));
+		Engine.Run(40f);
+		// The same copy of D laid again after E and F.
+		Assert.Equal(630f, d.transform.position.x);
+		Assert.True(Laid(d));
+	}
+
+	[Fact]
+	public void TheLayoutPreviewLaysEveryLevelOutOnceWithItsLines()
+	{
+		Fresh.Start();
+		Fresh.Load("StageLayoutPreview");
+		Engine.Run(3f);
+		ObjectParts[] parts = Object.FindObjectsOfType<ObjectParts>();
+		Assert.Equal(new[] { "SegmentA(Clone) 30", "SegmentB(Clone) 130", "SegmentD(Clone) 230", "SegmentE(Clone) 330" },
+			parts.Select(p => p.name + " " + p.transform.position.x).OrderBy(n => n));
+		Assert.All(parts, p => Assert.True(Laid(p)));
+		// Blue: x, segment index and name after each segment; red: x and level at each level boundary.
+		string[] blue = Object.FindObjectsOfType<Transform>().Where(t => t.name == "BlueLine(Clone)")
+			.Select(t => t.position.x + " " + t.Find("text").GetComponent<TextMesh>().text + " " + t.Find("name").GetComponent<TextMesh>().text).ToArray();
+		Assert.Equal(new[] { "30 -1 ", "130 0 SegmentA", "230 1 SegmentB", "330 0 SegmentD", "430 1 SegmentE" }, blue);
+		string[] red = Object.FindObjectsOfType<Transform>().Where(t => t.name == "RedLine(Clone)")
+			.Select(t => t.position.x + " " + t.Find("text").GetComponent<TextMesh>().text).ToArray();
+		Assert.Equal(new[] { "200 1", "400 2" }, red);
+	}
+
+	[Fact]
+	public void ACompleteStageClearsOnceEveryDiamondIsCollected()
+	{
+		Fresh.Start();
+		Play("Stage_VR_19");
+		// 11 diamonds of one point (more than its required 8) and the diamondEX of five.
+		for (int i = 1; i <= 11; i++) {
+			Touch("diamond" + i);
+		}
+		Assert.Equal(11, Score.Scorepoint);
+		Assert.False(ClearJudge.IsStageEnded());
+		Touch("diamondEX");
+		Assert.True(ClearJudge.IsStageEnded());
+		Assert.Equal(ClearJudge.FLAG.STAGE_CLEAR, ClearJudge.Clearflag);
+	}
+
+	[Fact]
+	public void TheMagnetWidensTheRangeForItsTimeAndTheClockAddsTime()
+	{
+		Fresh.Start();
+		Play("Stage_VR_2");
+		Touch("magnet");
+		Assert.True(MagnetSwitch.Instance.IsMagnetState());
+		Assert.Equal(11f, MagnetSwitch.Instance.GetMagnetHomingLength());
+		GameObject range = Obj("MagnetRange");	// shown (Obj finds active objects only)
+		Engine.Run(CommonData.Instance.getMagnetTime() + 0.2f);
+		Assert.False(MagnetSwitch.Instance.IsMagnetState());
+		Assert.False(range.activeSelf);
+		Assert.Equal(6f, MagnetSwitch.Instance.GetMagnetHomingLength());
+		float left = Limit.Instance.limitTime;
+		Touch("clock");
+		Engine.Run(1f);
+		Assert.InRange(Limit.Instance.limitTime, left - 1.1f + CommonData.Instance.getClockTime(), left - 0.9f + CommonData.Instance.getClockTime());
+	}
+
+	[Fact]
+	public void TheElectricBarTakesALifeWithTheElectricDamageState()
+	{
+		Fresh.Start();
+		PlayerPrefs.SetString("GrowthData", "3,4,1,2,0,0");	// four lives
+		Play("Stage_VR_2");
+		int life = Life.Instance.GetLifePoint();
+		Touch("collider");
+		Assert.Equal(life - 1, Life.Instance.GetLifePoint());
+		GameObject electric = Obj("electric");	// the spark is on (Obj finds active objects only)
+		Assert.True(Life.Instance.IsNoReceievedDamageState());
+		// No second hit while stunned; the spark and the guard end after their times.
+		Touch("collider");
+		Assert.Equal(life - 1, Life.Instance.GetLifePoint());
+		Engine.Run(2f);
+		Assert.False(electric.activeSelf);
+		Assert.False(Life.Instance.IsNoReceievedDamageState());
+		Assert.False(ClearJudge.IsStageEnded());
 	}
 }
