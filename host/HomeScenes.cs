@@ -98,7 +98,7 @@ public static class HomeScenes
 	}
 
 	/// <summary>A string table (SerializableKVString) filled with key, value pairs.</summary>
-	static void Graphs(string name, params string[] pairs)
+	public static void Graphs(string name, params string[] pairs)
 	{
 		SerializableKVString kv = Kit.Obj(name).AddComponent<SerializableKVString>();
 		for (int i = 0; i < pairs.Length; i += 2) {

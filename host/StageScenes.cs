@@ -51,7 +51,7 @@ public static class StageScenes
 			Engine.RegisterScene(scene, () => ShortVR(s));
 		}
 		// Challenge stages 1-4: the bat carries the treasure along its path.
-		HomeSceneData.TREASURE[] challengeTreasure = { HomeSceneData.TREASURE.TRUNPET, HomeSceneData.TREASURE.CANDLE_STAND, HomeSceneData.TREASURE.CONTRABASS, HomeSceneData.TREASURE.CROWN };
+		HomeSceneData.TREASURE[] challengeTreasure = { HomeSceneData.TREASURE.TRUNPET, HomeSceneData.TREASURE.CANDLE_STAND, HomeSceneData.TREASURE.MONYARIZA, HomeSceneData.TREASURE.CROWN };
 		for (int i = 0; i < 4; i++) {
 			Stage s = S("Stage_Challenge_" + (i + 1), i, ClearCondition.CONDITION_TYPE.CHALLENGE, 0, challengeTreasure[i], 60f);
 			Engine.RegisterScene(s.scene, () => ShortVR(s));
@@ -60,7 +60,8 @@ public static class StageScenes
 		// required diamonds and guards the treasure.
 		Stage ranking = S("Stage_Informer_1", 0, ClearCondition.CONDITION_TYPE.INFINITY, 0, HomeSceneData.TREASURE.FISH_FIGURE, 120f);
 		Engine.RegisterScene(ranking.scene, () => Endless(ranking, 0));
-		HomeSceneData.TREASURE[] informerTreasure = { HomeSceneData.TREASURE.CAT_PEPE, HomeSceneData.TREASURE.CAT_POPO, HomeSceneData.TREASURE.GRAND_PIANO, HomeSceneData.TREASURE.TSUTAN_NYAMEN, HomeSceneData.TREASURE.MONYARIZA, HomeSceneData.TREASURE.PINO };
+		// The talk scenes' home music has the contrabass from informer 3 on and the piano from informer 5 on.
+		HomeSceneData.TREASURE[] informerTreasure = { HomeSceneData.TREASURE.CAT_PEPE, HomeSceneData.TREASURE.CONTRABASS, HomeSceneData.TREASURE.CAT_POPO, HomeSceneData.TREASURE.GRAND_PIANO, HomeSceneData.TREASURE.TSUTAN_NYAMEN, HomeSceneData.TREASURE.PINO };
 		for (int i = 1; i < 7; i++) {
 			Stage s = S("Stage_Informer_" + (i + 1), i, ClearCondition.CONDITION_TYPE.REQUIRED, 8, informerTreasure[i - 1], 120f);
 			s.boss = true;
@@ -113,6 +114,10 @@ public static class StageScenes
 		GameObject sound = Kit.Obj("SoundManager", null, "SoundManager");
 		sound.AddComponent<SoundManager>();
 		Kit.Obj("EventController").AddComponent<EventController>();
+		// The treasure stock the result screen adds a won treasure to
+		HomeScenes.Graphs("LoadingContrastGraphs");
+		HomeScenes.Graphs("LoadingRandomContrastGraphs");
+		Kit.Obj("HomeSceneData").AddComponent<HomeSceneData>();
 		// Retry and home from a stage ask it for an interstitial (every third time).
 		Kit.Set(Kit.Obj("AdMobManager").AddComponent<AdMobManager>(), "denominator", 3);
 		c.manager = Kit.Obj("GameManager");

@@ -73,19 +73,19 @@ public class ClearJudge : MonoBehaviour {
 
 		Transform panel = transform.Find("ClearPanel");
 		panel.gameObject.SetActive(true);
-		string treasure = null;
+		int treasureId = -1;
 		int total;
 		if (endless) {
 			EndlessGameManager manager = EndlessGameManager.Instance;
 			total = manager.getTotalDiamond();
 			if (manager.IsBossMode()) {
-				treasure = manager.GetTreasureName(manager.GetTreasureId());
+				treasureId = manager.GetTreasureId();
 			}
 		} else {
 			ShortVRGameManager manager = ShortVRGameManager.Instance;
 			total = manager.GetTotalDiamondPoint();
 			if (manager.clearCondition.conditionType == ClearCondition.CONDITION_TYPE.CHALLENGE) {
-				treasure = manager.GetTreasureName(manager.GetTreasureId());
+				treasureId = manager.GetTreasureId();
 			}
 			// Completes a series whose missions are all cleared now, and pays its reward.
 			MissionSeries series = manager.GetClearedMissionSeries();
@@ -94,8 +94,10 @@ public class ClearJudge : MonoBehaviour {
 				showText(panel, "SeriesText", series.seriesName + " +" + series.rewardDiamond);
 			}
 		}
-		if (treasure != null) {
-			showText(panel, "TreasureText", treasure);
+		// The treasure won goes into the stock that Home shows.
+		if (treasureId >= 0) {
+			HomeSceneData.Instance.treasureStockSet((HomeSceneData.TREASURE)treasureId);
+			showText(panel, "TreasureText", endless ? EndlessGameManager.Instance.GetTreasureName(treasureId) : ShortVRGameManager.Instance.GetTreasureName(treasureId));
 		}
 		showText(panel, "TotalText", total.ToString());
 		showText(panel, "BestText", best.ToString());

@@ -129,6 +129,8 @@ public class StageTests
 		Engine.Run(8f);
 		Assert.Equal("Black Cat Statue", Obj("TreasureText").GetComponent<Text>().text);
 		Assert.StartsWith("4,", PlayerPrefs.GetString("Stage_Informer_2"));
+		Fresh.Load("Home");
+		Assert.True(GameObject.Find("BlackCatPosition").activeSelf);
 	}
 
 	[Fact]
@@ -141,6 +143,7 @@ public class StageTests
 		Touch("ChallengeGoal");
 		Engine.Run(8f);
 		Assert.Equal("Trumpet", Obj("TreasureText").GetComponent<Text>().text);
+		Assert.Equal("1", HomeSceneData.Instance.treasureStockGet()[(int)HomeSceneData.TREASURE.TRUNPET]);
 	}
 
 	[Fact]
