@@ -165,7 +165,6 @@ public static class StageScenes
 		GameObject cam = Kit.Obj("Main Camera", null, "MainCamera");
 		cam.transform.position = endless ? new Vector3(0f, 7f, -10f) : new Vector3(80f, 15f, -10f);
 		Camera camera = cam.AddComponent<Camera>();
-		camera.orthographic = true;
 		camera.orthographicSize = endless ? 15f : 25f;
 		Kit.Set(cam.AddComponent<CameraFollow>(), "playerObj", p);
 		cam.AddComponent<CameraMotionManager>();
@@ -269,7 +268,6 @@ public static class StageScenes
 	static GameObject Transition(string name, GameObject canvas)
 	{
 		GameObject t = Kit.UI(name, canvas);
-		t.AddComponent<RawImage>();
 		t.AddComponent<EMTransition>();
 		return t;
 	}

@@ -30,18 +30,16 @@ public class PluginTests
 	{
 		Fresh.Start();
 		CommonData.Instance.GetGrowthData().playerLevel = 3;
-		GameObject popup = new GameObject("LvUpPopUp", typeof(RectTransform));
-		GameObject back = new GameObject("Back", typeof(RectTransform));
-		back.transform.SetParent(popup.transform);
+		GameObject popup = Kit.UI("LvUpPopUp");
+		GameObject back = Kit.UI("Back", popup);
 		GameObject[] boards = new GameObject[3];
 		for (int i = 0; i < 3; i++) {
-			boards[i] = new GameObject("Board" + i, typeof(RectTransform));
-			boards[i].transform.SetParent(back.transform);
-			new GameObject("Level", typeof(RectTransform), typeof(Text)).transform.SetParent(boards[i].transform);
-			new GameObject("Description", typeof(RectTransform), typeof(Text)).transform.SetParent(boards[i].transform);
+			boards[i] = Kit.UI("Board" + i, back);
+			Kit.Label("Level", boards[i]);
+			Kit.Label("Description", boards[i]);
 		}
 		LvUpPopUp lvUp = popup.AddComponent<LvUpPopUp>();
-		Kit.Set(lvUp, "balloonText", new GameObject("BalloonText", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+		Kit.Set(lvUp, "balloonText", Kit.Label("BalloonText", popup));
 		Kit.Set(lvUp, "boardList", boards);
 		popup.SetActive(false);
 

@@ -45,7 +45,6 @@ namespace UnityEngine
 			GameObject dst = new GameObject(src.name);
 			if (parent != null) dst.transform.SetParent(parent, false);
 			dst.tag = src.tag;
-			dst.layer = src.layer;
 			dst.activeFlag = src.activeFlag;
 			map[src] = dst;
 			foreach (Component c in src.components) {

@@ -10,8 +10,6 @@ namespace UnityEngine
 	public sealed class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
-		public bool orthographic = true;
-		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		/// <summary>The first enabled camera tagged MainCamera.</summary>
 		public static Camera main {
 			get {
@@ -27,15 +25,13 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float angularVelocity;
 		public bool isKinematic;
 		public float gravityScale = 1;
-		public float mass = 1;
 		public bool fixedAngle;
 		public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
 		public void AddForce(Vector2 force, ForceMode2D mode)
 		{
-			velocity += force / mass * (mode == ForceMode2D.Impulse ? 1 : Time.fixedDeltaTime);
+			velocity += force * (mode == ForceMode2D.Impulse ? 1 : Time.fixedDeltaTime);
 		}
 	}
 
@@ -65,29 +61,24 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
-		public Vector2 offset;
 		protected virtual Vector2 Extent { get { return Vector2.zero; } }
 		public Bounds bounds {
 			get {
 				Vector3 s = transform.lossyScale;
 				Vector2 e = Extent;
-				return new Bounds(transform.position + (Vector3)offset, new Vector3(Math.Abs(e.x * s.x), Math.Abs(e.y * s.y), 0));
+				return new Bounds(transform.position, new Vector3(Math.Abs(e.x * s.x), Math.Abs(e.y * s.y), 0));
 			}
 		}
 	}
 	public class BoxCollider2D : Collider2D
 	{
-		public Vector2 size = Vector2.one;
+		public Vector2 size = new Vector2(1, 1);
 		protected override Vector2 Extent { get { return size; } }
 	}
 	public class CircleCollider2D : Collider2D
 	{
 		public float radius = 0.5f;
-		protected override Vector2 Extent { get { return Vector2.one * radius * 2; } }
-	}
-	public class PolygonCollider2D : Collider2D
-	{
-		protected override Vector2 Extent { get { return Vector2.one; } }
+		protected override Vector2 Extent { get { return new Vector2(radius * 2, radius * 2); } }
 	}
 
 	public class Collision2D
@@ -95,8 +86,6 @@ namespace UnityEngine
 		readonly GameObject other;
 		public Collision2D(GameObject other) { this.other = other; }
 		public GameObject gameObject { get { return other; } }
-		public Collider2D collider { get { return other.GetComponent<Collider2D>(); } }
-		public Transform transform { get { return other.transform; } }
 	}
 
 	public class Material : Object
@@ -111,7 +100,6 @@ namespace UnityEngine
 		public int sortingOrder;
 		public Material material = new Material();
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 	public class SpriteRenderer : Renderer
 	{
@@ -127,11 +115,10 @@ namespace UnityEngine
 			if (index >= positions.Length) Array.Resize(ref positions, index + 1);
 			positions[index] = position;
 		}
-		public void SetVertexCount(int count) { Array.Resize(ref positions, count); }
 	}
 	public class TrailRenderer : Renderer
 	{
-		public float startWidth = 1, endWidth = 1, time = 5;
+		public float startWidth = 1, endWidth = 1;
 	}
 
 	/// <summary>A sound with no samples; a placeholder lasts one second.</summary>
@@ -146,7 +133,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		public float pitch = 1;
 		public bool loop;
 		public bool mute;
 		public bool playOnAwake = true;
@@ -159,10 +145,8 @@ namespace UnityEngine
 			startedAt = Time.realtimeSinceStartup;
 			Engine.Log("[sound] " + (clip == null ? "(no clip)" : clip.name) + (loop ? " (loop)" : "") + (mute ? " (muted)" : ""));
 		}
-		public void PlayOneShot(AudioClip c) { Engine.Log("[sound] " + (c == null ? "(no clip)" : c.name)); }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		public void UnPause() { isPlaying = true; }
 	}
 
 	/// <summary>Records the triggers and bools the scripts set.</summary>
@@ -171,9 +155,7 @@ namespace UnityEngine
 		public readonly List<string> triggers = new List<string>();
 		public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public void SetTrigger(string name) { triggers.Add(name); }
-		public void ResetTrigger(string name) { triggers.Remove(name); }
 		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
 	}
 
 	public class ParticleSystem : Component
@@ -195,13 +177,11 @@ namespace UnityEngine
 	{
 		public float alpha = 1;
 		public bool interactable = true;
-		public bool blocksRaycasts = true;
 	}
 	public sealed class Canvas : Behaviour { }
 	public sealed class CanvasRenderer : Component
 	{
 		float alpha = 1;
 		public void SetAlpha(float a) { alpha = a; }
-		public float GetAlpha() { return alpha; }
 	}
 }

@@ -52,7 +52,6 @@ namespace UnityEngine
 		}
 
 		public static void RegisterScene(string name, Action setup) { scenes[name] = setup; }
-		public static IEnumerable<string> SceneNames { get { return scenes.Keys; } }
 
 		/// <summary>Replaces the scene now: everything not kept by DontDestroyOnLoad is destroyed and the setup builds the new one.</summary>
 		public static bool LoadScene(string name)

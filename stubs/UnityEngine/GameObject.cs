@@ -27,7 +27,6 @@ namespace UnityEngine
 		public Transform transform { get { return transformComponent; } }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get { return tagName; } set { tagName = value; } }
-		public int layer { get; set; }
 		public bool activeSelf { get { return activeFlag; } }
 		public bool activeInHierarchy {
 			get {
@@ -108,14 +107,6 @@ namespace UnityEngine
 			found.AddRange(go.components.OfType<T>());
 			foreach (Transform c in go.transform.children) Collect(c.gameObject, includeInactive, found);
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = transform; t != null; t = t.parent) {
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
-		}
 
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -130,16 +121,6 @@ namespace UnityEngine
 			if (!Messages.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver) {
 				Messages.NoReceiver(methodName);
 			}
-		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			bool any = false;
-			foreach (GameObject go in GetComponentsInChildren<Transform>().Select(t => t.gameObject).ToArray()) {
-				any |= Messages.Send(go, methodName, value);
-			}
-			if (!any && options == SendMessageOptions.RequireReceiver) Messages.NoReceiver(methodName);
 		}
 
 		/// <summary>An active object of the scene (or of DontDestroyOnLoad) by name, or by a path "A/B" of names.</summary>
@@ -158,7 +139,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{

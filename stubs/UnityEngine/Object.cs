@@ -14,7 +14,6 @@ namespace UnityEngine
 		readonly int id = ++nextId;
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
-		public int GetInstanceID() { return id; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 		public static bool operator ==(Object a, Object b)
@@ -39,7 +38,6 @@ namespace UnityEngine
 				Engine.ScheduleDestroy(obj, t);
 			}
 		}
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -67,8 +65,6 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
@@ -84,8 +80,8 @@ namespace UnityEngine
 
 	public enum Space { World, Self }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, Russian, Spanish, Unknown }
+	public enum SystemLanguage { Chinese, English, Japanese, Russian, Spanish }
 	public enum ForceMode2D { Force, Impulse }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get { return unscaledDelta; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get; internal set; }
 
 		internal static void BeginFrame(float dt)
@@ -43,7 +42,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -53,24 +51,22 @@ namespace UnityEngine
 	{
 		static readonly bool[] mouseNext = new bool[3], mouseNow = new bool[3], mouseBefore = new bool[3];
 		static readonly HashSet<KeyCode> keysNext = new HashSet<KeyCode>(), keysNow = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>();
-		static Touch[] touchesNext = new Touch[0], touchesNow = new Touch[0];
+		// No touch screen here: the host taps with the mouse
+		static readonly Touch[] touchesNow = new Touch[0];
 
 		public static void SetMouseButton(int button, bool down) { mouseNext[button] = down; }
 		public static void SetMousePosition(Vector3 position) { mousePosition = position; }
-		public static void SetTouches(params Touch[] touches) { touchesNext = touches; }
 		public static void SetKey(KeyCode key, bool down) { if (down) keysNext.Add(key); else keysNext.Remove(key); }
 
 		internal static void BeginFrame()
 		{
 			for (int i = 0; i < 3; i++) { mouseBefore[i] = mouseNow[i]; mouseNow[i] = mouseNext[i]; }
 			keysBefore.Clear(); keysBefore.UnionWith(keysNow); keysNow.Clear(); keysNow.UnionWith(keysNext);
-			touchesNow = touchesNext;
 		}
 		internal static void Reset()
 		{
 			Array.Clear(mouseNext, 0, 3); Array.Clear(mouseNow, 0, 3); Array.Clear(mouseBefore, 0, 3);
 			keysNext.Clear(); keysNow.Clear(); keysBefore.Clear();
-			touchesNext = touchesNow = new Touch[0];
 			mousePosition = Vector3.zero;
 		}
 
@@ -80,11 +76,8 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return !mouseNow[button] && mouseBefore[button]; }
 		/// <summary>"Fire1" is the left mouse button.</summary>
 		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && GetMouseButtonDown(0); }
-		public static bool GetKey(KeyCode key) { return keysNow.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keysNow.Contains(key) && !keysBefore.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return !keysNow.Contains(key) && keysBefore.Contains(key); }
 		public static int touchCount { get { return touchesNow.Length; } }
-		public static Touch[] touches { get { return touchesNow; } }
 		public static Touch GetTouch(int index) { return touchesNow[index]; }
 	}
 
@@ -92,7 +85,6 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName { get; internal set; } = "";
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-		public static bool isPlaying { get { return true; } }
 
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
 		public static AsyncOperation LoadLevelAsync(string name)
@@ -144,9 +136,7 @@ namespace UnityEngine
 		/// <summary>False unless the host is started as a development build.</summary>
 		public static bool isDebugBuild { get; set; }
 		public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Engine.Log("Warning: " + message); }
 		public static void LogError(object message) { Engine.Log("Error: " + message); }
-		public static void LogException(Exception e) { Engine.LogException(e); }
 	}
 
 	/// <summary>Saved preferences, kept in memory and written to one file on every change.</summary>
@@ -191,8 +181,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return Get(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); Write(); }
-		public static void DeleteAll() { values.Clear(); Write(); }
 		public static void Save() { Write(); }
 	}
 
@@ -201,8 +189,6 @@ namespace UnityEngine
 		public string text { get; internal set; }
 	}
 	public class Sprite : Object { }
-	public class Texture : Object { }
-	public class Texture2D : Texture { }
 
 	/// <summary>Assets by path: text files from the build output's Resources folder; what a scene setup registers;
 	/// otherwise a blank placeholder named after the path (an empty prefab template for GameObjects).</summary>

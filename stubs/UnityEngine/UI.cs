@@ -24,14 +24,11 @@ namespace UnityEngine.Events
 		[NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		/// <summary>Inspector wiring: calls target's method (public, with no or one argument) on Invoke.</summary>
 		public void AddPersistentListener(Object target, string methodName, object argument = null)
 		{
 			persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
 		}
-		public int GetPersistentEventCount() { return persistentCalls.Count; }
 		public void Invoke()
 		{
 			foreach (PersistentCall c in persistentCalls.ToArray()) {
@@ -70,18 +67,12 @@ namespace UnityEngine.UI
 		public int fontSize = 14;
 		public bool resizeTextForBestFit;
 		public int resizeTextMaxSize = 40;
-		public int resizeTextMinSize = 10;
 	}
 
 	public class Image : Graphic
 	{
 		public Sprite sprite;
 		public float fillAmount = 1;
-	}
-
-	public class RawImage : Graphic
-	{
-		public Texture texture;
 	}
 
 	public class Selectable : MonoBehaviour
@@ -99,22 +90,12 @@ namespace UnityEngine.UI
 	public class ScrollRect : MonoBehaviour
 	{
 		public RectTransform content;
-		public bool horizontal = true;
 		public bool vertical = true;
-		public float verticalNormalizedPosition = 1;
-		public float horizontalNormalizedPosition;
 	}
 
 	public class InputField : Selectable
 	{
 		public string text = "";
-	}
-
-	public class Slider : Selectable
-	{
-		public float value;
-		public float minValue;
-		public float maxValue = 1;
 	}
 
 	public class CanvasScaler : MonoBehaviour
@@ -127,8 +108,5 @@ namespace UnityEngine.UI
 	public class LayoutElement : MonoBehaviour
 	{
 		public float minHeight = -1;
-		public float minWidth = -1;
-		public float preferredHeight = -1;
-		public float preferredWidth = -1;
 	}
 }
