@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -46,11 +47,11 @@ public static class Program
 		float n = 0;
 		switch (w[0]) {
 		case "wait":
-			Engine.Run(w.Length > 1 ? float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture) : 1, Frame);
+			Engine.Run(w.Length > 1 ? Num(w[1]) : 1, Frame);
 			break;
 		case "tap":
-			if (w.Length == 1 || float.TryParse(w[1], out n)) {
-				Vector3 p = w.Length > 2 ? new Vector3(n, float.Parse(w[2]), 0) : new Vector3(Screen.width / 2, Screen.height / 2, 0);
+			if (w.Length == 1 || float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out n)) {
+				Vector3 p = w.Length > 2 ? new Vector3(n, Num(w[2]), 0) : new Vector3(Screen.width / 2, Screen.height / 2, 0);
 				Input.SetMousePosition(p);
 				Input.SetMouseButton(0, true);
 				Engine.Step(Frame);
@@ -61,9 +62,9 @@ public static class Program
 			Engine.Step(Frame);
 			break;
 		case "hold":
-			Input.SetMousePosition(new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0));
+			Input.SetMousePosition(new Vector3(Num(w[1]), Num(w[2]), 0));
 			Input.SetMouseButton(0, true);
-			Engine.Run(w.Length > 3 ? float.Parse(w[3], System.Globalization.CultureInfo.InvariantCulture) : 1, Frame);
+			Engine.Run(w.Length > 3 ? Num(w[3]) : 1, Frame);
 			Input.SetMouseButton(0, false);
 			Engine.Step(Frame);
 			break;
@@ -105,6 +106,9 @@ public static class Program
 		}
 		return !Engine.QuitRequested;
 	}
+
+	/// <summary>A number as typed (a dot for the decimals, whatever the machine's culture).</summary>
+	static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
 	static GameObject[] Named(string name)
 	{

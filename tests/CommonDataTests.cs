@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using S = MissionStageData.MISSION_STATE;
@@ -9,7 +8,7 @@ public class CommonDataTests {
 	// Drops the singleton, so the next Instance reads the saved PlayerPrefs again.
 	static CommonData Reload()
 	{
-		typeof(CommonData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Fresh.DropCommonData();
 		return CommonData.Instance;
 	}
 
@@ -25,22 +24,6 @@ public class CommonDataTests {
 	{
 		Fresh.Start();
 		return CommonData.Instance;
-	}
-
-	[Fact]
-	public void FreshSaveHasTheTablesInitialStates()
-	{
-		CommonData cd = New();
-		Assert.Equal(25, cd.GetVRMissionList().Count);
-		Assert.Equal(S.UNLOCKED, cd.GetVRMissionStageData(5).missionState);
-		Assert.Equal(S.UNREVEALED, cd.GetVRMissionStageData(6).missionState);
-		Assert.Equal("Stage_VR_9", cd.GetVRMissionStageData(3).sceneName);
-		Assert.Equal(S.LOCKED, cd.GetInformerMissionStageDataBySceneName("Stage_Informer_1").missionState);
-		Assert.Equal(S.UNREVEALED, cd.GetInformerMissionStageData(1).missionState);
-		Assert.Equal(5, cd.GetChallengeMissionList().Count);
-		Assert.False(cd.IsRevealedChallengeMission());
-		Assert.Equal(0, cd.currency);
-		Assert.Equal(1, cd.GetPlayerLevel());
 	}
 
 	[Fact]

@@ -15,8 +15,14 @@ public static class Fresh
 		Engine.Reset();
 		Log.Clear();
 		Engine.Output = Log.Add;
-		typeof(CommonData).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		DropCommonData();
 		Program.RegisterScenes();
+	}
+
+	/// <summary>Drops the save-data singleton, so the next Instance reads the saved PlayerPrefs again.</summary>
+	public static void DropCommonData()
+	{
+		typeof(CommonData).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 	}
 
 	/// <summary>The game builds its mission series once per run, on the one save it has: points them at this test's save.</summary>

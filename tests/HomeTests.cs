@@ -149,10 +149,7 @@ public class HomeTests
 		Object.FindObjectOfType<WebTwitter>().OnClickButton();
 		Engine.Step();
 		Assert.Equal(20, CommonData.Instance.currency);
-		Input.SetKey(KeyCode.Escape, true);
-		Engine.Step();
-		Input.SetKey(KeyCode.Escape, false);
-		Assert.True(DialogManager.Instance.HasOpenDialog);
+		Back();
 		DialogManager.Instance.Answer(false);
 		Assert.False(Engine.QuitRequested);
 	}
@@ -210,10 +207,10 @@ public class HomeTests
 	{
 		Home(0, "Stage_Informer_7", 1);
 		Press("PuzzqueButton");
-		Assert.Contains("[url] https://play.google.com/store/apps/details?id=net.obtebex.pazukue", Fresh.Log);
+		Assert.Contains("[url] " + Wire.Define.STORE_URL, Fresh.Log);
 		Press("InfoMissionButton");
 		Press("PuzzqueIcon");
-		Assert.Contains("[url] https://play.google.com/store/apps/details?id=com.example.puzzlegame", Fresh.Log);
+		Assert.Contains(Fresh.Log, l => l.StartsWith("[url] https://play.google.com/store/") && l != "[url] " + Wire.Define.STORE_URL);
 		Assert.Contains("Flurry event: Home_Information_PUZZQUE_Tap", Fresh.Log);
 	}
 }

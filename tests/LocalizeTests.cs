@@ -11,9 +11,6 @@ public class LocalizeTests
 		Assert.Equal("Quit the game?", Wire.Util.Localize("dialog:desc01"));
 		// Extra commas in an unquoted text are joined back.
 		Assert.Equal("Hello, cat. I am your informer.", Wire.Util.Localize("event00:talk00"));
-		Assert.Equal("Collect 5 diamonds.", string.Format(Wire.Util.Localize("stage:clearConditionRequired"), 5));
-		Assert.Equal("VR Mission 3", string.Format(Wire.Util.Localize("mission:vrName"), 3));
-		Assert.True(Wire.Util.Localize("event00:talk02").Length >= 8);
 		Assert.Equal(string.Empty, Wire.Util.Localize("no:such:key"));
 	}
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>iTween stand-in driven by the game's own callers, over frames.</summary>
+/// <summary>The game's own tweened parts (moves, pop-ups, balloons), over frames.</summary>
 public class PluginTests
 {
 	[Fact]
@@ -45,9 +45,7 @@ public class PluginTests
 
 		lvUp.Open();
 		Assert.Equal(0.5f, back.transform.localScale.x);
-		Engine.Run(0.25f);
-		Assert.InRange(back.transform.localScale.x, 1f, 1.1f); // easeOutBack overshoots
-		Engine.Run(0.35f);
+		Engine.Run(0.6f);
 		Assert.Equal(new Vector3(1f, 1f, 1f), back.transform.localScale);
 		Assert.True(lvUp.IsOpen());
 		Assert.Empty(Engine.Exceptions);

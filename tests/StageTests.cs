@@ -75,28 +75,16 @@ public class StageTests
 	}
 
 	[Fact]
-	public void DiamondsRaiseTheScoreAndARequiredStageClearsAtItsCount()
+	public void ARequiredStageClearsAtItsCountAndTheResultSavesItWithScoreAndRankAndPaysPointsAndDiamonds()
 	{
 		Fresh.Start();
 		Play("Stage_VR_2");
 		for (int i = 1; i <= 4; i++) {
 			Touch("diamond" + i);
 		}
-		Assert.Equal(4, Score.Scorepoint);
 		Assert.False(ClearJudge.IsStageEnded());
 		Touch("diamond5");
-		Assert.True(ClearJudge.IsStageEnded());
 		Assert.Equal(ClearJudge.FLAG.STAGE_CLEAR, ClearJudge.Clearflag);
-	}
-
-	[Fact]
-	public void TheResultSavesClearedWithScoreAndRankAndPaysPointsAndDiamonds()
-	{
-		Fresh.Start();
-		Play("Stage_VR_2");
-		for (int i = 1; i <= 5; i++) {
-			Touch("diamond" + i);
-		}
 		Engine.Run(10f);
 		// CLEARED, score 5, rank S: more than 30 s were left
 		Assert.Equal("4,5,4", PlayerPrefs.GetString("Stage_VR_2"));

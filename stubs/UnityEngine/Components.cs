@@ -164,7 +164,6 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class TextMesh : Component
@@ -176,7 +175,6 @@ namespace UnityEngine
 	public sealed class CanvasGroup : Behaviour
 	{
 		public float alpha = 1;
-		public bool interactable = true;
 	}
 	public sealed class Canvas : Behaviour { }
 	public sealed class CanvasRenderer : Component

@@ -18,7 +18,6 @@ namespace UnityEngine
 		internal float resumeTime;
 		internal int yieldFrame;
 		internal bool done;
-		internal bool Runs(IEnumerator e) { return stack.Contains(e); }
 	}
 
 	public static class Engine

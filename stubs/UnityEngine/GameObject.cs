@@ -94,7 +94,6 @@ namespace UnityEngine
 			T[] all = GetComponentsInChildren<T>(false);
 			return all.Length > 0 ? all[0] : default(T);
 		}
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			List<T> found = new List<T>();

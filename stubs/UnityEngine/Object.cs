@@ -27,7 +27,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
 

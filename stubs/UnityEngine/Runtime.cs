@@ -202,12 +202,8 @@ namespace UnityEngine
 
 		static string TextFile(string path)
 		{
-			string root = Path.Combine(AppContext.BaseDirectory, "Resources");
-			foreach (string ext in new[] { ".csv", ".txt", ".json" }) {
-				string f = Path.Combine(root, path + ext);
-				if (File.Exists(f)) return f;
-			}
-			return null;
+			string f = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".csv");
+			return File.Exists(f) ? f : null;
 		}
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }

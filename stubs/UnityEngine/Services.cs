@@ -1,6 +1,6 @@
-// Stand-in of the Unity engine's platform services: Social (sign-in answers as the host or a test sets it;
-// reported scores and achievement progress are kept and logged), Game Center's banner switch, and Unity Ads
-// (Show reports its result through resultCallback: Finished unless a test sets another).
+// Stand-in of the Unity engine's platform services: Social (a sign-in succeeds; reported scores and
+// achievement progress are kept and logged), Game Center's banner switch, and Unity Ads (Show reports
+// Finished through resultCallback).
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
@@ -53,11 +53,11 @@ namespace UnityEngine.SocialPlatforms.Impl
 		bool signedIn;
 		public bool authenticated { get { return signedIn; } }
 		public void SetAuthenticated(bool value) { signedIn = value; }
-		/// <summary>Answers as Social.signInAnswer says.</summary>
+		/// <summary>A sign-in always succeeds.</summary>
 		public void Authenticate(Action<bool> callback)
 		{
-			signedIn = Social.signInAnswer;
-			Engine.Log("[social] sign-in " + (signedIn ? "succeeded" : "failed"));
+			signedIn = true;
+			Engine.Log("[social] sign-in succeeded");
 			if (callback != null) callback(signedIn);
 		}
 	}
@@ -75,15 +75,13 @@ namespace UnityEngine
 {
 	public static class Social
 	{
-		/// <summary>What a sign-in answers (stand-in setting for the host and tests).</summary>
-		public static bool signInAnswer = true;
 		public static ISocialPlatform Active { get; set; } = new Local();
 		public static ILocalUser localUser { get { return Active.localUser; } }
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Active.ReportProgress(achievementID, progress, callback); }
 		public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
 		public static void ShowAchievementsUI() { Active.ShowAchievementsUI(); }
 		public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
-		internal static void Reset() { signInAnswer = true; Active = new Local(); }
+		internal static void Reset() { Active = new Local(); }
 	}
 }
 
@@ -99,8 +97,6 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		/// <summary>The result the next ad reports (stand-in setting for tests).</summary>
-		public static ShowResult nextResult = ShowResult.Finished;
 		public static bool isSupported { get { return true; } }
 		public static bool isInitialized { get; private set; }
 		public static void Initialize(string appId, bool testMode = false) { isInitialized = true; }
@@ -108,10 +104,9 @@ namespace UnityEngine.Advertisements
 		public static bool isReady(string zoneId = null) { return isInitialized; }
 		public static void Show(string zoneId = null, ShowOptions options = null)
 		{
-			Engine.Log("[ad] video " + (zoneId ?? "default") + " shown: " + nextResult);
-			ShowResult result = nextResult;
-			if (options != null && options.resultCallback != null) Engine.NextFrame(() => options.resultCallback(result));
+			Engine.Log("[ad] video " + (zoneId ?? "default") + " shown: Finished");
+			if (options != null && options.resultCallback != null) Engine.NextFrame(() => options.resultCallback(ShowResult.Finished));
 		}
-		internal static void Reset() { nextResult = ShowResult.Finished; isInitialized = false; }
+		internal static void Reset() { isInitialized = false; }
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in of Unity's UI (UnityEngine.UI) and events (UnityEngine.Events): the components keep what the scripts
-// set; a Button's onClick holds runtime listeners and the inspector's persistent ones (target + method name).
+// set; a Button's onClick holds the inspector's persistent listeners (target + method name).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,8 +7,6 @@ using System.Reflection;
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
-
 	[Serializable]
 	public class PersistentCall
 	{
@@ -21,9 +19,7 @@ namespace UnityEngine.Events
 	public class UnityEvent
 	{
 		public List<PersistentCall> persistentCalls = new List<PersistentCall>();
-		[NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
 
-		public void AddListener(UnityAction call) { listeners.Add(call); }
 		/// <summary>Inspector wiring: calls target's method (public, with no or one argument) on Invoke.</summary>
 		public void AddPersistentListener(Object target, string methodName, object argument = null)
 		{
@@ -41,9 +37,6 @@ namespace UnityEngine.Events
 					continue;
 				}
 				Messages.Invoke(c.target, m, c.argument);
-			}
-			foreach (UnityAction a in listeners.ToArray()) {
-				try { a(); } catch (Exception e) { Engine.LogException(e); }
 			}
 		}
 	}
