@@ -118,8 +118,8 @@ public static class StageScenes
 		HomeScenes.Graphs("LoadingContrastGraphs");
 		HomeScenes.Graphs("LoadingRandomContrastGraphs");
 		Kit.Obj("HomeSceneData").AddComponent<HomeSceneData>();
-		// Retry and home from a stage ask it for an interstitial (every third time).
-		Kit.Set(Kit.Obj("AdMobManager").AddComponent<AdMobManager>(), "denominator", 3);
+		// Retry and home from a stage ask it for an interstitial; each scene's manager counts anew, so as at Home every ask shows one.
+		Kit.Obj("AdMobManager").AddComponent<AdMobManager>();
 		c.manager = Kit.Obj("GameManager");
 		ClearCondition cond = c.manager.AddComponent<ClearCondition>();
 		cond.conditionType = s.cond;
@@ -327,7 +327,7 @@ public static class StageScenes
 		return go;
 	}
 
-	static void Item(string name, GameObject parent, float x, float y)
+	static GameObject Item(string name, GameObject parent, float x, float y)
 	{
 		GameObject go = Piece(name, parent, x, y);
 		TrailRenderer trail = go.AddComponent<TrailRenderer>();
@@ -349,6 +349,7 @@ public static class StageScenes
 			clock.reviveParticle = Effect("Eff_ClockRevive");
 			break;
 		}
+		return go;
 	}
 
 	/// <summary>An enemy: a kinematic body that falls away when beaten.</summary>
@@ -460,9 +461,8 @@ public static class StageScenes
 			Resources.Register("Prefabs/Social/RankingButton", rb);
 		}
 		GameObject boss = s.boss ? Boss(s, c.player, manager) : null;
-		GameObject[] none = new GameObject[0];
-		object[] fields = { "skyBackground", c.sky, "stageFrame", c.frame, "skyObjectParts", none, "backBuildingParts", none,
-			"middleBackBuildingParts", none, "buildingParts", none, "objectPartsPack", Pack(s.electric), "boss", boss };
+		object[] fields = { "skyBackground", c.sky, "stageFrame", c.frame, "skyObjectParts", Back("SkyObject", 60f), "backBuildingParts", Back("BackBuilding", 50f),
+			"middleBackBuildingParts", Back("MiddleBackBuilding", 45f), "buildingParts", Back("Building", 40f), "objectPartsPack", Pack(s.electric), "boss", boss };
 		GameObject inst = Kit.Obj("StageInstantiator");
 		if (mode == 0) {
 			StageInstantiator si = Kit.Set(inst.AddComponent<StageInstantiator>(), fields);
@@ -475,6 +475,19 @@ public static class StageScenes
 			se.activateObjects = true;
 			Kit.Set(se, "playingMode", mode == 2, "redLineObj", Line("RedLine", false), "blueLineObj", Line("BlueLine", true));
 		}
+		// Stars dropped ahead of the player now and then: the star item as a template.
+		Kit.Obj("CreateStarParts").AddComponent<CreateStarParts>().star = Item("star", Engine.CreatePrefab("StarParts"), 0f, 0f);
+	}
+
+	/// <summary>One background layer: three parts (templates) laid end to end ahead of the camera, width wide each (three widths reach back past the camera).</summary>
+	static GameObject[] Back(string name, float width)
+	{
+		GameObject[] parts = new GameObject[3];
+		for (int i = 0; i < parts.Length; i++) {
+			parts[i] = Engine.CreatePrefab(name + (i + 1));
+			parts[i].AddComponent<BackParts>().width = width;
+		}
+		return parts;
 	}
 
 	/// <summary>The rival's talk that holds the game at the goal: taps step it, its last step lets the clear go on.</summary>
@@ -534,7 +547,7 @@ public static class StageScenes
 					Diamond("diamond" + ++n, seg, 15f + d * 10f, 10f + d * 3f);
 				}
 				switch (k) {
-				case 0: Item("diamondEX", seg, 55f, 15f); break;
+				case 0: Item("diamondEX", seg, 55f, 15f); Magnets(seg); break;
 				case 1: Item("star", seg, 50f, 20f); Item("magnet", seg, 70f, 20f); break;
 				case 2: Item("clock", seg, 50f, 20f); break;
 				case 3: Hazards(seg, 50f); break;
@@ -548,6 +561,14 @@ public static class StageScenes
 			lists.Add(Kit.Set(listObj.AddComponent<ObjectPartsList>(), "objectParts", parts));
 		}
 		return Kit.Set(packObj.AddComponent<ObjectPartsPack>(), "objectPartsLists", lists);
+	}
+
+	/// <summary>Magnets in a row (magnet1..magnet5), enough to reach MagnetSwitch's top level, where fever starts.</summary>
+	static void Magnets(GameObject seg)
+	{
+		for (int m = 1; m <= 5; m++) {
+			Item("magnet", seg, 60f + m * 5f, 20f).name = "magnet" + m;
+		}
 	}
 
 	/// <summary>A marker line of the layout preview, with its index label (and segment name label).</summary>

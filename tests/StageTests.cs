@@ -62,6 +62,24 @@ public class StageTests
 	}
 
 	[Fact]
+	public void AnExplosionTakingTheLastLifeEndsInTheFailure()
+	{
+		Fresh.Start();
+		Play("Stage_VR_2");
+		GameObject blast = Kit.Obj("explosion");
+		blast.AddComponent<CircleCollider2D>().isTrigger = true;
+		blast.AddComponent<explosion>();
+		while (Life.Instance.GetLifePoint() > 0) {
+			blast.SetActive(true);
+			Touch("explosion");
+			Engine.Run(2f);
+		}
+		Engine.Run(5f);
+		Assert.Equal(ClearJudge.FLAG.STAGE_FAILED, ClearJudge.Clearflag);
+		Assert.Contains("Dead by Explosion", Fresh.Log);
+	}
+
+	[Fact]
 	public void StarMakesTheDogBeaten()
 	{
 		Fresh.Start();
@@ -178,7 +196,11 @@ public class StageTests
 		Play("Stage_VR_2");
 		Touch("poison");
 		Engine.Run(5f);
+		// Each retry shows the interstitial and reloads once it has closed.
 		Tap("RetryButton");
+		Assert.Single(Fresh.Log, l => l.StartsWith("AdMob interstitial shown"));
+		Assert.Equal(1, Fresh.Log.Count(l => l == "[scene] Stage_VR_2"));
+		Engine.Run(1.5f);
 		Assert.Equal(2, Fresh.Log.Count(l => l == "[scene] Stage_VR_2"));
 		Assert.False(ClearJudge.IsStageEnded());
 		Begin();
@@ -186,6 +208,8 @@ public class StageTests
 		Touch("poison");
 		Engine.Run(5f);
 		Tap("BoostRetryButton");
+		Engine.Run(1.5f);
+		Assert.Equal(2, Fresh.Log.Count(l => l.StartsWith("AdMob interstitial shown")));
 		Assert.Equal(3, Fresh.Log.Count(l => l == "[scene] Stage_VR_2"));
 		Begin();
 		Assert.True(StarSwitch.Instance.IsStarState());
@@ -306,6 +330,27 @@ public class StageTests
 		Touch("clock");
 		Engine.Run(1f);
 		Assert.InRange(Limit.Instance.limitTime, left - 1.1f + CommonData.Instance.getClockTime(), left - 0.9f + CommonData.Instance.getClockTime());
+	}
+
+	[Fact]
+	public void TheFifthMagnetInARowStartsTheFeverFlightUntilTheFeverTime()
+	{
+		Fresh.Start();
+		Play("Stage_Informer_1");
+		for (int i = 1; i <= 4; i++) {
+			Touch("magnet" + i);
+		}
+		Assert.False(MagnetSwitch.Instance.IsFeverState());
+		Touch("magnet5");
+		Assert.True(MagnetSwitch.Instance.IsFeverState());
+		GameObject star = Obj("FeverStar"), fever = Obj("MagnetFever");	// shown (Obj finds active objects only)
+		Assert.True(StarSwitch.Instance.IsStarState());
+		float x = Obj("Player").transform.position.x;
+		Engine.Run(1f);
+		Assert.InRange(Obj("Player").transform.position.x, x + 55f, x + 61f);
+		Engine.Run(CommonData.Instance.getFeverTime());
+		Assert.False(MagnetSwitch.Instance.IsFeverState());
+		Assert.False(star.activeSelf || fever.activeSelf);
 	}
 
 	[Fact]
