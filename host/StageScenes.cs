@@ -378,7 +378,7 @@ public static class StageScenes
 		bat.deadforce = 20f;
 	}
 
-	static void Bar(string name, GameObject parent, float x, float y)
+	static GameObject Bar(string name, GameObject parent, float x, float y)
 	{
 		GameObject bar = At(Kit.Obj(name, parent, "StageObject"), x, y);
 		bar.AddComponent<Rigidbody2D>().isKinematic = true;
@@ -389,6 +389,7 @@ public static class StageScenes
 		col.AddComponent<BoxCollider2D>().isTrigger = true;
 		col.AddComponent<ElectricBarCollider>();
 		bar.AddComponent<ElectricBar>();
+		return bar;
 	}
 
 	// ---- short VR stages (and challenge stages 1-4) ----
@@ -414,15 +415,126 @@ public static class StageScenes
 		Item("clock", null, 70f, 22f);
 		Hazards(null, 60f);
 		Bar("ElectricBar", null, 120f, 8f);
+		VRHazards(s.scene);
 
 		if (s.cond == ClearCondition.CONDITION_TYPE.TARGET) {
-			GameObject goal = At(Kit.Obj("ShortVRGoal"), 140f, 20f);
+			// On the player's fall line, where MoveGoal sees the player come near.
+			GameObject goal = At(Kit.Obj("ShortVRGoal"), 4f, -8f);
 			goal.AddComponent<CircleCollider2D>().isTrigger = true;
 			Kit.Set(goal.AddComponent<ShortVRGoal>(), "goalEffect", Effect("Eff_Goal"));
+			MovingGoal(goal);
 		}
 		if (s.cond == ClearCondition.CONDITION_TYPE.CHALLENGE) {
 			ChallengeBat();
 		}
+	}
+
+	/// <summary>The hazards a VR stage holds besides the common ones, in the stage whose briefing names them.</summary>
+	static void VRHazards(string scene)
+	{
+		switch (scene) {
+		case "Stage_VR_12": Airships(); break;
+		case "Stage_VR_13": MovingBars(); break;
+		case "Stage_VR_14": Fireballs(); break;
+		case "Stage_VR_17": Cars(); break;
+		case "Stage_VR_18": Bombs(); break;
+		case "Stage_VR_21": RareGems(); break;
+		case "Stage_VR_22": Lightballs(); break;
+		}
+	}
+
+	static void Airships()
+	{
+		At(Kit.Obj("Airship"), 100f, 35f).AddComponent<Airship>().speed = 2f;
+	}
+
+	/// <summary>An electric bar that slides to and fro and one that spins.</summary>
+	static void MovingBars()
+	{
+		Bar("ElectricBarMove", null, 60f, 30f).AddComponent<HorizontallMove>().x = 90f;
+		Bar("ElectricBarSpin", null, 100f, 30f).AddComponent<GimmickRotation>();
+	}
+
+	static void Fireballs()
+	{
+		for (int i = 0; i < 2; i++) {
+			GameObject go = At(Kit.Obj("fireball"), 130f, 20f + i * 10f);
+			go.AddComponent<CircleCollider2D>().isTrigger = true;
+			Fireball ball = go.AddComponent<Fireball>();
+			ball.x = -1f;
+			ball.speed = 3f;
+		}
+	}
+
+	/// <summary>A car maker on the street below and its car, a solid body that drives left.</summary>
+	static void Cars()
+	{
+		GameObject carObj = Engine.CreatePrefab("car");
+		carObj.AddComponent<BoxCollider2D>();
+		carObj.AddComponent<Rigidbody2D>().gravityScale = 0f;
+		car template = carObj.AddComponent<car>();
+		template.speed = 10f;
+		template.killtime = 2f;
+		Carmaker maker = At(Kit.Obj("Carmaker"), 130f, -5f).AddComponent<Carmaker>();
+		maker.CarPrefab = carObj;
+		maker.cycle = 3f;
+		maker.cyclebuffer = 1f;
+	}
+
+	/// <summary>Two ignitions: one brings a bomb with a blast, the other a bomb with an explosion.</summary>
+	static void Bombs()
+	{
+		blast b = Ignition("ignition", "bomb", 40f).AddComponent<blast>();
+		b.coefficient = 30f;
+		b.speed = 10f;
+		Ignition("ignition2", "bomb2", 80f).AddComponent<explosion>();
+	}
+
+	/// <summary>An ignition and its bomb (inactive until the ignition is touched).</summary>
+	static GameObject Ignition(string name, string bombName, float x)
+	{
+		GameObject bomb = Kit.Obj(bombName);
+		bomb.SetActive(false);
+		bomb.AddComponent<CircleCollider2D>().isTrigger = true;
+		bomb.AddComponent<Bomb>();
+		GameObject go = At(Kit.Obj(name), x, 15f);
+		go.AddComponent<CircleCollider2D>().isTrigger = true;
+		ignition ig = go.AddComponent<ignition>();
+		ig.bomb = bomb;
+		ig.falsetime = 1f;
+		return bomb;
+	}
+
+	/// <summary>A diamond spot that shows a normal, high or rainbow diamond by chance.</summary>
+	static void RareGems()
+	{
+		GameObject parent = At(Kit.Obj("diamondparent"), 100f, 30f);
+		diamondparent dp = parent.AddComponent<diamondparent>();
+		dp.diamond1 = Diamond("diamondNormal", parent, 0f, 0f);
+		dp.diamond2 = Diamond("diamondHigh", parent, 0f, 0f);
+		dp.diamond3 = Diamond("diamondRainbow", parent, 0f, 0f);
+		dp.diamond2.GetComponent<diamond>().pluspoint = 3;
+		dp.diamond3.GetComponent<diamond>().pluspoint = 5;
+		dp.diamond2.SetActive(false);
+		dp.diamond3.SetActive(false);
+		dp.highrate = 0.3f;
+		dp.rainbowrate = 0.1f;
+	}
+
+	static void Lightballs()
+	{
+		Lightball ball = Enemy("lightball", null, 100f, 20f).AddComponent<Lightball>();
+		ball.watchlength = 3f;
+		ball.speed = 1f;
+		ball.deadforce = 20f;
+	}
+
+	/// <summary>The red gem's goal runs from the player (a body without gravity); its gem's animation starts when the player comes near.</summary>
+	static void MovingGoal(GameObject goal)
+	{
+		goal.AddComponent<Rigidbody2D>().gravityScale = 0f;
+		Kit.Obj("diamondExMove", goal).AddComponent<Animator>().enabled = false;
+		goal.AddComponent<MoveGoal>().getaway_x = 300f;
 	}
 
 	/// <summary>The challenge bat: flies its path from the start, the treasure on its goal.</summary>

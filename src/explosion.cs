@@ -21,6 +21,9 @@ public class explosion : MonoBehaviour {
 			
 			Life.Instance.DecrementLife(Life.PLAYER_DAMAGE_TYPE.DEFAULT);
 			gameObject.SetActive(false);
+				if(Life.Instance.GetLifePoint() <= 0){
+					Life.Instance.DeadByExplosionOn();
+				}
 		}
 	}
 }

@@ -23,6 +23,13 @@ public class StageTests
 		Engine.Step();
 	}
 
+	/// <summary>The player runs into a solid object.</summary>
+	static void Hit(string name)
+	{
+		Engine.Collide(Obj(name), GameObject.FindGameObjectWithTag("Player"));
+		Engine.Step();
+	}
+
 	/// <summary>Loads the stage, taps the briefing and waits until the player is dispatched.</summary>
 	static void Play(string scene)
 	{
@@ -326,5 +333,38 @@ public class StageTests
 		Assert.False(electric.activeSelf);
 		Assert.False(Life.Instance.IsNoReceievedDamageState());
 		Assert.False(ClearJudge.IsStageEnded());
+	}
+
+	[Theory]
+	[InlineData("Stage_VR_14", null, "fireball", "FireBall")]
+	[InlineData("Stage_VR_17", null, "car(Clone)", "Car")]
+	[InlineData("Stage_VR_18", "ignition", "bomb", "Explosion")]
+	[InlineData("Stage_VR_22", null, "lightball", "Plasma")]
+	public void AHazardTakesTheLastLifeAndEndsTheStage(string scene, string ignition, string hazard, string cause)
+	{
+		Fresh.Start();
+		Play(scene);
+		if (ignition != null) {
+			// The bomb comes only when its ignition is touched.
+			Assert.Null(GameObject.Find(hazard));
+			Touch(ignition);
+		}
+		if (Obj(hazard).GetComponent<Collider2D>().isTrigger) Touch(hazard); else Hit(hazard);
+		Assert.Equal(0, Life.Instance.GetLifePoint());
+		Assert.Contains("Dead by " + cause, Fresh.Log);
+	}
+
+	[Fact]
+	public void TheRedGemDodgesThePlayerThatComesNear()
+	{
+		Fresh.Start();
+		Fresh.Load("Stage_VR_24");
+		Transform goal = Obj("ShortVRGoal").transform;
+		float x = goal.position.x;
+		Begin();
+		Assert.Equal(x, goal.position.x);
+		// The player falls past it and it runs to the right.
+		Engine.Run(2f);
+		Assert.True(goal.position.x > x + 2f);
 	}
 }
