@@ -22,6 +22,9 @@ public static class HomeScenes
 		{ "SmartPhoneButton", "SmartPhoneButtonClicked" }, { "AdmobButton", "AdmobButtonClicked" },
 		{ "PuzzqueButton", "PuzzqueButtonClicked" }, { "ShopButton", null } };
 
+	// The treasures' image names under Textures/Home/treasure/, by TREASURE id (as EndlessGameManager names them)
+	static readonly string[] treasureImages = { "fish", "cage-blackcat", "cage-whitecat", "piano", "tutankamen", "monalisa_game", "trumpet", "candlestand", "base", "crown", "chair_game" };
+
 	static GameObject canvas, room;
 	static HomeCanvasManager hcm;
 
@@ -60,14 +63,19 @@ public static class HomeScenes
 		Kit.Obj("EventController").AddComponent<EventController>();
 
 		room = Kit.Obj("BackPanel");
+		ImageLoader.ImgHash[] images = new ImageLoader.ImgHash[treasureImages.Length];
 		for (int i = 0; i <= (int)HomeSceneData.TREASURE.CHAIR; i++) {
 			GameObject t = Kit.Obj(Wire.Define.treasureDic[i], room);
+			t.AddComponent<SpriteRenderer>();
+			images[i] = new ImageLoader.ImgHash { objectName = t.name, imagepath = treasureImages[i] };
 			if (i == 1 || i == 2) {
 				GameObject c = Kit.Obj(i == 1 ? "BlackCat" : "WhiteCat", t);
 				c.AddComponent<Animator>();
 				c.AddComponent<HomeCat>();
 			}
 		}
+		// ImageLoader gives each treasure its image
+		Kit.Set(Kit.Obj("ImageLoader", room).AddComponent<ImageLoader>(), "imghashAll", images);
 		GameObject cat = Kit.Obj("PlayerCatHome", Kit.Obj("PlayerPosition", room));
 		cat.AddComponent<SkeletonAnimation>();
 		cat.AddComponent<PlayerCatHome>();
@@ -142,6 +150,7 @@ public static class HomeScenes
 		Kit.Btn("CancelButton", dialog, hcm, "ConfirmDialogGetout");
 
 		GameObject social = GameObject.Find("SocialButton");
+		social.AddComponent<SocialIcon>().androidIcon = Resources.Load<Sprite>("androidIcon");
 		GameObject login = Panel("SocialLoginPanel", social, "LoginButton", "Login", "LoginCloseButton", "CloseWindow");
 		Kit.Label("TitleText", login.transform.Find("Panel").gameObject);
 		Panel("SocialButtonPanel", social, "LogOut", "LogOutButton", "AchievementButton", "AchievementButton", "RankingButton", "RankingButton", "SocialCloseButton", "CloseWindow");
@@ -231,6 +240,11 @@ public static class HomeScenes
 			// The phone call: the info button starts the talk
 			Kit.Wire(GameObject.Find("InfoMissionButton"), script, "ButtonDown");
 			Kit.Obj("arrow_eff_m4", room);
+			// The ring tone the event copies: it plays on awake and removes itself when it ends
+			GameObject ring = Engine.CreatePrefab("wc2_se_cellphone");
+			ring.AddComponent<AudioSource>().clip = Resources.Load<AudioClip>("wc2_se_cellphone");
+			ring.AddComponent<soundkiller>();
+			Resources.Register("wc2_se_cellphone", ring);
 			Img("Blackpanel", canvas).gameObject.AddComponent<Animator>();
 		}
 		if (id == "05" || id == "15") Kit.Obj("electric_position", room);

@@ -154,8 +154,21 @@ public static class Program
 	static void ShowObject(string name)
 	{
 		foreach (GameObject g in Named(name)) {
-			Console.WriteLine(PathOf(g.transform) + " at " + g.transform.position + ": " + string.Join(", ", g.GetComponents<Component>().Select(c => c.GetType().Name)));
+			string scale = g.transform.localScale == Vector3.one ? "" : " scale " + g.transform.localScale;
+			Console.WriteLine(PathOf(g.transform) + " at " + g.transform.position + scale + ": " + string.Join(", ", g.GetComponents<Component>().Select(State)));
 			foreach (Transform c in g.transform) Console.WriteLine("  child " + c.name + (c.gameObject.activeSelf ? "" : " (inactive)"));
 		}
+	}
+
+	/// <summary>A component's type name and what it shows: off when disabled, its sprite, its alpha.</summary>
+	static string State(Component c)
+	{
+		string s = c.GetType().Name;
+		if (c is Behaviour && !((Behaviour)c).enabled || c is Renderer && !((Renderer)c).enabled) s += " (off)";
+		Sprite sprite = c is Image ? ((Image)c).sprite : c is SpriteRenderer ? ((SpriteRenderer)c).sprite : null;
+		if (sprite != null) s += " " + sprite.name;
+		Color? color = c is SpriteRenderer ? ((SpriteRenderer)c).color : c is TextMesh ? ((TextMesh)c).color : (Color?)null;
+		if (color != null) s += " alpha " + color.Value.a.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+		return s;
 	}
 }

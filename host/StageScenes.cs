@@ -229,6 +229,7 @@ public static class StageScenes
 		Kit.Btn("ResumeButton", menu, pause, "Restartdo").onClick.AddPersistentListener(menu, "SetActive", false);
 		Kit.Btn("PauseRetryButton", menu, pause, "Retrydo");
 		Kit.Btn("PauseHomeButton", menu, pause, "Stageselectdo");
+		Captions(menu);
 		menu.SetActive(false);
 
 		// Magnet gauge, combo marks and fever.
@@ -287,6 +288,7 @@ public static class StageScenes
 		Kit.Label("BestText", clear);
 		Kit.Label("TreasureText", clear).gameObject.SetActive(false);
 		Kit.Label("SeriesText", clear).gameObject.SetActive(false);
+		Stars(clear);
 		Kit.Btn("RetryButton", clear, pause, "Retrydo");
 		Kit.Btn("HomeButton", clear, pause, "Stageselectdo");
 		clear.SetActive(false);
@@ -307,6 +309,33 @@ public static class StageScenes
 		LvUpPopUp popUp = Kit.Set(lvUp.AddComponent<LvUpPopUp>(), "balloonText", Kit.Label("BalloonText", lvUp), "boardList", boards);
 		Kit.Btn("LvUpCloseButton", back, popUp, "Close");
 		lvUp.SetActive(false);
+	}
+
+	/// <summary>The pause menu's fixed captions (the title, the buttons' texts), each with its key in the language table.</summary>
+	static void Captions(GameObject menu)
+	{
+		Caption(Kit.Label("PauseTitle", menu), "pause:title");
+		Caption(Kit.Label("Text", menu.transform.Find("ResumeButton").gameObject), "pause:resume");
+		Caption(Kit.Label("Text", menu.transform.Find("PauseRetryButton").gameObject), "pause:retry");
+		Caption(Kit.Label("Text", menu.transform.Find("PauseHomeButton").gameObject), "pause:home");
+	}
+
+	static void Caption(Text text, string key)
+	{
+		Kit.Set(text.gameObject.AddComponent<Localization.LocalizeText>(), "Key", key);
+	}
+
+	/// <summary>The result's stars: the first for the clear, the second for the time left, the third for the
+	/// score against the norm (these two switch their Image on).</summary>
+	static void Stars(GameObject clear)
+	{
+		GameObject star1 = Kit.UI("Star1", clear), star2 = Kit.UI("Star2", clear), star3 = Kit.UI("Star3", clear);
+		star1.AddComponent<Image>();
+		star2.AddComponent<Image>().enabled = false;
+		star3.AddComponent<Image>().enabled = false;
+		star1.AddComponent<Star1>();
+		star2.AddComponent<Star2>();
+		star3.AddComponent<Star3>();
 	}
 
 	// ---- items and hazards ----
@@ -399,6 +428,10 @@ public static class StageScenes
 		// Clear transitions (played at a clear) besides the ones to Home.
 		Transition("Easy Masking Transition Clear 1", c.canvas);
 		Transition("Easy Masking Transition Clear 2", c.canvas);
+		Backdrops();
+		if (s.scene == "Stage_VR_2") {
+			Tutorial(c.canvas);
+		}
 
 		ShortVRGameManager manager = c.manager.AddComponent<ShortVRGameManager>();
 		Kit.Set(manager, "stageIndex", s.index, "missionBriefing", c.briefing);
@@ -423,6 +456,34 @@ public static class StageScenes
 		if (s.cond == ClearCondition.CONDITION_TYPE.CHALLENGE) {
 			ChallengeBat();
 		}
+	}
+
+	/// <summary>The first stage's tutorial: CameraScroll plays it during the pan, its children hide when the game starts.</summary>
+	static void Tutorial(GameObject canvas)
+	{
+		GameObject tutorial = Kit.UI("Tutorial", canvas);
+		tutorial.AddComponent<TutorialController>();
+		for (int i = 1; i <= 2; i++) {
+			Kit.UI("TutorialImage" + i, tutorial).AddComponent<Image>().gameObject.SetActive(false);
+		}
+	}
+
+	/// <summary>The stage's backdrop: a 3D text that pops and fades, one of running digits, one the player
+	/// reveals as it nears (within 10 units of x 30) and the fading background.</summary>
+	static void Backdrops()
+	{
+		GameObject text = At(Kit.Obj("effect_3Dtext"), 60f, 30f);
+		text.AddComponent<TextMesh>();
+		text.AddComponent<effect_3Dtext>();
+		GameObject digits = At(Kit.Obj("effect_3Dtext_random"), 90f, 35f);
+		digits.AddComponent<TextMesh>();
+		digits.AddComponent<effect_3Dtext_random>();
+		GameObject music = At(Kit.Obj("music_3D_texts_m4"), 30f, 20f);
+		music.AddComponent<MeshRenderer>().enabled = false;
+		music.AddComponent<music_3D_texts_m4>();
+		GameObject bg = Kit.Obj("bg_loop");
+		bg.AddComponent<SpriteRenderer>();
+		bg.AddComponent<bg_loop>();
 	}
 
 	/// <summary>The challenge bat: flies its path from the start, the treasure on its goal.</summary>

@@ -105,6 +105,30 @@ public class StageTests
 		Assert.True(CommonData.Instance.GetPlayerLevel() > 1 || CommonData.Instance.GetCurrentGrowthPoint() > 0);
 	}
 
+	/// <summary>The first star for the clear, the second for 15 s left or more, the third for the score at the norm
+	/// (Stage_VR_24 clears at its goal, short of its norm).</summary>
+	[Theory]
+	[InlineData("Stage_VR_2", 0f, true, true)]
+	[InlineData("Stage_VR_2", 50f, false, true)]
+	[InlineData("Stage_VR_24", 0f, true, false)]
+	public void TheResultStarsFollowTheTimeLeftAndTheScoreAgainstTheNorm(string scene, float late, bool second, bool third)
+	{
+		Fresh.Start();
+		Play(scene);
+		Engine.Run(late);
+		if (scene == "Stage_VR_24") {
+			Touch("ShortVRGoal");
+		} else {
+			for (int i = 1; i <= 5; i++) {
+				Touch("diamond" + i);
+			}
+		}
+		Engine.Run(10f);
+		Assert.True(Obj("Star1").GetComponent<Image>().enabled);
+		Assert.Equal(second, Obj("Star2").GetComponent<Image>().enabled);
+		Assert.Equal(third, Obj("Star3").GetComponent<Image>().enabled);
+	}
+
 	[Fact]
 	public void RunningOutOfTimeEndsTheStageWithTimeUp()
 	{

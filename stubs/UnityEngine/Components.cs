@@ -128,7 +128,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>No sound here: Play writes the clip's name to the log and the source reports itself
-	/// playing until the clip's length has passed (in real time, as audio ignores the time scale) or for ever when it loops.</summary>
+	/// playing until the clip's length has passed (in real time, as audio ignores the time scale) or for ever when it loops.
+	/// One set to play on awake plays its clip when its object wakes or is switched on.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;

@@ -33,6 +33,7 @@ namespace UnityEngine
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
+		static readonly List<AudioSource> pendingPlay = new List<AudioSource>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<float, Object>> pendingDestroy = new List<KeyValuePair<float, Object>>();
 		static readonly List<Tuple<MonoBehaviour, string, float>> invokes = new List<Tuple<MonoBehaviour, string, float>>();
@@ -89,7 +90,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
-			objects.Clear(); behaviours.Clear(); pendingAwake.Clear(); coroutines.Clear(); pendingDestroy.Clear();
+			objects.Clear(); behaviours.Clear(); pendingAwake.Clear(); pendingPlay.Clear(); coroutines.Clear(); pendingDestroy.Clear();
 			invokes.Clear(); nextFrame.Clear(); loads.Clear(); Exceptions.Clear();
 			deferDepth = 0; pendingScene = null; fixedAccumulator = 0; QuitRequested = false;
 			Time.Reset(); Input.Reset(); PlayerPrefs.SetFile(null); Resources.Reset(); Messages.Reset();
@@ -199,6 +200,8 @@ namespace UnityEngine
 
 		internal static void ComponentAdded(Component c)
 		{
+			AudioSource audio = c as AudioSource;
+			if (audio != null && !c.gameObject.IsTemplate && c.gameObject.activeInHierarchy) PlayOnAwake(audio);
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null || c.gameObject.IsTemplate) return;
 			behaviours.Add(mb);
@@ -229,10 +232,26 @@ namespace UnityEngine
 				pendingAwake.RemoveAt(0);
 				if (!mb.destroyed && mb.gameObject.activeInHierarchy) Awake(mb);
 			}
+			foreach (AudioSource a in pendingPlay.ToArray()) {
+				pendingPlay.Remove(a);
+				PlayOnAwake(a);
+			}
+		}
+
+		/// <summary>An audio source set to play on awake plays its clip when its object wakes or is switched on
+		/// (after a scene's or a copy's fields are set).</summary>
+		static void PlayOnAwake(AudioSource a)
+		{
+			if (deferDepth > 0) {
+				if (!pendingPlay.Contains(a)) pendingPlay.Add(a);
+				return;
+			}
+			if (a.playOnAwake && a.enabled && a.clip != null && !a.destroyed && a.gameObject.activeInHierarchy) a.Play();
 		}
 
 		internal static void ActiveChanged(GameObject go, bool active)
 		{
+			if (active) foreach (AudioSource a in go.components.OfType<AudioSource>()) PlayOnAwake(a);
 			foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray()) {
 				if (active) {
 					if (!mb.awoken) Awake(mb);
