@@ -128,7 +128,9 @@ public static class Program
 	static void Touch(string name)
 	{
 		GameObject player = GameObject.FindGameObjectWithTag("Player");
-		GameObject target = Named(name).FirstOrDefault();
+		// The first that can still be touched: a collected item keeps its object, not its collider.
+		GameObject[] named = Named(name);
+		GameObject target = named.FirstOrDefault(g => g.GetComponents<Collider2D>().Any(c => c.enabled)) ?? named.FirstOrDefault();
 		if (player == null || target == null) {
 			Console.WriteLine(player == null ? "no Player in this scene" : "no active object named " + name);
 			return;

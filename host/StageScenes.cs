@@ -470,6 +470,11 @@ public static class StageScenes
 			if (s.rival) {
 				si.stackEvent = Rival(c.canvas);
 			}
+			if (s.scene == "Stage_Informer_6") {
+				// The dome's first hit opens the informer's talk (GrassDome).
+				si.stackEvent = Talk(c.canvas, new StackEvent.Stack { description = "stage:dome00", face = 2 },
+					new StackEvent.Stack { description = "stage:dome01", face = 0 });
+			}
 		} else {
 			StageInstantiatorEditor se = Kit.Set(inst.AddComponent<StageInstantiatorEditor>(), fields);
 			se.activateObjects = true;
@@ -480,22 +485,25 @@ public static class StageScenes
 	/// <summary>The rival's talk that holds the game at the goal: taps step it, its last step lets the clear go on.</summary>
 	static GameObject Rival(GameObject canvas)
 	{
+		return Talk(canvas, new StackEvent.Stack { description = "stage:rival00", face = 2 },
+			new StackEvent.Stack { description = "stage:rival01", face = 1, shake = true });
+	}
+
+	/// <summary>An informer's talk (StackEvent) that holds the game: taps step its lines, a closing step lets the game go on.</summary>
+	static GameObject Talk(GameObject canvas, params StackEvent.Stack[] lines)
+	{
 		GameObject ev = Kit.UI("StackEvent", canvas);
 		GameObject balloon = Kit.UI("StackBalloon", ev);
 		Text text = Kit.Label("StackExplanation", balloon);
 		GameObject informer = Kit.UI("StackInfomer", ev);
 		informer.AddComponent<Image>();
 		Kit.Set(informer.AddComponent<Infomer>(), "infomerSign", new Sprite[3]);
-		StackEvent.Stack[] stacks = {
-			new StackEvent.Stack { description = "stage:rival00", face = 2 },
-			new StackEvent.Stack { description = "stage:rival01", face = 1, shake = true },
-			new StackEvent.Stack(),
-		};
-		Kit.Set(ev.AddComponent<StackEvent>(), "explanation", text.gameObject, "balloonObj", balloon, "informerObj", informer, "stacks", stacks);
+		List<StackEvent.Stack> stacks = new List<StackEvent.Stack>(lines) { new StackEvent.Stack() };
+		Kit.Set(ev.AddComponent<StackEvent>(), "explanation", text.gameObject, "balloonObj", balloon, "informerObj", informer, "stacks", stacks.ToArray());
 		return ev;
 	}
 
-	/// <summary>The boss that appears at the norm: a bat (a robot on the last informer stage) with the goal and the treasure.</summary>
+	/// <summary>The boss that appears at the norm: a bat (a robot on the last informer stage and on challenge stage 5) with the goal and the treasure.</summary>
 	static GameObject Boss(Stage s, GameObject player, EndlessGameManager manager)
 	{
 		GameObject boss = At(Kit.Obj("Boss"), 0f, 15f);
@@ -512,10 +520,49 @@ public static class StageScenes
 			help.AddComponent<SpriteRenderer>();
 			help.AddComponent<PinoHelp>();
 			Kit.Set(boss.AddComponent<Robot>(), "player", player, "drivingSound", boss.AddComponent<AudioSource>(), "treasure", treasure, "treasureString", image, "pinohelp", help);
+			Shield(boss);
+		} else if (s.scene == "Stage_Challenge_5") {
+			Kit.Set(boss.AddComponent<RobotC>(), "player", player, "drivingSound", boss.AddComponent<AudioSource>(), "treasure", treasure, "treasureString", image);
 		} else {
 			Kit.Set(boss.AddComponent<WeakBat3>(), "treasure", treasure, "treasureString", image);
 		}
+		if (s.scene == "Stage_Informer_6") {
+			Dome(boss, goal);
+		}
 		return boss;
+	}
+
+	/// <summary>The grass dome over the goal: three star hits on its grass break it and let the goal be touched.</summary>
+	static void Dome(GameObject boss, GameObject goal)
+	{
+		GameObject dome = Kit.Obj("GrassDome", boss);
+		GameObject grass = Kit.Obj("Grass", dome);
+		grass.AddComponent<SpriteRenderer>();
+		grass.AddComponent<CircleCollider2D>();
+		GameObject clash = Kit.Obj("CoverClashEffect", dome);
+		clash.SetActive(false);
+		GrassDome gd = Kit.Set(dome.AddComponent<GrassDome>(), "sprite", new Sprite[3], "grassSprite", grass, "coverClashEffect", clash, "treasureObj", goal);
+		Kit.Set(grass.AddComponent<GrassDomeCollider>(), "grass", gd);
+	}
+
+	/// <summary>The robot's shield: its plasma blinks and hurts, two star hits break it; the arms swing on their joint.</summary>
+	static void Shield(GameObject boss)
+	{
+		GameObject shield = Kit.Obj("RobotShield", boss);
+		shield.AddComponent<CircleCollider2D>();
+		shield.AddComponent<RobotShieldRotate>();
+		GameObject plasma = Kit.Obj("ShieldPlasma", shield);
+		plasma.AddComponent<CircleCollider2D>().isTrigger = true;
+		plasma.AddComponent<RobotShieldDamageCollider>();
+		GameObject back = Kit.Obj("ShieldBack", shield);
+		back.AddComponent<SpriteRenderer>();
+		Kit.Set(shield.AddComponent<BlinkObject>(), "targetObj", plasma);
+		Kit.Set(shield.AddComponent<BlinkBackObject>(), "targetObj", back);
+		GameObject damage = Effect("RobotShieldDamageEffect");
+		damage.AddComponent<RobotShieldDamageEffect>();
+		RobotShield rs = Kit.Set(shield.AddComponent<RobotShield>(), "animator", shield.AddComponent<Animator>(), "damageEffect", damage, "breakEffect", Effect("Eff_RobotShieldBreak"));
+		Kit.Set(shield.AddComponent<RobotShieldCollider>(), "shield", rs, "shieldObj", shield);
+		Kit.Obj("ArmsJoint", boss).AddComponent<RobotArmsJoint>();
 	}
 
 	/// <summary>Two levels of three segments, 100 wide, with the items and hazards in them.</summary>
@@ -533,10 +580,11 @@ public static class StageScenes
 				for (int d = 0; d < 3; d++) {
 					Diamond("diamond" + ++n, seg, 15f + d * 10f, 10f + d * 3f);
 				}
+				// A star in each segment of the first level: a guarded boss takes star hits.
 				switch (k) {
-				case 0: Item("diamondEX", seg, 55f, 15f); break;
+				case 0: Item("diamondEX", seg, 55f, 15f); Item("star", seg, 80f, 20f); break;
 				case 1: Item("star", seg, 50f, 20f); Item("magnet", seg, 70f, 20f); break;
-				case 2: Item("clock", seg, 50f, 20f); break;
+				case 2: Item("clock", seg, 50f, 20f); Item("star", seg, 80f, 20f); break;
 				case 3: Hazards(seg, 50f); break;
 				case 4: Bar("ElectricBar", seg, 60f, 10f); break;
 				}
