@@ -174,7 +174,7 @@ public static class Program
 		Sprite sprite = c is Image ? ((Image)c).sprite : c is SpriteRenderer ? ((SpriteRenderer)c).sprite : null;
 		if (sprite != null) s += " " + sprite.name;
 		Color? color = c is SpriteRenderer ? ((SpriteRenderer)c).color : c is TextMesh ? ((TextMesh)c).color : (Color?)null;
-		if (color != null) s += " alpha " + color.Value.a.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+		if (color != null) s += " alpha " + color.Value.a.ToString("0.00", CultureInfo.InvariantCulture);
 		return s;
 	}
 }

@@ -20,7 +20,7 @@ public class iTween : MonoBehaviour {
 	bool local, realTime, begun, done, back;
 	Vector3 from, to, shake;
 	Vector3[] path;
-	float[] valueFrom, valueTo;
+	float valueFrom, valueTo;
 	Action<float> fade;
 
 	public static Hashtable Hash(params object[] args) {
@@ -104,18 +104,12 @@ public class iTween : MonoBehaviour {
 
 	// Reads the start and target values when the tween starts (after its delay).
 	void Begin() {
-		Transform tr = transform;
-		string key = "position";
 		switch (kind) {
-		case Kind.Scale: from = tr.localScale; key = "scale"; break;
-		case Kind.Rotate: from = local ? tr.localEulerAngles : tr.eulerAngles; key = "rotation"; break;
-		case Kind.MoveBy: case Kind.Shake: from = Pos(); key = "amount"; break;
+		case Kind.Scale: from = transform.localScale; break;
+		case Kind.Rotate: from = transform.eulerAngles; break;
 		default: from = Pos(); break;
 		}
 		Vector3 v = kind == Kind.MoveBy || kind == Kind.Shake ? Vector3.zero : from;
-		object o = args[key];
-		if (o is Transform ot) o = kind == Kind.Scale ? ot.localScale : kind == Kind.Rotate ? ot.eulerAngles : ot.position;
-		if (o is Vector3 ov) v = ov;
 		v = new Vector3(F("x", v.x), F("y", v.y), F("z", v.z));
 		to = kind == Kind.MoveBy ? from + v : v;
 
@@ -123,11 +117,10 @@ public class iTween : MonoBehaviour {
 			List<Vector3> nodes = new List<Vector3>();
 			// movetopath (default true): first move from where the object is to the path's start.
 			if (!(args["movetopath"] is bool m) || m) nodes.Add(from);
-			if (args["path"] is Transform[] ts) foreach (Transform n in ts) nodes.Add(local ? n.localPosition : n.position);
-			else nodes.AddRange((Vector3[])args["path"]);
+			nodes.AddRange((Vector3[])args["path"]);
 			path = nodes.ToArray();
 		} else if (kind == Kind.Fade) {
-			float alpha = F("alpha", F("a", 0f));
+			float alpha = F("a", 0f);
 			foreach (Graphic g in GetComponentsInChildren<Graphic>()) {
 				Graphic gg = g;
 				float a0 = g.color.a;
@@ -143,8 +136,8 @@ public class iTween : MonoBehaviour {
 				};
 			}
 		} else if (kind == Kind.Value) {
-			valueFrom = Floats(args["from"]);
-			valueTo = Floats(args["to"]);
+			valueFrom = Convert.ToSingle(args["from"]);
+			valueTo = Convert.ToSingle(args["to"]);
 		}
 	}
 
@@ -156,7 +149,7 @@ public class iTween : MonoBehaviour {
 			break;
 		case Kind.Rotate:
 			Vector3 r = new Vector3(Angle(from.x, to.x, f), Angle(from.y, to.y, f), Angle(from.z, to.z, f));
-			if (local) transform.localEulerAngles = r; else transform.eulerAngles = r;
+			transform.eulerAngles = r;
 			break;
 		case Kind.Fade:
 			if (fade != null) fade(f);
@@ -168,11 +161,7 @@ public class iTween : MonoBehaviour {
 			shake = s;
 			break;
 		case Kind.Value:
-			float[] v = new float[valueFrom.Length];
-			for (int i = 0; i < v.Length; i++) v[i] = valueFrom[i] + (valueTo[i] - valueFrom[i]) * f;
-			object o = args["from"];
-			Send("onupdate", o is Vector3 ? new Vector3(v[0], v[1], v[2]) : o is Vector2 ? new Vector2(v[0], v[1])
-				: o is Color ? new Color(v[0], v[1], v[2], v[3]) : (object)v[0]);
+			Send("onupdate", valueFrom + (valueTo - valueFrom) * f);
 			break;
 		default:
 			SetPos(path != null ? OnPath(f) : from + (to - from) * f);
@@ -207,13 +196,6 @@ public class iTween : MonoBehaviour {
 			d -= s;
 		}
 		return path[path.Length - 1];
-	}
-
-	static float[] Floats(object o) {
-		if (o is Vector3 v3) return new float[] { v3.x, v3.y, v3.z };
-		if (o is Vector2 v2) return new float[] { v2.x, v2.y };
-		if (o is Color c) return new float[] { c.r, c.g, c.b, c.a };
-		return new float[] { Convert.ToSingle(o) };
 	}
 
 	static Color WithAlpha(Color c, float a) {
