@@ -69,24 +69,6 @@ public class StageTests
 	}
 
 	[Fact]
-	public void AnExplosionTakingTheLastLifeEndsInTheFailure()
-	{
-		Fresh.Start();
-		Play("Stage_VR_2");
-		GameObject blast = Kit.Obj("explosion");
-		blast.AddComponent<CircleCollider2D>().isTrigger = true;
-		blast.AddComponent<explosion>();
-		while (Life.Instance.GetLifePoint() > 0) {
-			blast.SetActive(true);
-			Touch("explosion");
-			Engine.Run(2f);
-		}
-		Engine.Run(5f);
-		Assert.Equal(ClearJudge.FLAG.STAGE_FAILED, ClearJudge.Clearflag);
-		Assert.Contains("Dead by Explosion", Fresh.Log);
-	}
-
-	[Fact]
 	public void StarMakesTheDogBeaten()
 	{
 		Fresh.Start();
@@ -396,6 +378,7 @@ public class StageTests
 	[InlineData("Stage_VR_14", null, "fireball", "FireBall")]
 	[InlineData("Stage_VR_17", null, "car(Clone)", "Car")]
 	[InlineData("Stage_VR_18", "ignition", "bomb", "Explosion")]
+	[InlineData("Stage_VR_18", "ignition2", "bomb2", "Explosion")]
 	[InlineData("Stage_VR_22", null, "lightball", "Plasma")]
 	public void AHazardTakesTheLastLifeAndEndsTheStage(string scene, string ignition, string hazard, string cause)
 	{
