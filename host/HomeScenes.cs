@@ -22,9 +22,6 @@ public static class HomeScenes
 		{ "SmartPhoneButton", "SmartPhoneButtonClicked" }, { "AdmobButton", "AdmobButtonClicked" },
 		{ "PuzzqueButton", "PuzzqueButtonClicked" }, { "ShopButton", null } };
 
-	// The treasures' image names under Textures/Home/treasure/, by TREASURE id (as EndlessGameManager names them)
-	static readonly string[] treasureImages = { "fish", "cage-blackcat", "cage-whitecat", "piano", "tutankamen", "monalisa_game", "trumpet", "candlestand", "base", "crown", "chair_game" };
-
 	static GameObject canvas, room;
 	static HomeCanvasManager hcm;
 
@@ -63,11 +60,13 @@ public static class HomeScenes
 		Kit.Obj("EventController").AddComponent<EventController>();
 
 		room = Kit.Obj("BackPanel");
-		ImageLoader.ImgHash[] images = new ImageLoader.ImgHash[treasureImages.Length];
+		// The treasures' images, named as the stage manager names them (a template's manager: it never runs)
+		EndlessGameManager names = Engine.CreatePrefab("TreasureImages").AddComponent<EndlessGameManager>();
+		ImageLoader.ImgHash[] images = new ImageLoader.ImgHash[(int)HomeSceneData.TREASURE.CHAIR + 1];
 		for (int i = 0; i <= (int)HomeSceneData.TREASURE.CHAIR; i++) {
 			GameObject t = Kit.Obj(Wire.Define.treasureDic[i], room);
 			t.AddComponent<SpriteRenderer>();
-			images[i] = new ImageLoader.ImgHash { objectName = t.name, imagepath = treasureImages[i] };
+			images[i] = new ImageLoader.ImgHash { objectName = t.name, imagepath = names.GetTreasureImagePath(i).Substring("Textures/Home/treasure/".Length) };
 			if (i == 1 || i == 2) {
 				GameObject c = Kit.Obj(i == 1 ? "BlackCat" : "WhiteCat", t);
 				c.AddComponent<Animator>();
