@@ -15,11 +15,6 @@ namespace UnityEngine
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject go = original as GameObject ?? (original as Component)?.gameObject;
-			if (go == null) {
-				Object copy = (Object)MemberwiseCopy(original);
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
 			Engine.BeginDefer();
@@ -33,11 +28,6 @@ namespace UnityEngine
 			} finally {
 				Engine.EndDefer();
 			}
-		}
-
-		static object MemberwiseCopy(object o)
-		{
-			return typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, null);
 		}
 
 		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)

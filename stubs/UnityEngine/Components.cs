@@ -109,12 +109,7 @@ namespace UnityEngine
 	public class MeshRenderer : Renderer { }
 	public class LineRenderer : Renderer
 	{
-		public Vector3[] positions = new Vector3[2];
-		public void SetPosition(int index, Vector3 position)
-		{
-			if (index >= positions.Length) Array.Resize(ref positions, index + 1);
-			positions[index] = position;
-		}
+		public void SetPosition(int index, Vector3 position) { }
 	}
 	public class TrailRenderer : Renderer
 	{
@@ -180,7 +175,6 @@ namespace UnityEngine
 	public sealed class Canvas : Behaviour { }
 	public sealed class CanvasRenderer : Component
 	{
-		float alpha = 1;
-		public void SetAlpha(float a) { alpha = a; }
+		public void SetAlpha(float a) { }
 	}
 }

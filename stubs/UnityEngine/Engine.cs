@@ -57,7 +57,7 @@ namespace UnityEngine
 		public static bool LoadScene(string name)
 		{
 			Action setup;
-			if (name == null || !scenes.TryGetValue(name, out setup)) {
+			if (!scenes.TryGetValue(name, out setup)) {
 				Debug.LogError("Scene '" + name + "' couldn't be loaded: no scene of that name is registered");
 				return false;
 			}
@@ -379,7 +379,6 @@ namespace UnityEngine
 				else if (endOfFrame || co.yieldFrame >= Time.frameCount) ready = false;
 				else if (w is WaitForSeconds) ready = Time.time >= co.resumeTime && Time.timeScale > 0;
 				else if (w is Coroutine) ready = ((Coroutine)w).done;
-				else if (w is AsyncOperation) ready = ((AsyncOperation)w).isDone;
 				else ready = true;
 				if (ready) Advance(co);
 			}
@@ -452,7 +451,7 @@ namespace UnityEngine
 
 		internal static bool Send(GameObject go, string name, object value)
 		{
-			if (go == null || !go.activeInHierarchy) return false;
+			if (!go.activeInHierarchy) return false;
 			bool any = false;
 			foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray()) {
 				if (mb.destroyed) continue;

@@ -125,7 +125,7 @@ namespace UnityEngine
 		/// <summary>An active object of the scene (or of DontDestroyOnLoad) by name, or by a path "A/B" of names.</summary>
 		public static GameObject Find(string name)
 		{
-			string[] parts = name.Trim('/').Split('/');
+			string[] parts = name.Split('/');
 			foreach (GameObject go in Engine.SceneObjects()) {
 				if (go.name != parts[parts.Length - 1] || !go.activeInHierarchy) continue;
 				Transform t = go.transform;
@@ -134,7 +134,7 @@ namespace UnityEngine
 					t = t.parent;
 					match = t != null && t.name == parts[i];
 				}
-				if (match && (!name.StartsWith("/") || t.parent == null)) return go;
+				if (match) return go;
 			}
 			return null;
 		}

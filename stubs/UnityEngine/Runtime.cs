@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static float unscaledTime { get; private set; }
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : scaledDelta; } }
 		public static float unscaledDeltaTime { get { return unscaledDelta; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedDeltaTime { get; } = 0.02f;
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get; internal set; }
 
@@ -84,7 +84,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = "";
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		public static SystemLanguage systemLanguage { get; } = SystemLanguage.English;
 
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
 		public static AsyncOperation LoadLevelAsync(string name)
@@ -109,7 +109,7 @@ namespace UnityEngine
 			Engine.Log("[quit]");
 			Engine.QuitRequested = true;
 		}
-		internal static void Reset() { loadedLevelName = ""; systemLanguage = SystemLanguage.English; }
+		internal static void Reset() { loadedLevelName = ""; }
 	}
 
 	public sealed class AsyncOperation : YieldInstruction
@@ -117,7 +117,6 @@ namespace UnityEngine
 		readonly string scene;
 		public bool allowSceneActivation = true;
 		public float progress { get; private set; }
-		public bool isDone { get; private set; }
 		internal AsyncOperation(string scene) { this.scene = scene; }
 		internal void Tick()
 		{
@@ -126,7 +125,6 @@ namespace UnityEngine
 				Engine.loads.Remove(this);
 				Engine.RequestLoad(scene);
 				progress = 1;
-				isDone = true;
 			}
 		}
 	}
@@ -222,8 +220,6 @@ namespace UnityEngine
 				return null;
 			} else if (type == typeof(Object) || type == typeof(GameObject)) {
 				found = Engine.CreatePrefab(name);
-			} else if (typeof(Component).IsAssignableFrom(type)) {
-				found = Engine.CreatePrefab(name).AddComponent(type);
 			} else {
 				found = (Object)Activator.CreateInstance(type, true);
 				found.name = name;
