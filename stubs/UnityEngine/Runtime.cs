@@ -84,7 +84,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = "";
-		public static SystemLanguage systemLanguage { get; } = SystemLanguage.English;
+		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
 		public static AsyncOperation LoadLevelAsync(string name)
@@ -109,7 +109,7 @@ namespace UnityEngine
 			Engine.Log("[quit]");
 			Engine.QuitRequested = true;
 		}
-		internal static void Reset() { loadedLevelName = ""; }
+		internal static void Reset() { loadedLevelName = ""; systemLanguage = SystemLanguage.English; }
 	}
 
 	public sealed class AsyncOperation : YieldInstruction
