@@ -256,7 +256,7 @@ public class Event00 : MonoBehaviour {
                 CanvasTalk.Instance.gotoHomeScne();
                 int eventid = 0;
                 EventController.Instance.SetEventCompletedByEventId( eventid );
-                T_Count = 10;
+                T_Count = 11;
             }
         }
     }

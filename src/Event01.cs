@@ -114,11 +114,10 @@ public class Event01 : MonoBehaviour {
             HomeCanvasManager.Instance.InfomerGetout();
             HomeCanvasManager.Instance.BalloonGetout();
 
-            // Accumulated every frame, so completion and the scene change can repeat until the
-            // scene unloads.
             Timer += Time.deltaTime;
             if( Timer >= 2f )
             {
+                flg6 = false;
                 int eventid = 1;
                 EventController.Instance.SetEventCompletedByEventId( eventid );
                 CanvasTalk.Instance.gotoHomeScne();

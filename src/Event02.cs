@@ -90,6 +90,7 @@ public class Event02 : MonoBehaviour {
             Timer += Time.deltaTime;
             if( Timer >= 2f )
             {
+                flg4 = false;
                 int eventid = 2;
                 EventController.Instance.SetEventCompletedByEventId( eventid );
                 CanvasTalk.Instance.gotoHomeScne();

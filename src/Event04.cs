@@ -131,6 +131,7 @@ public class Event04 : MonoBehaviour {
             Timer += Time.deltaTime;
             if( Timer >= 2f )
             {
+                flg6 = false;
                 int eventid = 4;
                 EventController.Instance.SetEventCompletedByEventId( eventid );
                 CanvasTalk.Instance.gotoHomeScne();

@@ -130,6 +130,7 @@ public class Event05 : MonoBehaviour {
             Timer += Time.deltaTime;
             if( Timer >= 2f )
             {
+                flg6 = false;
                 int eventid = 5;
                 EventController.Instance.SetEventCompletedByEventId( eventid );
                 // The event is marked complete first, so the next scene name is read after this

@@ -104,6 +104,7 @@ public class Event07 : MonoBehaviour {
 				EventController.Instance.SetEventCompletedByEventId(EventId);
 
 				CanvasTalk.Instance.gotoHomeScne();
+				flg5 = false;
 			}
 		}
 	}

@@ -123,6 +123,7 @@ public class Event08 : MonoBehaviour {
 				EventController.Instance.SetEventCompletedByEventId(EventId);
 
 				CanvasTalk.Instance.gotoHomeScne();
+				flg6 = false;
 			}
 		}
 	}

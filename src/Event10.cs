@@ -137,6 +137,7 @@ public class Event10 : MonoBehaviour {
 				}
 				if (T_Count == 11){
 					flg10 = true;
+					Timer = 0;
 				}
 			}
 		}
@@ -274,13 +275,12 @@ public class Event10 : MonoBehaviour {
 		if( flg10 ) {
 			HomeCanvasManager.Instance.InfomerGetout();
 			HomeCanvasManager.Instance.BalloonGetout();
-			Timer += Time.deltaTime;
 			if (Timer >= 2.0f) {
 				
 				EventController.Instance.SetEventCompletedByEventId(10);
 				
 				CanvasTalk.Instance.gotoHomeScne();
-				
+				flg10 = false;
 			}
 		}
 	}

@@ -88,6 +88,7 @@ public class Event13 : MonoBehaviour {
 				EventController.Instance.SetEventCompletedByEventId( 13 );
 
 				CanvasTalk.Instance.gotoHomeScne();
+				flg4 = false;
 				T_Count += 1;
 				
 			}

@@ -118,6 +118,8 @@ public class Event18 : MonoBehaviour {
 				if (T_Count == 7)
 				{
 					flg6 = true;
+					// The exit's 2-second wait counts from this tap.
+					Timer = 0;
 				}
 
             }
@@ -176,7 +178,7 @@ public class Event18 : MonoBehaviour {
 			explanationtext.text = Wire.Util.Localize("event18:talk05");
 			flg5 = false;
 			T_Count ++;
-			// Timer restarts at 0 so the exit waits 2 seconds after this line.
+			// Timer restarts at 0, so the next tap is read 4.2 seconds after this line.
 			Timer = 0;
 		}
         if (flg6)

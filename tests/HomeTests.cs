@@ -140,6 +140,26 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void ThePhoneCallTalkFadesOutForTwoSecondsAfterItsLastTap()
+	{
+		Fresh.Start();
+		Fresh.Load("Event_18");
+		Engine.Run(4.5f);
+		Press("InfoMissionButton");
+		// Each line waits 4.2 seconds before it reads the next tap
+		for (int i = 0; i < 6; i++) {
+			Tap();
+			Engine.Run(4.5f);
+		}
+		Tap();
+		Engine.Run(1f);
+		Assert.Equal("Event_18", Application.loadedLevelName);
+		Engine.Run(1.5f);
+		Assert.Equal("Home", Application.loadedLevelName);
+		Assert.True(EventController.Instance.IsEventCompleted(18));
+	}
+
+	[Fact]
 	public void TheTVAdAndTheTweetAddDiamondsAndEscapeOpensTheQuitDialog()
 	{
 		Home(0);
