@@ -40,7 +40,7 @@ public class BackParts : MonoBehaviour {
 			}
 			else
 			{
-				transform.localPosition = new Vector3(createdLine,transform.position.y,transform.position.z);
+				transform.localPosition = new Vector3(createdLine,transform.localPosition.y,transform.localPosition.z);
 			}
 		}
 }

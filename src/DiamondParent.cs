@@ -13,17 +13,17 @@ public class diamondparent : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Scaling the roll by rarerategrowth+1 raises the odds of the rare checks; e.g. growth 1
-		// makes a 0.3 roll compare as 0.6.
+		// Dividing the roll by rarerategrowth+1 raises the odds of the rare checks; e.g. growth 1
+		// makes a 0.3 roll compare as 0.15.
 		float a = Random.value;
 
 		// Rainbow is tested before high, so rainbowrate should be below highrate or the high gem
 		// never appears.
-		if (a * (rarerategrowth+1) <= rainbowrate) {
+		if (a / (rarerategrowth+1) <= rainbowrate) {
 			diamond1.SetActive (false);
 			diamond3.SetActive (true);	
 		}
-		else if (a * (rarerategrowth+1) <= highrate) {
+		else if (a / (rarerategrowth+1) <= highrate) {
 			diamond1.SetActive (false);
 			diamond2.SetActive (true);	
 		}

@@ -63,10 +63,11 @@ public class KoumoriPursuit : EnemyBase {
 	}
 
 	/// <summary>
-	/// Lets physics take over with an upward impulse and switches off its own collider so it cannot
-	/// be hit again.
+	/// Stops the chase, lets physics take over with an upward impulse and switches off its own collider
+	/// so it cannot be hit again.
 	/// </summary>
 	protected virtual void beaten(){	//倒された時の処理（物理演算を入れて親objectを上昇させ、子objectはTriggenterを消して継続して上昇）
+		StopAllCoroutines();
 		rigidbody2D.isKinematic = false;
 		rigidbody2D.AddForce(Vector2.up * deadforce, ForceMode2D.Impulse);
 		SoundManager.Instance.PlaySE(SoundManager.Instance.SE_BAT);

@@ -11,9 +11,15 @@ public class PinoHelp : MonoBehaviour {
 	/// </summary>
 	void OnEnable() {
 		baseY = transform.position.y;
-		StartCoroutine (AnimeLoop ());
-
 		i = 0;
+		StartCoroutine (AnimeLoop ());
+	}
+
+	/// <summary>
+	/// Back to the base height, so the next enable does not read a raised pose as its base.
+	/// </summary>
+	void OnDisable() {
+		transform.position = new Vector3(transform.position.x, baseY, transform.position.z);
 	}
 	
 	/// <summary>

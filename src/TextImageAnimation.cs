@@ -96,8 +96,8 @@ public class TextImageAnimation : MonoBehaviour
 
     void updatePosition( int idx )
     {
-        // Index is 1-based here, so even the first character starts after a short offset.
-        float offsetRate = positionAnimationCurve.Evaluate(SeparationRate(progress, idx + 1, textImages.Count, positionSeparation));
+        // Index is 0-based here, so the first character starts at once and the last ends at progress 1.
+        float offsetRate = positionAnimationCurve.Evaluate(SeparationRate(progress, idx, textImages.Count, positionSeparation));
         var position = ( positionTo - positionFrom ) * offsetRate + positionFrom;
 
         textImages[ idx ].GetComponent<RectTransform>().anchoredPosition = initPositions[ idx ] + position;
@@ -105,7 +105,7 @@ public class TextImageAnimation : MonoBehaviour
 
     void updateScale( int idx )
     {
-        float scaleRate = scaleAnimationCurve.Evaluate(SeparationRate(progress, idx + 1, textImages.Count, scaleSeparation));
+        float scaleRate = scaleAnimationCurve.Evaluate(SeparationRate(progress, idx, textImages.Count, scaleSeparation));
         var scale = ( scaleTo - scaleFrom ) * scaleRate + scaleFrom;
 
         textImages[ idx ].transform.localScale = new Vector3( scale, scale, 1 );
@@ -135,6 +135,7 @@ public class TextImageAnimation : MonoBehaviour
 
     public void Play()
     {
+        Stop();
         switch ( animationStyle )
         {
             case ANIMATION_STYLE.ONCE:
@@ -178,8 +179,7 @@ public class TextImageAnimation : MonoBehaviour
             yield return new WaitForSeconds(delay);
         }
 
-        // Runs after the delay, so a second Play started during that delay ends here while the
-        // first keeps running.
+        // Play has stopped any earlier run, so only this run goes on after the delay.
         if (isPlaying)
         {
             yield break;
@@ -225,8 +225,8 @@ public class TextImageAnimation : MonoBehaviour
     }
 
     /// <summary>
-    /// Character n of N begins at progress n*s/N and rises over a window of s/N+1-s. With N=4 and
-    /// s=0.5, character 1 runs from 0.125 to 0.75.
+    /// Character n of N (counted from 0) begins at progress n*s/N and rises over a window of s/N+1-s.
+    /// With N=4 and s=0.5, character 0 runs from 0 to 0.625 and character 3 from 0.375 to 1.
     /// </summary>
     private static float SeparationRate(float progress, int currentCharacterNumber, int characterNumber, float separation)
     {

@@ -27,7 +27,7 @@ public class WeakBat : BossBase
     private bool enableMotion = true;
     private bool goLeft = true;
 
-    void Start()
+    protected virtual void Start()
     {
         ChangeState(AI_STATE.RELAX);
         // The player is looked up by name at Start. This replaces any inspector reference.

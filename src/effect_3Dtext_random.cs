@@ -53,7 +53,7 @@ public class effect_3Dtext_random : MonoBehaviour {
 			Effect3DTextText.text = "021853668201085302376086";
 		}else if(Timer < 0.75f){
 			Effect3DTextText.text = "816972396114709824979247";
-		}else if(Timer < 0.8){
+		}else{
 			Timer = 0;
 		}
 

@@ -81,6 +81,26 @@ public class StageTests
 		Assert.False(ClearJudge.IsStageEnded());
 	}
 
+	/// <summary>The bat (chasing the player within its watch range) and the circling lightball rise straight
+	/// up on their death impulse once beaten.</summary>
+	[Theory]
+	[InlineData("Stage_VR_2", "bat")]
+	[InlineData("Stage_VR_22", "lightball")]
+	public void AStarBeatenEnemyRisesStraightUp(string scene, string enemy)
+	{
+		Fresh.Start();
+		Play(scene);
+		Transform e = Obj(enemy).transform;
+		Obj("Player").transform.position = e.position + Vector3.left * 5f;
+		Engine.Run(0.5f);
+		Touch("star");
+		Touch(enemy);
+		Vector3 at = e.position;
+		Engine.Run(0.5f);
+		Assert.Equal(at.x, e.position.x, 2);
+		Assert.True(e.position.y > at.y + 5f);
+	}
+
 	[Fact]
 	public void ARequiredStageClearsAtItsCountAndTheResultSavesItWithScoreAndRankAndPaysPointsAndDiamonds()
 	{
@@ -139,11 +159,17 @@ public class StageTests
 	public void AnInformerStageGoalBeatsTheBossAndClearsWithItsTreasure()
 	{
 		Fresh.Start();
-		Play("Stage_Informer_2");
+		Assert.True(Engine.LoadScene("Stage_Informer_2"));
+		// The bat boss shows the stage's treasure, whatever its own inspector string holds.
+		Kit.Set(Obj("Boss").GetComponent<WeakBat3>(), "treasureString", "");
+		Engine.Step();
+		Begin();
 		foreach (string d in new[] { "diamond1", "diamond2", "diamond3", "diamondEX" }) {
 			Touch(d);
 		}
 		Assert.True(StageInstantiator.Instance.IsNormaCleared());
+		Engine.Step();
+		Assert.Equal("cage-blackcat", Obj("Treasure").GetComponent<SpriteRenderer>().sprite.name);
 		Touch("EndlessGoal");
 		Engine.Run(8f);
 		Assert.Equal("Black Cat Statue", Obj("TreasureText").GetComponent<Text>().text);
@@ -392,6 +418,19 @@ public class StageTests
 		if (Obj(hazard).GetComponent<Collider2D>().isTrigger) Touch(hazard); else Hit(hazard);
 		Assert.Equal(0, Life.Instance.GetLifePoint());
 		Assert.Contains("Dead by " + cause, Fresh.Log);
+	}
+
+	[Fact]
+	public void TheRareDiamondSpotsGrowthRaisesTheOddsOfTheRareGems()
+	{
+		Fresh.Start();
+		Assert.True(Engine.LoadScene("Stage_VR_21"));
+		// Growth 9 makes the rainbow's 0.1 cover every roll.
+		Transform spot = Obj("diamondparent").transform;
+		spot.GetComponent<diamondparent>().rarerategrowth = 9f;
+		Engine.Step();
+		Assert.True(spot.Find("diamondRainbow").gameObject.activeSelf);
+		Assert.False(spot.Find("diamondNormal").gameObject.activeSelf);
 	}
 
 	[Fact]
