@@ -45,8 +45,8 @@ public class CameraMotionManager : MonoBehaviour
 			_instance = this;
 		}
 
-		// Find returning null makes this line throw before the null check below can run.
-		this.cameraScroll = base.transform.Find ("CameraScroll").GetComponent<CameraScroll> ();
+		Transform scrollObj = base.transform.Find ("CameraScroll");
+		this.cameraScroll = scrollObj != null ? scrollObj.GetComponent<CameraScroll> () : null;
 		this.cameraFollow = base.GetComponent<CameraFollow>();
 
 		// CameraScrollゲームオブジェクトがなかったら、プレビューは必要ない。

@@ -172,6 +172,7 @@ public class EndlessGameManager : MonoBehaviour
 	public void ReadyForStart()
 	{
 		Camera.main.gameObject.SendMessage("SetFollowEnabled", true);
+		this.isReady = true;
 	}
 
 	public void DispatchPlayer()
@@ -270,14 +271,18 @@ public class EndlessGameManager : MonoBehaviour
         CameraMotionManager.Instance.MoveToClearPosition();
 		player.SetNoReceivedDamageForCleared( true );
 		player.ShowClearEffect();
-		completeAnimation.SetActive(true);
+		if (completeAnimation != null) {
+			completeAnimation.SetActive(true);
+		}
 		// Timeline: effect at 0 s, stage marked cleared at 2 s, wipe at 3 s, result UI at 5 s, all
 		// on scaled time.
 		yield return new WaitForSeconds(2.0f);
 		player.SetStageCleared(true);
 		yield return new WaitForSeconds(1.0f);
 		wipeOut.Activate();
-		completeAnimation.SetActive(false);
+		if (completeAnimation != null) {
+			completeAnimation.SetActive(false);
+		}
 		yield return new WaitForSeconds( 2.0f );
         GameObject clearUI = GameObject.Find("Canvas/Clearjudge");
         clearUI.SendMessage("Stageclear");
@@ -315,7 +320,9 @@ public class EndlessGameManager : MonoBehaviour
 			return;
 		}
 
-		timeupAnimation.SetActive(true);
+		if (timeupAnimation != null) {
+			timeupAnimation.SetActive(true);
+		}
 		execGameOver();
 	}
 

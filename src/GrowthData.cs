@@ -66,7 +66,7 @@ public class GrowthData {
 
 		if( this.playerLevel < this.playerLevelMax ){
 			//check for level up
-			while ( this.growthPoint >= this.GetRequiredPoint( this.playerLevel )) {
+			while ( this.playerLevel < this.playerLevelMax && this.growthPoint >= this.GetRequiredPoint( this.playerLevel )) {
 				this.levelUp();
 				result = true;
 			}

@@ -52,8 +52,8 @@ public class Pause : MonoBehaviour {
 			StartCoroutine(InterstitialSleepWaitWithRetry(1f));
 		} else {
 			Retry ();
+			retryPressed = false;
 		}
-		retryPressed = false;
 	}
 
 	private void Retry(){
@@ -73,8 +73,8 @@ public class Pause : MonoBehaviour {
 			StartCoroutine(InterstitialSleepWaitWithSelect(1f));
 		} else {
 			StageSelect ();
+			homePressed = false;
 		}
-		homePressed = false;
 	}
 
 	private void StageSelect(){

@@ -208,7 +208,6 @@ public class ShortVRGameManager : MonoBehaviour {
 	/// </summary>
 	public void ReadyForStart ()
 	{
-		missionBriefing = GameObject.Find("PreviewSkipButton");
 		missionBriefing.SetActive(true);
 	}
 

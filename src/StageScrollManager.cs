@@ -129,10 +129,10 @@ public class StageScrollManager : MonoBehaviour {
 			
 			if(stageRight.transform.position.x - 50 > player.transform.position.x)
 			{
-				float tempStagePosX = stageRight.transform.position.x + scrollSpeed * Time.deltaTime * 60.0f;
+				float tempStagePosX = stageRight.transform.position.x - scrollSpeed * Time.deltaTime * 60.0f;
 				
 				float width = ((float)Screen.width) / ((float)Screen.height);
-				float cameraRightX = Camera.main.gameObject.transform.position.x - Camera.main.orthographicSize * width;
+				float cameraRightX = Camera.main.gameObject.transform.position.x + Camera.main.orthographicSize * width;
 				float limitRightX = Mathf.Min(tempStagePosX,cameraRightX);
 				// The right wall only moves if it stays to the right of the player.
 				if(limitRightX > player.transform.position.x)

@@ -135,11 +135,26 @@ public class StageTests
 		Assert.Contains("Dead by Timeup", Fresh.Log);
 	}
 
+	/// <summary>A scrolling stage may leave its time-up or complete animation unassigned: the end comes all the same.</summary>
+	[Theory]
+	[InlineData("Stage_Informer_2", "timeupAnimation", "FailedPanel")]
+	[InlineData("Stage_Informer_1", "completeAnimation", "ClearPanel")]
+	public void AScrollingStageWithoutItsEndAnimationStillEndsAtTimeUp(string scene, string field, string panel)
+	{
+		Fresh.Start();
+		Play(scene);
+		typeof(EndlessGameManager).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(EndlessGameManager.Instance, null);
+		Limit.Instance.limitTime = 2f;
+		Engine.Run(10f);
+		Assert.True(Obj(panel).activeSelf);
+	}
+
 	[Fact]
 	public void AnInformerStageGoalBeatsTheBossAndClearsWithItsTreasure()
 	{
 		Fresh.Start();
 		Play("Stage_Informer_2");
+		Assert.True(EndlessGameManager.Instance.IsCompletedReadyForStart());
 		foreach (string d in new[] { "diamond1", "diamond2", "diamond3", "diamondEX" }) {
 			Touch(d);
 		}
@@ -406,5 +421,49 @@ public class StageTests
 		// The player falls past it and it runs to the right.
 		Engine.Run(2f);
 		Assert.True(goal.position.x > x + 2f);
+	}
+
+	[Fact]
+	public void TheBriefingHiddenAtLoadIsShownWhenTheStageStarts()
+	{
+		Fresh.Start();
+		Assert.True(Engine.LoadScene("Stage_VR_2"));
+		GameObject briefing = GameObject.Find("PreviewSkipButton");
+		briefing.SetActive(false);
+		Engine.Step();
+		Assert.True(briefing.activeSelf);
+		Begin();
+	}
+
+	[Fact]
+	public void ACameraWithoutThePreviewScrollStillSetsUpItsFollow()
+	{
+		Fresh.Start();
+		GameObject cam = new GameObject("Main Camera");
+		cam.AddComponent<CameraFollow>();
+		CameraMotionManager motion = cam.AddComponent<CameraMotionManager>();
+		Assert.Empty(Engine.Exceptions);
+		// The default offset was read: moving the camera back to it keeps it.
+		motion.SetCameraPositionBelow(false);
+		Engine.Run(1f);
+		Assert.Equal(new Vector2(0f, 1.97f), cam.GetComponent<CameraFollow>().GetOffset());
+	}
+
+	/// <summary>Scrolling leftward, the right wall steps toward the player, no further than the camera's right edge.</summary>
+	[Fact]
+	public void AnEndlessScrollToTheLeftStepsTheRightWallTowardThePlayer()
+	{
+		Fresh.Start();
+		Fresh.Load("Stage_VR_2");
+		// The preview camera (x 80, size 25) sees x 66 to 94; the player is at x 0.
+		StageScrollManager.Instance.scrollMode = StageScrollManager.ScrollMode.EndlessVR;
+		CommonData.Instance.endlessDirection = CommonData.ENDLESS_DIRECTION_TYPE.LEFT;
+		Obj("StageRight").transform.position = new Vector3(90f, 0f, 0f);
+		StageScrollManager.Instance.setScrollEnabled(true);
+		Engine.Step();
+		Assert.Equal(90f - 0.24f, StageScrollManager.Instance.GetFrameSizeRight(), 3);
+		Obj("StageRight").transform.position = new Vector3(200f, 0f, 0f);
+		Engine.Step();
+		Assert.Equal(80f + 25f * 640f / 1136f, StageScrollManager.Instance.GetFrameSizeRight(), 3);
 	}
 }
