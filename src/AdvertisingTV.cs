@@ -134,12 +134,10 @@ public class AdvertisingTV : MonoBehaviour
 	/// </summary>
 	private bool PlayAdColony()
 	{
-		// Sound is turned off before the availability check, so it stays off even when no video
-		// plays.
-		this.AudioOff ();
-		
 		if ( ADCAdManager.IsVideoAvailableByZoneKey( ADCAdManager.Instance.zoneIdKey ) )
 		{
+			// Sound is turned off only when a video plays.
+			this.AudioOff ();
 			//動画広告を再生
 			ADCAdManager.ShowVideoAdByZoneKey( ADCAdManager.Instance.zoneIdKey, false, false );
 			
@@ -154,10 +152,9 @@ public class AdvertisingTV : MonoBehaviour
 	/// </summary>
 	private bool PlayUnityAds()
 	{
-		this.AudioOff ();
-		
 		if ( Advertisement.IsReady( "rewardedVideoZone" ) )
 		{
+			this.AudioOff ();
 			UnityAdsManager.Instance.ShowRewardedAd();
 			
 			return true;

@@ -125,7 +125,7 @@ public class BalloonTutorial : MonoBehaviour {
         {
             HomeCanvasManager.Instance.TutorialEnd ();
         }
-        else if (index == msgVRList.Count)
+        else if (index == msgVRList.Count && HomeCanvasManager.Instance.menu != HomeCanvasManager.SELECTED_MENU.INFO)
         {
             HomeCanvasManager.Instance.TutorialEnd ();
         }

@@ -224,10 +224,9 @@ public class HomeCanvasManager : MonoBehaviour {
 			
 			ArrowUp = GameObject.Find("ArrowUp");
 			ArrowDown = GameObject.Find("ArrowDown");
-			// The arrow buttons and animators come from copies of the scene objects, not from the
-			// originals found above.
-			GameObject ua = Instantiate(ArrowUp) as GameObject;
-			GameObject ub = Instantiate(ArrowDown) as GameObject;
+			// The arrow buttons and animators come from the scene objects found above.
+			GameObject ua = ArrowUp;
+			GameObject ub = ArrowDown;
 			ArrowUpButton = ua.GetComponent<Button>();
 			ArrowDownButton = ub.GetComponent<Button>();
 			ArrowUpAnimator = ua.GetComponent<Animator>();
@@ -750,8 +749,8 @@ public class HomeCanvasManager : MonoBehaviour {
 
 		bt.resetIndex();
 		
-		// Items are re-enabled on the VR content list whatever the current menu is.
-		HomeCanvasManager.Instance.contentVR.GetComponent<ScrollControllerHome>().interractableChildrenNodes();
+		// Items are re-enabled on the list whose tutorial disabled them.
+		(menu == SELECTED_MENU.INFO ? contentInfo : menu == SELECTED_MENU.CHALLENGE ? contentChallenge : contentVR).GetComponent<ScrollControllerHome>().interractableChildrenNodes();
 		fadeIn(2.0f);
 		
 		// Only the Info and VR flags are saved here. A finished Challenge tutorial therefore stays
@@ -1179,7 +1178,7 @@ public class HomeCanvasManager : MonoBehaviour {
 		// ignoretimescale so it can still move; stagePopupGetout does the same so the balloon can
 		// slide back out while time is frozen.
 		ht.Add("oncomplete","setTimeScale");
-		ht.Add("oncompleteparams",0);
+		ht.Add("oncompleteparams",0f);
 		ht.Add("oncompletetarget", gameObject);
 		ht.Add("ignoretimescale",true);
 		iTween.MoveTo(BalloonPosition, ht);

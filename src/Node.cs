@@ -572,8 +572,10 @@ public class Node : MonoBehaviour {
 		else
 		{
 			labelImage.enabled = false;
-			// The node becomes pressable only once the label fade ends.
+			// The node becomes pressable only once the label fade ends; from then on Update's
+			// selected-state handling (blockMode included) takes over again.
 			selfButton.interactable = true;
+			inInfoBuyAnim = false;
 		}
 
 		// 次、disableImageのfade

@@ -44,12 +44,13 @@ public class QuitGameDiaLog : MonoBehaviour {
         int dialogId = DialogManager.Instance.ShowSelectDialog( Wire.Util.Localize( CSVKey.Title ), Wire.Util.Localize( CSVKey.BodyMessage ),
             ( bool result ) => {
             if( result ){
-                // Quit is only called on a positive answer; any other answer only clears the
-                // guard.
+                // Quit is only called on a positive answer; any other answer stops the dismiss
+                // timer, which would otherwise clear the guard of a later dialog, and clears the guard.
                 Application.Quit();
             }
             else {
                 //ダイヤログを消す
+                StopAllCoroutines();
                 isShownQuitDialog   = false;
             }
         });

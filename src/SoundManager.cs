@@ -15,7 +15,8 @@ public class SoundManager : MonoBehaviour
   private string SoundFolder = string.Empty; // Sound Data Folder
 
   /// <summary>
-  /// Update copies these into the pooled sources every frame.
+  /// Update copies these into the pooled sources every frame; an effect's is scaled by the volume
+  /// it was played at.
   /// </summary>
   public SoundVolume volume = new SoundVolume();
 
@@ -97,6 +98,7 @@ public class SoundManager : MonoBehaviour
 
   // ボイス 再生するための列挙用変数
   private AudioSource[] SEsources = new AudioSource[16];
+  private float[] SEvolumes = new float[16];
   /// <summary>
   /// Sixteen sources per pool cap simultaneous sounds; when all are busy, new requests are dropped.
   /// </summary>
@@ -239,7 +241,7 @@ public class SoundManager : MonoBehaviour
     BGMsource.volume = volume.BGM;
     foreach (AudioSource source in SEsources)
     {
-      source.volume = volume.SE;
+      source.volume = volume.SE * SEvolumes[System.Array.IndexOf(SEsources, source)];
     }
     foreach (AudioSource source in VoiceSources)
     {
@@ -387,8 +389,9 @@ public class SoundManager : MonoBehaviour
 
   private void _PlayBGM(AudioSource source, bool loop = true)
   {
-    // Same clip is a no-op, so the current music keeps its position and loop setting.
-    if (BGMsource.clip == source.clip)
+    // The same clip still playing is a no-op, so the current music keeps its position and loop
+    // setting.
+    if (BGMsource.clip == source.clip && BGMsource.isPlaying)
     {
       // 同じBGMなら再生しない
       return;
@@ -523,6 +526,7 @@ public class SoundManager : MonoBehaviour
         source.clip = asource.clip;
         source.loop = loop;
         source.volume = volume;
+        SEvolumes[System.Array.IndexOf(SEsources, source)] = volume;
         source.Play();
         return;
       }
@@ -559,8 +563,8 @@ public class SoundManager : MonoBehaviour
   {
     foreach (AudioSource source in SEsources)
     {
-      // Play also restarts any idle source that still holds a clip.
-      source.Play();
+      // Only a paused source plays on; an idle one keeps still.
+      source.UnPause();
     }
   }
 

@@ -133,7 +133,7 @@ public class StackEvent : MonoBehaviour {
 		hash.Add("islocal", true);
 		hash.Add("oncomplete", "setTimeScale");
 		// This pauses the game once the balloon has arrived.
-		hash.Add("oncompleteparams", 0);
+		hash.Add("oncompleteparams", 0f);
 		hash.Add("oncompletetarget", this.gameObject);
 		hash.Add("ignoretimescale", true);
 		iTween.MoveTo(balloonObj, hash);
@@ -164,7 +164,7 @@ public class StackEvent : MonoBehaviour {
 		hash.Add("islocal", true);
 		hash.Add("oncomplete", "setTimeScale");
 		// This resumes the game once the balloon has left.
-		hash.Add("oncompleteparams", 1);
+		hash.Add("oncompleteparams", 1f);
 		hash.Add("oncompletetarget", this.gameObject);
 		hash.Add("ignoretimescale", true);
 		iTween.MoveTo(balloonObj, hash);

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -53,6 +54,47 @@ public class HomeTests
 		Assert.Equal("300", Text("CurrencyText"));
 		Assert.Contains("[sound] wc2_bgm_home0 (loop)", Fresh.Log);
 		Assert.Equal("walk", GameObject.Find("PlayerCatHome").GetComponent<SkeletonAnimation>().AnimationName);
+		Assert.Same(GameObject.Find("ArrowUp"), HomeCanvasManager.Instance.ArrowUpButton.gameObject);
+		Fresh.Log.Clear();
+		Fresh.Load("Home");	// Home again: its StopAllSound stops home0, which must then play again
+		Assert.Contains("[sound] wc2_bgm_home0 (loop)", Fresh.Log);
+	}
+
+	[Fact]
+	public void ResumedEffectsArePausedOnesOnlyAndTheStagePopupPausesTime()
+	{
+		Home(0);
+		SoundManager sm = SoundManager.Instance;
+		sm.PlaySE(sm.SE_BUTTON);
+		sm.PlaySE(sm.SE_HIT);
+		Engine.Run(1.5f);
+		sm.PlaySEWithLoop(sm.SE_MAGNET);
+		sm.PauseSE();
+		Fresh.Log.Clear();
+		sm.ResumeSE();
+		Assert.DoesNotContain("[sound] wc_se_hit", Fresh.Log);
+		Assert.Contains(sm.GetComponents<AudioSource>(), s => s.isPlaying && s.clip == sm.SE_MAGNET.clip);
+		HomeCanvasManager.Instance.stagePopupAppear();
+		Engine.Run(0.6f);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(HomeCanvasManager.Instance.anyFlag);
+	}
+
+	[Fact]
+	public void TheInfoTutorialShowsItsSevenLinesThenFreesTheInfoList()
+	{
+		Fresh.Start();
+		foreach (string k in new[] { "Event0", "Event1", "Event2" }) PlayerPrefs.SetInt(k, 1);
+		Fresh.Load("Home");
+		Engine.Run(1f);
+		Press("InfoMissionButton");
+		for (int i = 0; i < 6; i++) Tap();
+		Engine.Run(3f);
+		Assert.Equal(Wire.Util.Localize("tutorial01:talk06"), Text("InfomerDescriptionTutorial"));
+		Tap();
+		Engine.Run(3f);
+		Assert.Equal(1, PlayerPrefs.GetInt("HomeInfoFirstVisit"));
+		Assert.All(Object.FindObjectsOfType<Node>(), n => Assert.False(n.blockMode));
 	}
 
 	[Fact]
@@ -81,7 +123,11 @@ public class HomeTests
 		Press("BuyButton");
 		Assert.Equal(2000, CommonData.Instance.currency);
 		Assert.StartsWith("2,", PlayerPrefs.GetString("Stage_Informer_1"));
-		Assert.Equal(MissionStageData.MISSION_STATE.UNLOCKED, Object.FindObjectsOfType<Node>().First().stageData.missionState);
+		Node node = Object.FindObjectsOfType<Node>().First();
+		Assert.Equal(MissionStageData.MISSION_STATE.UNLOCKED, node.stageData.missionState);
+		node.blockMode = true;	// the unlock has played: the list's block holds again
+		Engine.Step();
+		Assert.False(node.GetComponent<Button>().interactable);
 	}
 
 	[Fact]
@@ -149,6 +195,9 @@ public class HomeTests
 		Object.FindObjectOfType<WebTwitter>().OnClickButton();
 		Engine.Step();
 		Assert.Equal(20, CommonData.Instance.currency);
+		typeof(Advertisement).GetProperty("isInitialized").SetValue(null, false);	// no video ready
+		AdvertisingTV.Instance.PlayAd();
+		Assert.True(SoundManager.Instance.gameObject.activeSelf);
 		Back();
 		DialogManager.Instance.Answer(false);
 		Assert.False(Engine.QuitRequested);

@@ -61,7 +61,7 @@ public class PluginTests
 		Kit.Set(stack, "balloonObj", balloon);
 		Time.timeScale = 0.5f;
 
-		stack.BalloonGetout(); // oncomplete setTimeScale, oncompleteparams 1, oncompletetarget its object
+		stack.BalloonGetout(); // oncomplete setTimeScale, oncompleteparams 1f, oncompletetarget its object
 		Engine.Run(0.3f);
 		Assert.True(balloon.transform.localPosition.x > -700f);
 		Assert.False(stack.anyFlag);

@@ -146,10 +146,15 @@ namespace Localization
         }
 
         public static void SetEnableGamePad(bool flag) {
-            // Switching off still reloads the TV file, so TV text stays in effect until restart.
+            // Switching on loads the TV text; switching off loads the default text back over it.
             if (flag != EnableGamePad) {
                 EnableGamePad = flag;
-                LoadGamePadResource ();
+                if (flag) {
+                    LoadGamePadResource ();
+                } else {
+                    TextAsset textAsset = Resources.Load ("Language/Default/" + GetLanguageFilePath ()) as TextAsset ?? Resources.Load ("Language/Default/" + "en-Latn-US") as TextAsset;
+                    if (textAsset != null) RegistDictionary (new StringReader (textAsset.text));
+                }
             }
         }
     }

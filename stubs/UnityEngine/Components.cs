@@ -132,17 +132,20 @@ namespace UnityEngine
 		public bool loop;
 		public bool mute;
 		public bool playOnAwake = true;
-		bool playing;
-		float startedAt;
+		bool playing, paused;
+		float startedAt, pausedAt;
 		public bool isPlaying { get { return playing && (loop || clip == null || Time.realtimeSinceStartup - startedAt < clip.length); } private set { playing = value; } }
 		public void Play()
 		{
 			isPlaying = true;
+			paused = false;
 			startedAt = Time.realtimeSinceStartup;
 			Engine.Log("[sound] " + (clip == null ? "(no clip)" : clip.name) + (loop ? " (loop)" : "") + (mute ? " (muted)" : ""));
 		}
-		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
+		public void Stop() { isPlaying = paused = false; }
+		public void Pause() { if (isPlaying) { paused = true; pausedAt = Time.realtimeSinceStartup; } isPlaying = false; }
+		/// <summary>Plays a paused source on from where it was; one that is stopped or has ended stays still.</summary>
+		public void UnPause() { if (paused) { isPlaying = true; startedAt += Time.realtimeSinceStartup - pausedAt; } paused = false; }
 	}
 
 	/// <summary>Records the triggers and bools the scripts set.</summary>

@@ -433,20 +433,18 @@ namespace UnityEngine
 		internal static object Invoke(object target, MethodInfo m, object arg)
 		{
 			ParameterInfo[] ps = m.GetParameters();
-			object[] args = ps.Length == 0 ? null : new object[] { Convert(arg, ps[0].ParameterType) };
+			// As in Unity, an argument of another type (an int for a float too) is not converted: nothing is called.
+			if (ps.Length == 1 && arg != null && !ps[0].ParameterType.IsInstanceOfType(arg)) {
+				Debug.LogError("Failed to call function " + m.Name + " of class " + m.DeclaringType.Name + " with a " + arg.GetType().Name + " argument");
+				return null;
+			}
+			object[] args = ps.Length == 0 ? null : new object[] { arg };
 			try {
 				return m.Invoke(target, args);
 			} catch (Exception e) {
 				Engine.LogException(e);
 				return null;
 			}
-		}
-
-		static object Convert(object arg, Type type)
-		{
-			if (arg == null || type.IsInstanceOfType(arg)) return arg;
-			if (type.IsEnum) return Enum.ToObject(type, arg);
-			try { return System.Convert.ChangeType(arg, type, System.Globalization.CultureInfo.InvariantCulture); } catch (Exception) { return arg; }
 		}
 
 		internal static bool Send(GameObject go, string name, object value)
