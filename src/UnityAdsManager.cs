@@ -27,7 +27,7 @@ public class UnityAdsManager : MonoBehaviour {
     }
 
     private void Awake() {
-        string unityAdsNum = Util.unitAdsNum;
+        string unityAdsNum = Util.unityAdsGameId;
 
         // Initializes only on platforms Unity Ads supports, and only once.
         if (Advertisement.isSupported && !Advertisement.isInitialized) {
