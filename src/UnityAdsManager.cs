@@ -27,11 +27,9 @@ public class UnityAdsManager : MonoBehaviour {
     }
 
     private void Awake() {
-        string unityAdsNum = Util.unityAdsGameId;
-
         // Initializes only on platforms Unity Ads supports, and only once.
         if (Advertisement.isSupported && !Advertisement.isInitialized) {
-            Advertisement.Initialize(unityAdsNum, isTestMode);
+            Advertisement.Initialize(Util.unityAdsGameId, isTestMode);
         }
     }
 
