@@ -225,12 +225,10 @@ public class HomeCanvasManager : MonoBehaviour {
 			ArrowUp = GameObject.Find("ArrowUp");
 			ArrowDown = GameObject.Find("ArrowDown");
 			// The arrow buttons and animators come from the scene objects found above.
-			GameObject ua = ArrowUp;
-			GameObject ub = ArrowDown;
-			ArrowUpButton = ua.GetComponent<Button>();
-			ArrowDownButton = ub.GetComponent<Button>();
-			ArrowUpAnimator = ua.GetComponent<Animator>();
-			ArrowDownAnimator = ub.GetComponent<Animator>();
+			ArrowUpButton = ArrowUp.GetComponent<Button>();
+			ArrowDownButton = ArrowDown.GetComponent<Button>();
+			ArrowUpAnimator = ArrowUp.GetComponent<Animator>();
+			ArrowDownAnimator = ArrowDown.GetComponent<Animator>();
 			
 			scrollRect = gameObject.GetComponent <ScrollRect>();
 			vrTransform = contentVR.GetComponent <RectTransform>();
