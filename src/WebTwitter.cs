@@ -33,10 +33,10 @@ public class WebTwitter : MonoBehaviour
         // The stored value cycles 0..4, so cnt is 1..5. Stored 4 gives cnt 5, which stores 0 and
         // uses the store link.
         int cnt = PlayerPrefs.GetInt("TWITTER_TEXT_KEY", 0) + 1;
-        PlayerPrefs.SetInt("TWITTER_TEXT_KEY",(cnt % 5));
+        PlayerPrefs.SetInt("TWITTER_TEXT_KEY",(cnt % Wire.Define.TWITTER_MAX_KIND));
 
         string link = " #WireCat2 https://link.example/app";
-        if (cnt == 5)
+        if (cnt == Wire.Define.TWITTER_MAX_KIND)
         {
             link = "https://link.example/store";
         }
