@@ -79,7 +79,7 @@ public class Ranking {
 		// The first comma-separated field must be an integer or Parse throws; the value 4 counts
 		// as cleared.
 		int swith = int.Parse (stageChanger[0]);
-		if(swith == 4){
+		if(swith == (int)MissionStageData.MISSION_STATE.CLEARED){
 			return true;
 		}
 		
