@@ -42,7 +42,7 @@ public class LvUpPopUp : MonoBehaviour {
 	string getBalloonText(int level) {
 		// The table starts at level 2 and holds 19 entries. Levels 2 to 20 map to a message, and
 		// higher levels get an empty string. Levels below 2 give a negative index and throw.
-		int debuf = level - 2;
+		int msgIndex = level - 2;
 		string balloonPre = string.Format(Wire.Util.Localize("stage:lvUpPopInform00"), level);
 		string balloonLife = balloonPre + "\n" + Wire.Util.Localize("stage:lvUpPopInform01");
 		string balloonItem = balloonPre + "\n" + Wire.Util.Localize("stage:lvUpPopInform02"); 
@@ -55,8 +55,8 @@ public class LvUpPopUp : MonoBehaviour {
 			balloonSpeed, balloonToxic, balloonSpeed, balloonToxic, balloonToxic, balloonToxic,
 			balloonPlayer
 		};
-		if (debuf >= msgList.Length) return string.Empty;
-		return msgList [debuf];
+		if (msgIndex >= msgList.Length) return string.Empty;
+		return msgList [msgIndex];
 	}
 
 	public void Open() {
