@@ -95,9 +95,7 @@ public class AdMobManager : MonoBehaviour {
 	private bool IsDisplayInterstialCondition () {
 
         numerator += 1;
-        int quotient = numerator % denominator;
-
-        if (quotient == 0) {
+        if ((numerator % denominator) == 0) {
             numerator = 0;
         }
 
