@@ -80,10 +80,10 @@ public class AdvertisingTV : MonoBehaviour
 
 
 		// TV起動率計算
-		int homeCatchOwariFlg = UnityEngine.Random.Range(0, kakurituBunbo);
+		int roll = UnityEngine.Random.Range(0, kakurituBunbo);
 
 		// TV起動率当選
-		if (homeCatchOwariFlg <= kakurituBunsi - 1)
+		if (roll <= kakurituBunsi - 1)
 		{
 			this.ShowPlayButton();
 
