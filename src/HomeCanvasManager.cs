@@ -528,8 +528,7 @@ public class HomeCanvasManager : MonoBehaviour {
 
 	public void PuzzqueButtonClicked(){
 		FlurryManager.logEvent(FlurryLog.HOME.Home_PUZZQUE_Tap.ToString());
-		string getURLData = "https://play.google.com/store/apps/details?id=net.obtebex.pazukue";
-		Application.OpenURL(getURLData);
+		Application.OpenURL("https://play.google.com/store/apps/details?id=net.obtebex.pazukue");
 	}
 	
 	private IEnumerator VRMissionButtonClickedContinue(){
