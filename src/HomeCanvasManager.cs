@@ -225,12 +225,10 @@ public class HomeCanvasManager : MonoBehaviour {
 			ArrowUp = GameObject.Find("ArrowUp");
 			ArrowDown = GameObject.Find("ArrowDown");
 			// The arrow buttons and animators come from the scene objects found above.
-			GameObject ua = ArrowUp;
-			GameObject ub = ArrowDown;
-			ArrowUpButton = ua.GetComponent<Button>();
-			ArrowDownButton = ub.GetComponent<Button>();
-			ArrowUpAnimator = ua.GetComponent<Animator>();
-			ArrowDownAnimator = ub.GetComponent<Animator>();
+			ArrowUpButton = ArrowUp.GetComponent<Button>();
+			ArrowDownButton = ArrowDown.GetComponent<Button>();
+			ArrowUpAnimator = ArrowUp.GetComponent<Animator>();
+			ArrowDownAnimator = ArrowDown.GetComponent<Animator>();
 			
 			scrollRect = gameObject.GetComponent <ScrollRect>();
 			vrTransform = contentVR.GetComponent <RectTransform>();
@@ -530,8 +528,7 @@ public class HomeCanvasManager : MonoBehaviour {
 
 	public void PuzzqueButtonClicked(){
 		FlurryManager.logEvent(FlurryLog.HOME.Home_PUZZQUE_Tap.ToString());
-		string getURLData = "https://play.google.com/store/apps/details?id=net.obtebex.pazukue";
-		Application.OpenURL(getURLData);
+		Application.OpenURL("https://play.google.com/store/apps/details?id=net.obtebex.pazukue");
 	}
 	
 	private IEnumerator VRMissionButtonClickedContinue(){
