@@ -117,7 +117,7 @@ public class PlayerCat : MonoBehaviour
 	private GameObject electricObj;
 	private GameObject clearObj;
 	private GameObject trailObj;
-	private GameObject prefab1;
+	private GameObject touchPointPrefab;
 
     [SerializeField]
     private GameObject startPositionEffect ;
@@ -191,7 +191,7 @@ public class PlayerCat : MonoBehaviour
 
 		hide ();
 
-		prefab1 = CacheLoader.Load<GameObject> ("TouchPoint");
+		touchPointPrefab = CacheLoader.Load<GameObject> ("TouchPoint");
 	}
 	
 	// Update is called once per frame
@@ -292,7 +292,7 @@ public class PlayerCat : MonoBehaviour
 			touchPoint -= transform.position - prevPlayerPos;
             
             //タッチ位置に生成
-            touchPointObj = (GameObject)Instantiate(prefab1, new Vector3(transform.position.x, transform.position.y, -3f), Quaternion.identity);
+            touchPointObj = (GameObject)Instantiate(touchPointPrefab, new Vector3(transform.position.x, transform.position.y, -3f), Quaternion.identity);
 
 			adjustWire();
 			
