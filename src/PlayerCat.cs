@@ -966,8 +966,7 @@ public class PlayerCat : MonoBehaviour
 	}
 	public void DispatchPlayer() {
 		appear();
-		GameObject tmp = CacheLoader.Load<GameObject>("Eff_Start_Pos");
-		Instantiate(tmp, transform.position, Quaternion.identity);
+		Instantiate(CacheLoader.Load<GameObject>("Eff_Start_Pos"), transform.position, Quaternion.identity);
 		Destroy(startPosEff);
 	}
 	
