@@ -157,7 +157,7 @@ public class PlayerCat : MonoBehaviour
 		
 		anchorPosLocal = ANCHOR_POS;
 		// Reference length for updateWireForce; must stay nonzero because it is a divisor.
-		wireWholeLengthBase = new Vector2(anchorPosLocal.x, anchorPosLocal.y).magnitude * 0.3f;
+		wireWholeLengthBase = anchorPosLocal.magnitude * 0.3f;
 		
 		groundCheck = transform.FindChild("GroundCheck").gameObject;
 		
