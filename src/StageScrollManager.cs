@@ -111,8 +111,8 @@ public class StageScrollManager : MonoBehaviour {
 				
 				// Aspect ratio. orthographicSize times this is half the view width, e.g. size 10
 				// at 16:9 is about 17.8.
-				float width = ((float)Screen.width) / ((float)Screen.height);
-				float cameraLeftX = Camera.main.gameObject.transform.position.x - Camera.main.orthographicSize * width;
+				float aspect = ((float)Screen.width) / ((float)Screen.height);
+				float cameraLeftX = Camera.main.gameObject.transform.position.x - Camera.main.orthographicSize * aspect;
 				// The wall steps forward, or jumps to the camera's left edge if that is further
 				// right. It never moves back.
 				float limitLeftX = Mathf.Max(tempStagePosX,cameraLeftX);
@@ -131,8 +131,8 @@ public class StageScrollManager : MonoBehaviour {
 			{
 				float tempStagePosX = stageRight.transform.position.x - scrollSpeed * Time.deltaTime * 60.0f;
 				
-				float width = ((float)Screen.width) / ((float)Screen.height);
-				float cameraRightX = Camera.main.gameObject.transform.position.x + Camera.main.orthographicSize * width;
+				float aspect = ((float)Screen.width) / ((float)Screen.height);
+				float cameraRightX = Camera.main.gameObject.transform.position.x + Camera.main.orthographicSize * aspect;
 				float limitRightX = Mathf.Min(tempStagePosX,cameraRightX);
 				// The right wall only moves if it stays to the right of the player.
 				if(limitRightX > player.transform.position.x)
@@ -150,8 +150,8 @@ public class StageScrollManager : MonoBehaviour {
 	{
 		float tempStagePosX = stageLeft.transform.position.x + scrollSpeed * Time.deltaTime * 60.0f;
 		
-		float width = ((float)Screen.width) / ((float)Screen.height);
-		float cameraLeftX = Camera.main.gameObject.transform.position.x - Camera.main.orthographicSize * width;
+		float aspect = ((float)Screen.width) / ((float)Screen.height);
+		float cameraLeftX = Camera.main.gameObject.transform.position.x - Camera.main.orthographicSize * aspect;
 		// In forced mode the left wall is pinned to the camera's left edge each frame.
 		float limitLeftX = cameraLeftX;
 		stageLeft.transform.position = new Vector3(limitLeftX,stageLeft.transform.position.y,stageLeft.transform.position.z);
