@@ -214,8 +214,7 @@ public class StageInstantiatorEditor : MonoBehaviour {
 			foreach (GameObject go in list.GetObjectParts()) {
 				GameObject m_OBJECT = (GameObject)Instantiate (go, go.transform.position, go.transform.rotation);
 				if (!this.objectPartsDict.ContainsKey(i)) {
-					List<GameObject> prtas = new List<GameObject>();
-					this.objectPartsDict.Add(i, prtas);
+					this.objectPartsDict.Add(i, new List<GameObject>());
 				}
 				this.objectPartsDict[i].Add(m_OBJECT);
 			}
