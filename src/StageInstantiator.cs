@@ -129,30 +129,30 @@ public class StageInstantiator : MonoBehaviour {
 		this.skyObjectData = new BackObjectData(this.scrollSpeedSky);
 		for (int i = 0; i < this.skyObjectParts.Length; i++) {
 			GameObject go = this.skyObjectParts[i];
-			GameObject m_OBJECT = (GameObject)Instantiate (go, go.transform.position, go.transform.rotation);
-			skyObjectData.partsList.Add (m_OBJECT);
-			m_OBJECT.SetActive (false);
+			GameObject clone = (GameObject)Instantiate (go, go.transform.position, go.transform.rotation);
+			skyObjectData.partsList.Add (clone);
+			clone.SetActive (false);
 		}
 		this.backBuildingObjectData = new BackObjectData(this.scrollSpeedBackBuilding);
 		for (int i = 0; i < this.backBuildingParts.Length; i++) {
 			GameObject go = this.backBuildingParts[i];
-			GameObject m_OBJECT = (GameObject)Instantiate (go, go.transform.position, go.transform.rotation);
-			backBuildingObjectData.partsList.Add (m_OBJECT);
-			m_OBJECT.SetActive (false);
+			GameObject clone = (GameObject)Instantiate (go, go.transform.position, go.transform.rotation);
+			backBuildingObjectData.partsList.Add (clone);
+			clone.SetActive (false);
 		}
 		this.middleBackBuildingObjectData = new BackObjectData(this.scrollSpeedMiddleBackBuilding);
 		for (int i = 0; i < this.middleBackBuildingParts.Length; i++) {
 			GameObject go = this.middleBackBuildingParts[i];
-			GameObject m_OBJECT = (GameObject)Instantiate (go, go.transform.position, go.transform.rotation);
-			middleBackBuildingObjectData.partsList.Add (m_OBJECT);
-			m_OBJECT.SetActive (false);
+			GameObject clone = (GameObject)Instantiate (go, go.transform.position, go.transform.rotation);
+			middleBackBuildingObjectData.partsList.Add (clone);
+			clone.SetActive (false);
 		}
 		this.buildingObjectData = new BackObjectData(this.scrollSpeedBuilding);
 		for (int i = 0; i < this.buildingParts.Length; i++) {
 			GameObject go = this.buildingParts[i];
-			GameObject m_OBJECT = (GameObject)Instantiate (go, go.transform.position, go.transform.rotation);
-			buildingObjectData.partsList.Add (m_OBJECT);
-			m_OBJECT.SetActive (false);
+			GameObject clone = (GameObject)Instantiate (go, go.transform.position, go.transform.rotation);
+			buildingObjectData.partsList.Add (clone);
+			clone.SetActive (false);
 		}
 
 		// init object parts
@@ -165,11 +165,11 @@ public class StageInstantiator : MonoBehaviour {
 		for (int i = 0; i < this.objectPartsLists.Count; i++) {
 			ObjectPartsList list = this.objectPartsLists[i];
 			foreach (GameObject go in list.GetObjectParts()) {
-				GameObject m_OBJECT = (GameObject)Instantiate (go, go.transform.position, go.transform.rotation);
+				GameObject clone = (GameObject)Instantiate (go, go.transform.position, go.transform.rotation);
 				if (!this.objectPartsDict.ContainsKey(i)) {
 					this.objectPartsDict.Add(i, new List<GameObject>());
 				}
-				this.objectPartsDict[i].Add(m_OBJECT);
+				this.objectPartsDict[i].Add(clone);
 			}
 		}
 		// With an empty pack this is -1, and ActivateNextObjectParts would then find no key for
