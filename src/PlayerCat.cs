@@ -117,7 +117,7 @@ public class PlayerCat : MonoBehaviour
 	private GameObject electricObj;
 	private GameObject clearObj;
 	private GameObject trailObj;
-	private GameObject prefab1;
+	private GameObject touchPointPrefab;
 
     [SerializeField]
     private GameObject startPositionEffect ;
@@ -157,7 +157,7 @@ public class PlayerCat : MonoBehaviour
 		
 		anchorPosLocal = ANCHOR_POS;
 		// Reference length for updateWireForce; must stay nonzero because it is a divisor.
-		wireWholeLengthBase = new Vector2(anchorPosLocal.x, anchorPosLocal.y).magnitude * 0.3f;
+		wireWholeLengthBase = anchorPosLocal.magnitude * 0.3f;
 		
 		groundCheck = transform.FindChild("GroundCheck").gameObject;
 		
@@ -191,7 +191,7 @@ public class PlayerCat : MonoBehaviour
 
 		hide ();
 
-		prefab1 = CacheLoader.Load<GameObject> ("TouchPoint");
+		touchPointPrefab = CacheLoader.Load<GameObject> ("TouchPoint");
 	}
 	
 	// Update is called once per frame
@@ -292,7 +292,7 @@ public class PlayerCat : MonoBehaviour
 			touchPoint -= transform.position - prevPlayerPos;
             
             //タッチ位置に生成
-            touchPointObj = (GameObject)Instantiate(prefab1, new Vector3(transform.position.x, transform.position.y, -3f), Quaternion.identity);
+            touchPointObj = (GameObject)Instantiate(touchPointPrefab, new Vector3(transform.position.x, transform.position.y, -3f), Quaternion.identity);
 
 			adjustWire();
 			
@@ -966,8 +966,7 @@ public class PlayerCat : MonoBehaviour
 	}
 	public void DispatchPlayer() {
 		appear();
-		GameObject tmp = CacheLoader.Load<GameObject>("Eff_Start_Pos");
-		Instantiate(tmp, transform.position, Quaternion.identity);
+		Instantiate(CacheLoader.Load<GameObject>("Eff_Start_Pos"), transform.position, Quaternion.identity);
 		Destroy(startPosEff);
 	}
 	
