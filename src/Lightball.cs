@@ -30,7 +30,7 @@ public class Lightball : EnemyBase {
 		// Once beaten it leaves on its death impulse.
 		if (isBeaten) return;
 		// Angle = (time + 2π·delay)·speed, e.g. speed 1, delay 0.25 starts a quarter turn ahead.
-		moveposi = new Vector3(watchlength*Mathf.Cos((Time.time+2.0f*delay*3.1415927f)*speed),watchlength*Mathf.Sin((Time.time+2.0f*delay*3.1415927f)*speed),0);
+		moveposi = new Vector3(watchlength*Mathf.Cos((Time.time+2.0f*delay*Mathf.PI)*speed),watchlength*Mathf.Sin((Time.time+2.0f*delay*Mathf.PI)*speed),0);
 		// Positions are absolute from startposi, so nothing drifts over time.
 		transform.localPosition =	startposi+moveposi;
 	}
