@@ -66,7 +66,7 @@ public class Event06 : MonoBehaviour {
 			iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-1f), "y", ((float)-1f),
+					"x", -1f, "y", -1f,
 					"time", 0.5f
 			)
 			);
@@ -80,7 +80,7 @@ public class Event06 : MonoBehaviour {
 			iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-1f), "y", ((float)-1f),
+					"x", -1f, "y", -1f,
 					"time", 0.5f
 			)
 			);
@@ -94,7 +94,7 @@ public class Event06 : MonoBehaviour {
 			iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-1f), "y", ((float)-1f),
+					"x", -1f, "y", -1f,
 					"time", 0.5f
 			)
 			);
@@ -108,7 +108,7 @@ public class Event06 : MonoBehaviour {
 			iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-1f), "y", ((float)-1f),
+					"x", -1f, "y", -1f,
 					"time", 0.5f
 			)
 			);
@@ -122,7 +122,7 @@ public class Event06 : MonoBehaviour {
 			iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-1f), "y", ((float)-1f),
+					"x", -1f, "y", -1f,
 					"time", 0.5f
 			)
 			);

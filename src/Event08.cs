@@ -68,7 +68,7 @@ public class Event08 : MonoBehaviour {
 			iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-1f), "y", ((float)-1f),
+					"x", -1f, "y", -1f,
 					"time", 0.5f
 			)
 			);
@@ -102,7 +102,7 @@ public class Event08 : MonoBehaviour {
 			iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-1f), "y", ((float)-1f),
+					"x", -1f, "y", -1f,
 					"time", 0.5f
 			)
 			);

@@ -164,7 +164,7 @@ public class Event10 : MonoBehaviour {
 			iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-1f), "y", ((float)-1f),
+					"x", -1f, "y", -1f,
 					"time", 0.5f
 				)
 			);
@@ -178,7 +178,7 @@ public class Event10 : MonoBehaviour {
 			iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-4f), "y", ((float)-4f),
+					"x", -4f, "y", -4f,
 					"time", 1f
 				)
 			);
@@ -196,7 +196,7 @@ public class Event10 : MonoBehaviour {
 			iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-4f), "y", ((float)-4f),
+					"x", -4f, "y", -4f,
 					"time", 1f
 				)
 			);
@@ -208,7 +208,7 @@ public class Event10 : MonoBehaviour {
 			iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-1f), "y", ((float)-1f),
+					"x", -1f, "y", -1f,
 					"time", 0.5f
 			)
 			);
@@ -246,7 +246,7 @@ public class Event10 : MonoBehaviour {
 			iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-1f), "y", ((float)-1f),
+					"x", -1f, "y", -1f,
 					"time", 0.5f
 			)
 			);

@@ -67,7 +67,7 @@ public class Event11 : MonoBehaviour {
 			iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-1f), "y", ((float)-1f),
+					"x", -1f, "y", -1f,
 					"time", 0.5f
 			)
 			);
@@ -94,7 +94,7 @@ public class Event11 : MonoBehaviour {
 			iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-1f), "y", ((float)-1f),
+					"x", -1f, "y", -1f,
 					"time", 0.5f
 			)
 			);

@@ -63,7 +63,7 @@ public class Event12 : MonoBehaviour {
             iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-1f), "y", ((float)-1f),
+					"x", -1f, "y", -1f,
 					"time", 0.5f
 			)
 			);
@@ -91,7 +91,7 @@ public class Event12 : MonoBehaviour {
 			iTween.ShakePosition(
 				this.Balloon,
 				iTween.Hash(
-					"x", ((float)-1f), "y", ((float)-1f),
+					"x", -1f, "y", -1f,
 					"time", 0.5f
 			)
 			);
