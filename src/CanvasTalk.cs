@@ -50,8 +50,8 @@ public class CanvasTalk : MonoBehaviour {
 
         // Without an object named "Treasure" in the scene, clicking does nothing, and the chest
         // items are never stored.
-        var IcInventPanel_map = GameObject.Find("Treasure");
-        if (IcInventPanel_map != null) {
+        var treasureObject = GameObject.Find("Treasure");
+        if (treasureObject != null) {
             // Store the chest items before loading so the Home scene can read them.
             HomeSceneData.Instance.treasureStockSet(treasure.param);
             ApplicationManager.Instance.Load("Home");
