@@ -151,8 +151,7 @@ public class Event18 : MonoBehaviour {
 		{
 			Timer2 += Time.deltaTime;
 			HomeCanvasManager.Instance.InfomerChangeSurface (1);
-			string text = Wire.Util.Localize("event18:talk02");
-			explanationtext.text = text;
+			explanationtext.text = Wire.Util.Localize("event18:talk02");
 			flg2_2 = false;
 			T_Count = 4;
 		}
