@@ -144,7 +144,7 @@ public class Event00 : MonoBehaviour {
             iTween.ShakePosition( this.Balloon , iTween.Hash("x",-4f,"y",-4f , "time" , 2f)  );
             HomeCanvasManager.Instance.InfomerChangeSurface( 2 );
             HomeCanvasManager.Instance.BalloonChange(1);
-            // Timer is pulled back to 3 so it keeps staying above the 4.2 threshold.
+            // Timer is pulled back to 3, below the 4.2 threshold, so taps wait about 1.2 seconds.
             Timer = 3f;
             flg2 = false;
             flg2_2 = true;
